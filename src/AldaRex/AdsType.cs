@@ -1,0 +1,13 @@
+namespace AldaRex
+{
+    /// <summary>
+    /// Banner is 0; values follow declaration order.
+    /// </summary>
+    public enum AdsType
+    {
+        Banner,
+        LargeBanner,
+        IntestitialPortrait,
+        InterstitialLandscape
+    }
+}

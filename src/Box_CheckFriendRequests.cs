@@ -1,0 +1,84 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Soomla;
+using Newtonsoft.Json.Linq;
+using AldaRex;
+
+public class Box_CheckFriendRequests : HUDBox {
+
+	private static Box_CheckFriendRequests s_Instance = null;
+	public static Box_CheckFriendRequests instance {
+		get {
+			if (s_Instance == null)
+			{
+				s_Instance = FindObjectOfType (typeof(Box_CheckFriendRequests)) as Box_CheckFriendRequests;
+
+				if (s_Instance == null)
+					Debug.Log ("Could not locate an MenuManager object. \n You have to have exactly one MenuManager in the scene.");
+			}
+			return s_Instance;
+		}
+	}
+	
+	
+	void OnApplicationQuit() {
+		s_Instance = null;
+	}
+
+	private bool bInitialised;
+
+	#region RALRIREN_PLUGIN_FUNCTIONS
+	protected override void Started()
+	{
+        Invoke("CheckRequest", 1f);		
+	}
+
+	private void CheckRequest()
+	{
+		PR_Friend.GetFriendRequests (callbackRequests);
+	}
+
+	public override void Show ()
+	{
+		base.Show ();
+	}
+	#endregion
+
+	#region CALLBACK_FUNCTIONS
+	int callbackRequests(WWW www)
+	{
+		if (string.IsNullOrEmpty(www.error))
+		{
+			int status = -1;
+
+			JArray jArray = PR_Resource.LoadJDataArray( www.text, out status);
+
+			if (status == (int)HttpStatusCode.OK)
+			{
+				if (jArray.Count > 0)
+				{
+					Show ();
+
+					lx.Clear ();
+
+					foreach (JObject jRequest in jArray)
+					{
+						PR_Friend friendRequest = new PR_Friend(jRequest);
+						lx.Add (friendRequest);
+					}
+
+                    scroller.ReloadData();
+
+					bInitialised = true;
+				}
+			}else
+			{
+				if (jArray != null)
+					jArray.Clear();
+			}
+		}
+
+		return 0;
+	}
+	#endregion
+}

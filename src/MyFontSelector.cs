@@ -1,0 +1,7 @@
+using UnityEngine;
+using I2.Loc;
+
+
+public class MyFontSelector : FontSelector {
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using DentedPixel.LTExamples;
+using UnityEngine.UI;
+
+public class MyItemAnimator : ItemAnimator
+{
+
+}

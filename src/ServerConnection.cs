@@ -1,0 +1,8 @@
+/// <summary>
+/// Values are implicit: MasterServer 0, GameServer 1, NameServer 2.
+/// </summary>
+public enum ServerConnection {
+    MasterServer,
+    GameServer,
+    NameServer,
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TextValidator : MonoBehaviour {
+
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}
