@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using Facebook.Unity;
-using CustomData;
 using CodeStage.AntiCheat.ObscuredTypes;
 using AldaRex;
 using Newtonsoft.Json.Linq;

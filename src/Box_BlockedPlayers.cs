@@ -59,13 +59,13 @@ public class Box_BlockedPlayers : HUDBox
 			int returnedCode = -1;
 			Newtonsoft.Json.Linq.JArray jdata = AldaRex.PR_Resource.LoadJDataArray (www.text, out returnedCode); //has to convert data to JArray type
 			if(returnedCode == 200) {
-				lx.Clear();
+				lstData.Clear();
 				foreach(Newtonsoft.Json.Linq.JObject x in jdata) {
 					AldaRex.PR_User DataContainer = new AldaRex.PR_User(x);
 					// The current user is filtered out even if the server returns them.
 					if(DataContainer.my_id != AldaRex.PR_User.User.my_id)
 					{
-						lx.Add(DataContainer);
+						lstData.Add(DataContainer);
 					}
 				}
 

@@ -118,7 +118,7 @@ public class Box_BottomBar : MonoBehaviour
         if (bottomBarType == BottomBarType.None)
             return;
 
-        SoundManager.instance.PlaySFX(SFXType.SFX_PopupOpen);
+        SoundManager.instance.PlaySFX(SFXType.SFX_PopupOpen, Vector3.zero);
 
         bottomBarType = BottomBarType.DailyQuest;
         Messenger<bool>.Invoke("TabButtonChanged", true);
@@ -131,7 +131,7 @@ public class Box_BottomBar : MonoBehaviour
         if (bottomBarType == BottomBarType.Chat)
             return;
 
-        SoundManager.instance.PlaySFX(SFXType.SFX_PopupOpen);
+        SoundManager.instance.PlaySFX(SFXType.SFX_PopupOpen, Vector3.zero);
 
         bottomBarType = BottomBarType.Chat;
         Messenger<bool>.Invoke("TabButtonChanged", true);
@@ -154,7 +154,7 @@ public class Box_BottomBar : MonoBehaviour
         GlobalVariables.usingFirstTimePromotion = false;
         GlobalVariables.usingSecondTimePromotion = false;
 
-        SoundManager.instance.PlaySFX(SFXType.SFX_PopupOpen);
+        SoundManager.instance.PlaySFX(SFXType.SFX_PopupOpen, Vector3.zero);
 
         if (bottomBarType == BottomBarType.Game)
             return;
@@ -176,7 +176,7 @@ public class Box_BottomBar : MonoBehaviour
         if (bottomBarType == BottomBarType.Store)
             return;
 
-        SoundManager.instance.PlaySFX(SFXType.SFX_PopupOpen);
+        SoundManager.instance.PlaySFX(SFXType.SFX_PopupOpen, Vector3.zero);
 
         bottomBarType = BottomBarType.Store;
         Messenger<bool>.Invoke("TabButtonChanged", true);
@@ -189,7 +189,7 @@ public class Box_BottomBar : MonoBehaviour
         if (bottomBarType == BottomBarType.Others)
             return;
 
-        SoundManager.instance.PlaySFX(SFXType.SFX_PopupOpen);
+        SoundManager.instance.PlaySFX(SFXType.SFX_PopupOpen, Vector3.zero);
 
         // Resets the remembered menu before the profile panel opens.
         GlobalVariables.lastMenu = MenuType.None;

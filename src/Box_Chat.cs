@@ -410,7 +410,7 @@ public class Box_Chat : BottomTabBox {
             {
               GlobalVariables.bLobbyRoomOwner = true;
               GlobalVariables.avaters_data[msg.sender_player_id] = msg.avater_content_urls;
-              GlobalVariables.avaters_data[GlobalVariables.Player.my_id] = ((Hashtable)PR_Utility.ParseHashtable(GlobalVariables.Player.avater, "content_urls")).ToString();
+              GlobalVariables.avaters_data[GlobalVariables.Player.my_id] = PR_Utility.ParseHashtable(GlobalVariables.Player.avater, "content_urls").ToString();
               bool bSent = SendSocialMessage("friend_join_room", GlobalVariables.avaters_data, string.Format("{0} joined the room", msg.player_name));
               if(bSent)
               {

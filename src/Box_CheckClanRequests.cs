@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Soomla;
+using System.Net;
 using Newtonsoft.Json.Linq;
 using AldaRex;
 
@@ -63,12 +63,12 @@ public class Box_CheckClanRequests : HUDBox {
 				{
 					Show ();
 
-					lx.Clear();
+					lstData.Clear();
 
 					foreach (JObject jRequest in jArray)
 					{
 						PR_ClanRequest clanRequest = new PR_ClanRequest(jRequest);
-						lx.Add(clanRequest);
+						lstData.Add(clanRequest);
 					}
 
 					scroller.ReloadData();

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Soomla;
+using System.Net;
 using Newtonsoft.Json.Linq;
 using AldaRex;
 
@@ -59,12 +59,12 @@ public class Box_CheckFriendRequests : HUDBox {
 				{
 					Show ();
 
-					lx.Clear ();
+					lstData.Clear ();
 
 					foreach (JObject jRequest in jArray)
 					{
 						PR_Friend friendRequest = new PR_Friend(jRequest);
-						lx.Add (friendRequest);
+						lstData.Add (friendRequest);
 					}
 
                     scroller.ReloadData();

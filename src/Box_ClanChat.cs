@@ -88,7 +88,7 @@ public class Box_ClanChat : HUDBox
             return;
         }
 
-        lx.Clear();
+        lstData.Clear();
 
         PR_Clan myClan = new PR_Clan(GlobalVariables.Player.clan_info);
         txtTitle.SetText(myClan.name);

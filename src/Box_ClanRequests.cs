@@ -43,11 +43,11 @@ public class Box_ClanRequests : HUDBox {
 			int returnedCode = -1;
 			Newtonsoft.Json.Linq.JArray jdata = AldaRex.PR_Resource.LoadJDataArray (www.text, out returnedCode); //has to convert data to JArray type
 			if(returnedCode == 200) {
-				lx.Clear();
+				lstData.Clear();
 				foreach(Newtonsoft.Json.Linq.JObject x in jdata) {
 					AldaRex.PR_ClanRequest DataContainer = new AldaRex.PR_ClanRequest(x);
 					
-					lx.Add(DataContainer);
+					lstData.Add(DataContainer);
 				}
 				
 				scroller.ReloadData();

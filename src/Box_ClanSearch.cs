@@ -68,11 +68,11 @@ public class Box_ClanSearch : HUDBox
 			int returnedCode = -1;
 			Newtonsoft.Json.Linq.JArray jdata = AldaRex.PR_Resource.LoadJDataArray (www.text, out returnedCode); //has to convert data to JArray type
 			if(returnedCode == 200) {
-				lx.Clear();
+				lstData.Clear();
 				foreach(Newtonsoft.Json.Linq.JObject x in jdata) {
 					AldaRex.PR_Clan DataContainer = new AldaRex.PR_Clan(x);
 
-					lx.Add(DataContainer);
+					lstData.Add(DataContainer);
 				}
 
 				// An empty result still reloads the scroller, so the previous results are cleared

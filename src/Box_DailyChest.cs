@@ -113,7 +113,7 @@ public class Box_DailyChest : MonoBehaviour
     {
         if (!bCanClaim)
         {
-            SoundManager.instance.PlaySFX(SFXType.SFX_Lost);
+            SoundManager.instance.PlaySFX(SFXType.SFX_Lost, Vector3.zero);
             ToastBox.instance.Show("ID_BonusNotReadyYet");
             return;
         }
@@ -121,7 +121,7 @@ public class Box_DailyChest : MonoBehaviour
         // A claim needs both the timer to be ready and at least 10 gold chest points.
         if (PlayerProfile.GoldChestPoint < 10)
         {
-            SoundManager.instance.PlaySFX(SFXType.SFX_Lost);
+            SoundManager.instance.PlaySFX(SFXType.SFX_Lost, Vector3.zero);
             UI_MessageBox.instance.Show(gameObject, "ID_Warning", "ID_NotEnoughGoldChestPoints", MessageBoxType.OK);
             return;
         }

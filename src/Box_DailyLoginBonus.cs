@@ -143,7 +143,7 @@ public class Box_DailyLoginBonus : Box_FacebookWrapper
         }
 
         // The win sound plays as soon as the claim is sent, before any server reply.
-        SoundManager.instance.PlaySFX(SFXType.SFX_Won);
+        SoundManager.instance.PlaySFX(SFXType.SFX_Won, Vector3.zero);
         
     }
 
@@ -159,7 +159,7 @@ public class Box_DailyLoginBonus : Box_FacebookWrapper
             if (code == 200)
             {
                 // local notification
-                AldaRex.PR_PushNotificationsManager.instance.ScheduleLocalNotifications(DateTime.Now.AddHours(23), "Your monthly login bonus is now ready to claim. Play now and win more prizes!");
+                AldaRex.PR_PushNotificationsManager.instance.ScheduleLocalNotifications(DateTime.Now.AddHours(23), "Your monthly login bonus is now ready to claim. Play now and win more prizes!", null);
 
                 // custom data update
                 AldaRex.PR_PlayerBase.UpdateCustomDataField("last_bonus_login_date", System.DateTime.UtcNow.ToString());

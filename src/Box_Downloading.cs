@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using DarkTonic.MasterAudio;
 
 public class Box_Downloading : UI_BusyIndicator 
 {

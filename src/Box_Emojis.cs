@@ -3,44 +3,6 @@ using UnityEngine.UI;
 using Newtonsoft.Json.Linq;
 using AldaRex;
 
-/// <summary>
-/// The order of the values matters: InitialiseData casts the loop index to Emoji, and the same
-/// index selects the sprite and the audio.
-/// </summary>
-public enum Emoji
-{
-    Angry,
-    Laugh,
-    Cry,
-    LoveEmoji,
-    SmileDevil,
-    Dislike,
-    Crazyman,
-    ThumbsUp,
-    RockSign,
-    LaughCry,
-    Peacesign,
-    KissMe,
-    BlownBalloon,
-    Facepalm,
-    Boo,
-    PinkLips,
-    Shout,
-    OMG,
-    Police,
-    Sick,
-    Rage,
-    BlackHeart,
-    Nerd,
-    MonkeySeeNoEvil,
-    MonkeyHearNoEvil,
-    MonkeySpeakNoEvil,
-    ThumbsDown,
-    FootPrint,
-    RedHeart,
-    MiddleFinger,
-    Rose
-}
 public class Box_Emojis : HUDBox
 {
 
@@ -99,7 +61,7 @@ public class Box_Emojis : HUDBox
 
     void InitialiseData()
     {
-        // The loop covers 32 indices, but the enum has 31 values, so each spawned button needs a
+        // The loop covers the 32 Emoji values before Max (Emoji.cs), so each spawned button needs a
         // matching sprite in emojis.
         for (int i = 0; i < 32; i++)
         {

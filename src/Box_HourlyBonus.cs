@@ -91,7 +91,7 @@ public class Box_HourlyBonus : HUDBox {
 				string strTitle = string.Format(Localisation.instance.GetText("ID_HourlyLoginBonusReady",ELanguage.Myanmar_Zawgyi), 600);
 				// The reminder fires 7200 s after the claim, for example 10:00 gives 12:00.
 				int hourSecond = 7200; // 2 hours = (60 * 60 * 2)
-				PR_PushNotificationsManager.instance.ScheduleLocalNotifications(System.DateTime.Now.AddSeconds(hourSecond), strTitle);
+				PR_PushNotificationsManager.instance.ScheduleLocalNotifications(System.DateTime.Now.AddSeconds(hourSecond), strTitle, null);
 			}
 			else {
 				BusyIndicatorBox.instance.Hide();

@@ -105,7 +105,7 @@ public class Box_HourlyChest : MonoBehaviour
         if (!bCanClaim)
         {
             ToastBox.instance.Show("ID_BonusNotReadyYet");
-            SoundManager.instance.PlaySFX(SFXType.SFX_Lost);
+            SoundManager.instance.PlaySFX(SFXType.SFX_Lost, Vector3.zero);
             return;
         }
 

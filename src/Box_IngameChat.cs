@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using AldaRex;
-using tenorCSharp.Models;
 using UnityEngine.UI;
 
 public class Box_IngameChat : BottomTabBox

@@ -67,7 +67,7 @@ public class Box_MelriviaRegistration : HUDBox
         {
             Hide();
 
-            if (GlobalVariables.lastMenu == MenuType.Login)
+            if (GlobalVariables.lastMenu == MenuType.LoginMenu)
             {
                 MainMenuManager.instance.CreateBox(MenuType.MainMenu);
             }
@@ -190,7 +190,7 @@ public class Box_MelriviaRegistration : HUDBox
                         Hide();
                         Box_MelriviaProfile.instance.Show();
 
-                        AnalyticsManager.instance.AddXaveyProfileCreated();
+                        AnalyticsManager.instance.AddGalnevioProfileCreated();
 
                         break;
                 }

@@ -65,11 +65,11 @@ public class Box_Members : HUDBox
             if (error_code == 200)
             {
                 // Cleared only on success, so an error keeps the last members shown.
-                lx.Clear();
+                lstData.Clear();
                 foreach (JObject JItem in JData)
                 {
                     var _item = new PR_Player(JItem);
-                    lx.Add(_item);
+                    lstData.Add(_item);
                 }
                 // An empty list still reloads the scroller below, so the old rows clear.
                 if (JData.Count <= 0)

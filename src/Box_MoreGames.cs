@@ -69,7 +69,7 @@ public class Box_MoreGames : HUDBox
         int responseCode = -1;
         Newtonsoft.Json.Linq.JArray jData = PR_Resource.LoadJDataArray(www.text, out responseCode);
         
-        lx.Clear();
+        lstData.Clear();
         // Only a 200 response code inside the payload replaces the list; otherwise the list ends
         // up cleared.
         if (responseCode == 200)
@@ -79,7 +79,7 @@ public class Box_MoreGames : HUDBox
                 PR_Advertisement item = new PR_Advertisement(jsonItem);
                 if (!item.IsInstalled)
                 {
-                    lx.Add(item);
+                    lstData.Add(item);
                 }
             }
 

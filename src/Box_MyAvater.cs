@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using ExitGames.Client.Photon;
 using AldaRex;
 using System;
 
@@ -347,7 +346,7 @@ public class Box_MyAvater : HUDBox
 			PR_PlayerBase.AddKeys(keysFound, hand.ToString(), GlobalVariables.gameType.ToString(), callbackAddKeys);
 		}
 
-		SoundManager.instance.PlaySFX(SFXType.SFX_Won);
+		SoundManager.instance.PlaySFX(SFXType.SFX_Won, Vector3.zero);
 	}
 
 	protected int callbackAddKeys(WWW www)

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using SelsaRia;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;

@@ -1,20 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using Analytics = AldaRex.PR_Analytics;
-using Callback = System.Action<object[]>;
-using Config = AldaRex.PR_Config;
-using DataManager = AldaRex.PR_DataManager;
-using Event = AldaRex.PR_Event;
-using Events = AldaRex.PR_Events;
-using EventCallback = System.Action<AldaRex.PR_Event>;
-using Global = AldaRex.PR_Global;
-using LoadManager = AldaRex.PR_LoadManager;
-using LoadCallback = AldaRex.PR_LoadCallback;
-using LocalEvents = AldaRex.Events;
-using PurchaseData = AldaRex.PR_PurchaseData;
-using SimpleJSON = AldaRex.SimpleJSON;
-using StringManager = AldaRex.PR_StringManager;
 
 /// <summary>
 /// Dialog that collects a phone number for a chosen carrier, requests an SMS code, verifies it,

@@ -1,14 +1,6 @@
 using UnityEngine;
 
-using Config = AldaRex.PR_Config;
-using Event = AldaRex.PR_Event;
-using EventCallback = System.Action<AldaRex.PR_Event>;
-using Events = AldaRex.PR_Events;
-using Global = AldaRex.PR_Global;
 
-using Analytics = AldaRex.PR_Analytics;
-using BadgeManager =  AldaRex.PR_BadgeManager;
-using Localisation = AldaRex.PR_Localisation;
 
 /// <summary>
 /// Short notice showing a connected player's name that closes itself.

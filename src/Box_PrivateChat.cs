@@ -5,26 +5,8 @@ using UnityEngine.UI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using AldaRex;
-using Social = AldaRex.PR_Social;
-using Profile = AldaRex.PR_Profile;
-using Chat = AldaRex.PR_Chat;
-using Localisation = AldaRex.PR_Localisation;
-using Aldarex = AldaRex.PR_Player;
-using Message = AldaRex.PR_Message;
-using PlayerUtility = AldaRex.PlayerUtility;
-using Helper = AldaRex.PR_Helpers;
-using TransitionState = Box_StateController.TransitionState;
-using MessageType = AldaRex.PR_Chat.EChatType;
-using Extension = AldaRex.PR_Extensions;
-using PlayerClan = AldaRex.PlayerClan;
-using Global = AldaRex.PR_Global;
-using DataManager = AldaRex.PR_DataManager;
 
-using Event = AldaRex.PR_Event;
-using EventCallback = System.Action<AldaRex.PR_Event>;
-using Events = AldaRex.PR_Events;
 
-using BadgeManager =  AldaRex.PR_BadgeManager;
 
 /// <summary>
 /// Private chat with one player: loads recent messages, sends text through a bad-word filter, and

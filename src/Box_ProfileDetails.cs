@@ -4,17 +4,7 @@ using UnityEngine.UI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using AldaRex;
-using PlayerUtility = AldaRex.PlayerUtility;
-using Config = AldaRex.PR_Config;
-using Aldarex = AldaRex.PR_Resource;
-using Aldarex2 = AldaRex.PR_User;
-using Aldarex3 = AldaRex.PR_Profile;
-using Aldarex4 = AldaRex.PR_Player;
-using Localisation = AldaRex.PR_Localisation;
-using Extension = AldaRex.PR_Extensions;
 
-using Event = AldaRex.PR_Event;
-using EventCallback = System.Action<AldaRex.PR_Event>;
 using Events = AldaRex.PR_Events;
 
 /// <summary>

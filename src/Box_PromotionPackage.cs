@@ -3,12 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Newtonsoft.Json.Linq;
 using AldaRex;
-using Aldarex = AldaRex.PR_User;
-using Aldarex3 = AldaRex.PR_Profile;
-using UserGender = AldaRex.PR_User.Gender;
-using Event = AldaRex.PR_Event;
-using EventCallback = System.Action<AldaRex.PR_Event>;
-using Events = AldaRex.PR_Events;
 
 /// <summary>
 /// Shows a promotion and starts its store purchase after an internet check.

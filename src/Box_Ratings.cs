@@ -1,16 +1,8 @@
 using UnityEngine;
 
-using Config = AldaRex.PR_Config;
-using Event = AldaRex.PR_Event;
-using EventCallback = System.Action<AldaRex.PR_Event>;
-using Events = AldaRex.PR_Events;
-using Global = AldaRex.PR_Global;
 
 using Profile = AldaRex.PR_Profile;
 
-using PayloadManager = AldaRex.PR_PayloadManager;
-using NativeWrapper = AldaRex.PR_NativeWrapper;
-using User = AldaRex.PR_User;
 
 /// <summary>
 /// Rating prompt that opens only on some requests and never again once rated or declined.

@@ -3,20 +3,8 @@ using System;
 using UnityEngine.UI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using UserGender = AldaRex.PR_User.Gender;
-using Aldarex = AldaRex.PR_User;
-using Aldarex2 = AldaRex.PR_Resource;
-using Aldarex3 = AldaRex.PR_Profile;
-using Extension = AldaRex.PR_Extensions;
-using NewGender = AldaRex.Gender;
 
-using Event = AldaRex.PR_Event;
-using EventCallback = System.Action<AldaRex.PR_Event>;
-using Events = AldaRex.PR_Events;
 
-using WordList = AldaRex.WordList;
-using DivisionHelpers = AldaRex.DivisionHelpers;
-using UI = AldaRex.UI;
 
 /// <summary>
 /// Shows the player's own referral code and the referring player, if any.

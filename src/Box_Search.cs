@@ -61,7 +61,7 @@ public class Box_Search : DashboardBox {
 
         BusyIndicatorBox.instance.Show();
         // Asks for up to 100 results starting at index 0.
-        PR_User.FindUser(inputFieldText.text, initMyProfile: true, index: 0, size: 100, callBack: callbackFindUsers);
+        PR_User.FindUser(inputFieldText.text, true, 0, 100, callbackFindUsers);
     }
     #endregion UI function
 

@@ -74,7 +74,7 @@ public class Box_SearchPlayers : HUDBox {
 
         BusyIndicatorBox.instance.ShowWithoutBackground();
         // Text searches fetch 20 results, fewer than the 30 loaded on open.
-        PR_User.FindUser(inputFieldText.text, initMyProfile: true, index: 0, size: 20, callBack: callbackFindUsers);
+        PR_User.FindUser(inputFieldText.text, true, 0, 20, callbackFindUsers);
     }
     #endregion UI function
 
@@ -88,16 +88,16 @@ public class Box_SearchPlayers : HUDBox {
             JArray array = PR_Resource.LoadJDataArray(www.text, out resultCode);
             if (resultCode == 200)
             {    
-                // Results go into lx, which the scroller must use as its data for this screen to
+                // Results go into lstData, which the scroller must use as its data for this screen to
                 // update.
-                lx.Clear();
+                lstData.Clear();
 
                 foreach (JObject jfollow in array)
                 {
                     PR_User player = new PR_User(jfollow);
                     // The current user is filtered out, so a page can show fewer rows than
                     // requested.
-                    if(player.my_id != PR_User.User.my_id) lx.Add(player);
+                    if(player.my_id != PR_User.User.my_id) lstData.Add(player);
                 }
 
                 scroller.ReloadData();

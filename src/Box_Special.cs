@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Purchasing;
-using SimpleJSON;
 using Newtonsoft.Json.Linq;
 using DG.Tweening;
 using AldaRex;

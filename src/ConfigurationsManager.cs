@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using AldaRex;
 
 using DG.Tweening;
-using SimpleJSON;
 using Facebook.Unity;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using Facebook.Unity;
 using System.Linq;
+using System.Net;
 using System.Collections.Generic;
 using AldaRex;
 

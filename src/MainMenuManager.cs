@@ -80,16 +80,16 @@ public class MainMenuManager : MenuManager
     /// </summary>
     private void CheckPermissions() 
     {
-        AndroidPermissions.StatusResponse state = PR_NativeWrapper.GetPermissionStatus("android.permission.READ_PHONE_STATE"); 
-        if(state != AndroidPermissions.StatusResponse.PERMISSION_GRANTED){
+        AndroidPermissions.StatusResponse state = (AndroidPermissions.StatusResponse)PR_NativeWrapper.GetPermissionStatus("android.permission.READ_PHONE_STATE"); 
+        if(state != AndroidPermissions.StatusResponse.PERMISSION_RESPONSE_GRANTED){
             Debug.Log("Requesting a new permission request since it's not granted yet : READ_PHONE_STATE");
             if (state == AndroidPermissions.StatusResponse.PERMISSION_RESPONSE_CAN_REQUEST)
                 PR_NativeWrapper.RequestPermission("android.permission.READ_PHONE_STATE");
         }else{
             Debug.Log("READ_PHONE_STATE permission already granted!");
 
-            state = PR_NativeWrapper.GetPermissionStatus("android.permission.CALL_PHONE"); 
-            if(state != AndroidPermissions.StatusResponse.PERMISSION_GRANTED){
+            state = (AndroidPermissions.StatusResponse)PR_NativeWrapper.GetPermissionStatus("android.permission.CALL_PHONE"); 
+            if(state != AndroidPermissions.StatusResponse.PERMISSION_RESPONSE_GRANTED){
                 Debug.Log("Requesting a new permission request since it's not granted yet : CALL_PHONE");
                 if (state == AndroidPermissions.StatusResponse.PERMISSION_RESPONSE_CAN_REQUEST)
                     PR_NativeWrapper.RequestPermission("android.permission.CALL_PHONE");
@@ -100,10 +100,10 @@ public class MainMenuManager : MenuManager
 
         // The billing check is skipped entirely when the network country code is "mm", whatever
         // the permission status.
-        state = PR_NativeWrapper.GetPermissionStatus("com.android.vending.BILLING"); 
+        state = (AndroidPermissions.StatusResponse)PR_NativeWrapper.GetPermissionStatus("com.android.vending.BILLING"); 
         string strCode = PR_NativeWrapper.NetworkCountryISO;
         if(strCode != "mm"){
-            if(state != AndroidPermissions.StatusResponse.PERMISSION_GRANTED){
+            if(state != AndroidPermissions.StatusResponse.PERMISSION_RESPONSE_GRANTED){
                 Debug.Log("Requesting a new permission request since it's not granted yet : BILLING");
                 if (state == AndroidPermissions.StatusResponse.PERMISSION_RESPONSE_CAN_REQUEST)
                     PR_NativeWrapper.RequestPermission("com.android.vending.BILLING");

@@ -1,4 +1,3 @@
-using PokerOmaha.Enums;
 using UnityEngine;
 
 /// <summary>

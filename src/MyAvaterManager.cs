@@ -1,10 +1,6 @@
 using UnityEngine;
-using Photon;
 using AldaRex;
-using PlayFab;
-using PlayFab.ClientModels;
 using DG.Tweening;
-using LitJson;
 
 #region MyAvaterManager.cs
 public class MyAvaterManager : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DentedPixel.LTExamples;
 using UnityEngine.UI;
 
 public class MyItemAnimator : ItemAnimator

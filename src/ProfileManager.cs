@@ -1,8 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using LitJson;
-using PlayFab;
-using PlayFab.ClientModels;
 using AldaRex;
 using Facebook.Unity;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using AldaRex;
-using App.Analytics;
 
 public class RewardItem : PoolObject
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using AldaRex;
-using App.Analytics;
 
 public class SellableItem : PoolObject
 {

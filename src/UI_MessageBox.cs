@@ -42,6 +42,11 @@ public class UI_MessageBox : HUDBox
 	public FontSelector txtCancel;
 	GameObject listener;
 
+	/// <summary>
+	/// The code for a box that only informs: no listener acts on it.
+	/// </summary>
+	public const int OnFinishChoose = -1;
+
 	int returnedCode;
 
 	public void Show( GameObject listener, string strTitle, string strDescription, MessageBoxType type = MessageBoxType.OK, int returnedCode = -1, bool bTranslate = false)

@@ -404,7 +404,7 @@ namespace AldaRex
 
                 foreach (Hashtable keyData in friendsData)
                 {
-                    FBFriendProfile fbFriend = new FBFriendProfile(keyData);
+                    PR_FacebookFriend fbFriend = new PR_FacebookFriend(keyData);
 
                     friendsList.Add(fbFriend.id);
                     // Every id is followed by a comma, including the last one, so readers must
@@ -472,7 +472,7 @@ namespace AldaRex
 
                 foreach (Hashtable keyData in friendsData)
                 {
-                    FBFriendProfile fbFriend = new FBFriendProfile(keyData);
+                    PR_FacebookFriend fbFriend = new PR_FacebookFriend(keyData);
 
                     friendsList.Add(fbFriend.id);
                     strFriendsList = strFriendsList + fbFriend.id + ",";

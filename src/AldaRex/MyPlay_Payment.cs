@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using SimpleJSON;
 using System.Collections.Generic;
 using AldaRex;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using SimpleJSON;
-using MiniJSON;
 using UnityEngine.Purchasing;
 
 namespace AldaRex

@@ -1,0 +1,48 @@
+using UnityEngine;
+using AldaRex;
+
+/// <summary>
+/// My profile with the chosen badge: Box_MyProfile plus the badge image, which the things boxes
+/// update when a badge is put to use.
+/// </summary>
+public class Box_MyProfileExtended : Box_MyProfile
+{
+	static Box_MyProfileExtended s_Instance = null;
+
+	public static new Box_MyProfileExtended instance
+	{
+		get
+		{
+			if (s_Instance == null)
+			{
+				s_Instance = FindObjectOfType(typeof(Box_MyProfileExtended)) as Box_MyProfileExtended;
+				if (s_Instance == null)
+					Debug.Log("Could not locate an Box_MyProfileExtended object. \n You have to have exactly one Box_MyProfileExtended in the scene.");
+			}
+			return s_Instance;
+		}
+	}
+
+	void OnApplicationQuit()
+	{
+		s_Instance = null;
+	}
+
+	protected override void InitialiseData()
+	{
+		base.InitialiseData();
+		UpdateBadge(PR_Utility.ParseString(GlobalVariables.Player.key_value_data, "badge_url", false));
+	}
+
+	/// <summary>
+	/// Shows the badge at badgeUrl, or the default sprite when there is none.
+	/// </summary>
+	public void UpdateBadge(string badgeUrl)
+	{
+		imgBadge.AssignDefault(defaultSprite);
+		if (!string.IsNullOrEmpty(badgeUrl))
+		{
+			imgBadge.LoadImage(badgeUrl, false);
+		}
+	}
+}

@@ -1,0 +1,420 @@
+// STAND-IN: a plain local stand-in of the game's REST server and of the Melrivia account server,
+// not the real servers. An HttpListener on 127.0.0.1 that answers the game's calls as
+// {"code":..., "message":...}, records every request for tests, lets a test set a reply or seed
+// what GET answers, stores what POST sends, and signs users in with tokens it issues.
+// It computes no game rule.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace GameServerStandIn
+{
+	/// <summary>One request as the server received it.</summary>
+	public class Request
+	{
+		public string Method;
+		public string Path;
+		public Dictionary<string, string> Query = new Dictionary<string, string>();
+		/// <summary>Form fields (url-encoded or multipart) or the top-level fields of a JSON body.</summary>
+		public Dictionary<string, string> Fields = new Dictionary<string, string>();
+		public Dictionary<string, string> Headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+	}
+
+	public class GameServer
+	{
+		class Reply { public string Body; public int Status; }
+
+		// Fields that every game request carries (PR_Resource.AddAppDetails, all but platform); not
+		// kept in stored records.
+		static readonly string[] appFields = { "app_id", "app_key", "secret_code", "access_token", "random_seed", "application_code", "bundle_code" };
+
+		readonly object gate = new object();
+		readonly List<Request> requests = new List<Request>();
+		readonly Dictionary<string, Reply> replies = new Dictionary<string, Reply>();
+		readonly Dictionary<string, JToken> stored = new Dictionary<string, JToken>();
+		// Game accounts: users, their players and passwords by user id, and issued tokens.
+		readonly List<JObject> users = new List<JObject>();
+		readonly Dictionary<string, JObject> players = new Dictionary<string, JObject>();
+		readonly Dictionary<string, string> passwords = new Dictionary<string, string>();
+		readonly Dictionary<string, string> tokens = new Dictionary<string, string>();
+		// Melrivia accounts by user_name, and their tokens.
+		readonly Dictionary<string, JObject> melriviaUsers = new Dictionary<string, JObject>();
+		readonly Dictionary<string, string> melriviaTokens = new Dictionary<string, string>();
+		HttpListener listener;
+		Thread thread;
+		int idCounter;
+
+		public int Port { get; private set; }
+		/// <summary>Base URL without a trailing slash, e.g. http://127.0.0.1:5123.</summary>
+		public string Url { get { return "http://127.0.0.1:" + Port; } }
+
+		public IReadOnlyList<Request> Requests
+		{
+			get { lock (gate) return requests.ToArray(); }
+		}
+
+		public void Start(int port = 0)
+		{
+			if (port == 0) {
+				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				port = ((IPEndPoint)probe.LocalEndpoint).Port;
+				probe.Stop();
+			}
+			Port = port;
+			listener = new HttpListener();
+			listener.Prefixes.Add(Url + "/");
+			listener.Start();
+			thread = new Thread(Serve) { IsBackground = true, Name = "GameServerStandIn" };
+			thread.Start();
+		}
+
+		public void Stop()
+		{
+			if (listener == null)
+				return;
+			listener.Close();
+			listener = null;
+			thread.Join(2000);
+		}
+
+		/// <summary>
+		/// Sets the reply for a path (and method; null = any). A string is the whole reply body,
+		/// sent with `code` as the HTTP status.
+		/// </summary>
+		public void SetReply(string path, string json, int code = 200, string method = null)
+		{
+			lock (gate) replies[Key(method, path)] = new Reply { Body = json, Status = code };
+		}
+
+		/// <summary>
+		/// Sets the reply for a path (and method; null = any). The object (JToken or anything
+		/// Newtonsoft serialises) is sent as {"code": code, "message": message} with HTTP 200.
+		/// </summary>
+		public void SetReply(string path, object message, int code = 200, string method = null)
+		{
+			SetReply(path, Answer(code, message == null ? JValue.CreateNull() : JToken.FromObject(message)), 200, method);
+		}
+
+		/// <summary>Replaces what GET on the path answers as its message (one record or a list).</summary>
+		public void Store(string path, JToken records)
+		{
+			lock (gate) stored[Normalise(path)] = records.DeepClone();
+		}
+
+		/// <summary>Forgets requests, replies, stored data, accounts and tokens.</summary>
+		public void Clear()
+		{
+			lock (gate) {
+				requests.Clear(); replies.Clear(); stored.Clear();
+				users.Clear(); players.Clear(); passwords.Clear(); tokens.Clear();
+				melriviaUsers.Clear(); melriviaTokens.Clear();
+			}
+		}
+
+		void Serve()
+		{
+			HttpListener l = listener;
+			while (l.IsListening) {
+				HttpListenerContext context;
+				try {
+					context = l.GetContext();
+				} catch (Exception) {
+					return;
+				}
+				try {
+					Handle(context);
+				} catch (Exception e) {
+					Console.WriteLine("GameServer stand-in: " + e.Message);
+					try { context.Response.Abort(); } catch (Exception) { }
+				}
+			}
+		}
+
+		void Handle(HttpListenerContext context)
+		{
+			HttpListenerRequest http = context.Request;
+			Request request = new Request { Method = http.HttpMethod.ToUpperInvariant(), Path = http.Url.AbsolutePath };
+			foreach (string name in http.Headers.AllKeys)
+				request.Headers[name] = http.Headers[name];
+			ParseForm(http.Url.Query.TrimStart('?'), request.Query);
+			string body;
+			using (StreamReader reader = new StreamReader(http.InputStream, Encoding.UTF8))
+				body = reader.ReadToEnd();
+			JObject data = ReadBody(body, http.ContentType ?? string.Empty, request.Fields);
+
+			Reply reply;
+			lock (gate) {
+				requests.Add(request);
+				reply = Answer(request, data);
+			}
+			byte[] bytes = Encoding.UTF8.GetBytes(reply.Body ?? string.Empty);
+			context.Response.StatusCode = reply.Status;
+			context.Response.ContentType = "application/json; charset=utf-8";
+			context.Response.ContentLength64 = bytes.Length;
+			context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+			context.Response.OutputStream.Close();
+		}
+
+		Reply Answer(Request request, JObject data)
+		{
+			string path = Normalise(request.Path);
+			Reply reply;
+			if (replies.TryGetValue(Key(request.Method, path), out reply) || replies.TryGetValue(Key(null, path), out reply))
+				return reply;
+
+			string token = Field(request, "access_token");
+			string userId;
+			switch (path) {
+			case "/user/register":
+				if (users.Exists(u => Same(u, "email", Field(request, "email")) || Same(u, "username", Field(request, "username"))))
+					return Ok(Answer(403, "User already exists"));
+				return Ok(SignIn(NewAccount(data, Field(request, "password"))));
+			case "/user/authenticate":
+				string login = Field(request, "email");
+				JObject user = users.Find(u => Same(u, "email", login) || Same(u, "username", login));
+				if (user == null)
+					return Ok(Answer(204, "User does not exist"));
+				if (passwords[Id(user)] != Field(request, "password"))
+					return Ok(Answer(401, "Wrong password"));
+				return Ok(SignIn(user));
+			case "/user/social_authenticate":
+				string fbId = Field(request, "fb_id");
+				return Ok(SignIn(users.Find(u => Same(u, "fb_id", fbId)) ?? NewAccount(data, null)));
+			case "/user/authorize":
+			case "/user" when request.Method == "GET":
+				if (token == null || !tokens.TryGetValue(token, out userId))
+					return Ok(Answer(401, "Not authorised"));
+				return Ok(SignedIn(users.Find(u => Id(u) == userId), token));
+			case "/user/logout":
+				if (token != null)
+					tokens.Remove(token);
+				return Ok(Answer(200, "Logged out"));
+			case "/api/oauth/token":
+				JObject melrivia;
+				if (!melriviaUsers.TryGetValue(Field(request, "username") ?? string.Empty, out melrivia)
+					|| (string)melrivia["hashed_password"] != Field(request, "password"))
+					return new Reply { Status = 400, Body = "{\"error\":\"invalid_grant\"}" };
+				string melriviaToken = Guid.NewGuid().ToString("N");
+				melriviaTokens[melriviaToken] = (string)melrivia["user_name"];
+				return Ok(new JObject { ["access_token"] = melriviaToken, ["token_type"] = "bearer", ["expires_in"] = 3600 }.ToString(Formatting.None));
+			case "/api/users/info/me":
+				string bearer = request.Headers.ContainsKey("Authorization") ? request.Headers["Authorization"].Replace("Bearer ", string.Empty).Trim() : string.Empty;
+				if (!melriviaTokens.TryGetValue(bearer, out userId))
+					return new Reply { Status = 401, Body = "{\"message\":\"Unauthorized\"}" };
+				return Ok(new JObject { ["message"] = "010", ["access_token"] = bearer, ["user"] = Public(melriviaUsers[userId]), ["related_stat"] = new JArray() }.ToString(Formatting.None));
+			}
+			if (path.StartsWith("/api/users/reg/") || path == "/api/users/reg") {
+				string userName = Field(request, "user_name") ?? string.Empty;
+				if (melriviaUsers.ContainsKey(userName))
+					return Ok(new JObject { ["message"] = "008" }.ToString(Formatting.None));
+				JObject melriviaUser = Record(data);
+				melriviaUser["_id"] = NewId();
+				melriviaUsers[userName] = melriviaUser;
+				return Ok(new JObject { ["message"] = "010", ["user"] = Public(melriviaUser) }.ToString(Formatting.None));
+			}
+
+			if (request.Method == "POST") {
+				JObject record = Record(data);
+				record["_id"] = new JObject { ["$oid"] = NewId() };
+				JToken old;
+				JArray list = stored.TryGetValue(path, out old) ? old as JArray ?? new JArray(old) : new JArray();
+				list.Add(record);
+				stored[path] = list;
+				return Ok(Answer(200, record));
+			}
+			JToken found;
+			return Ok(Answer(200, stored.TryGetValue(path, out found) ? found.DeepClone() : new JArray()));
+		}
+
+		// Creates a user and its player from the sign-up fields.
+		JObject NewAccount(JObject data, string password)
+		{
+			JObject user = Record(data);
+			foreach (string name in new[] { "password", "bonus_credits", "device_id" })
+				user.Remove(name);
+			user["_id"] = new JObject { ["$oid"] = NewId() };
+			if (user["fb_profile"] != null)
+				user["fb_profile"] = ParseJson((string)user["fb_profile"]) as JObject ?? new JObject();
+			int age;
+			user["age"] = int.TryParse((string)user["age"], out age) ? age : 0;
+			user["credits"] = 0;
+			foreach (string name in new[] { "friends_list", "games_played", "blocked_user_ids" })
+				user[name] = new JArray();
+			users.Add(user);
+			passwords[Id(user)] = password;
+
+			JObject player = Record(new JObject());
+			player["_id"] = new JObject { ["$oid"] = NewId() };
+			player["user_id"] = Id(user);
+			foreach (string name in new[] { "name", "email", "fb_id", "fb_profile" })
+				if (user[name] != null)
+					player[name] = user[name].DeepClone();
+			player["credits"] = 0;
+			foreach (string name in new[] { "items", "avater_ids", "sellable_item_ids", "sticker_group_ids" })
+				player[name] = new JArray();
+			players[Id(user)] = player;
+			return user;
+		}
+
+		string SignIn(JObject user)
+		{
+			string token = Guid.NewGuid().ToString("N");
+			tokens[token] = Id(user);
+			return SignedIn(user, token);
+		}
+
+		// The sign-in answer PR_User reads: code, user, player and token.token.
+		string SignedIn(JObject user, string token)
+		{
+			return new JObject {
+				["code"] = 200, ["message"] = "OK",
+				["user"] = user.DeepClone(), ["player"] = players[Id(user)].DeepClone(),
+				["token"] = new JObject { ["token"] = token }
+			}.ToString(Formatting.None);
+		}
+
+		// The sent fields without the app credentials, with created_at and updated_at.
+		JObject Record(JObject data)
+		{
+			JObject record = (JObject)data.DeepClone();
+			foreach (string name in appFields)
+				record.Remove(name);
+			string now = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+			record["created_at"] = now;
+			record["updated_at"] = now;
+			return record;
+		}
+
+		static JObject Public(JObject melriviaUser)
+		{
+			JObject user = (JObject)melriviaUser.DeepClone();
+			user.Remove("hashed_password");
+			return user;
+		}
+
+		string NewId()
+		{
+			return ((uint)(DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds).ToString("x8") + (++idCounter).ToString("x16");
+		}
+
+		static string Id(JObject user)
+		{
+			return (string)user["_id"]["$oid"];
+		}
+
+		static bool Same(JObject record, string name, string value)
+		{
+			return !string.IsNullOrEmpty(value) && (string)record[name] == value;
+		}
+
+		static string Field(Request request, string name)
+		{
+			string value;
+			if (request.Fields.TryGetValue(name, out value) || request.Query.TryGetValue(name, out value))
+				return value;
+			return null;
+		}
+
+		static Reply Ok(string body)
+		{
+			return new Reply { Body = body, Status = 200 };
+		}
+
+		static string Answer(int code, JToken message)
+		{
+			return new JObject { ["code"] = code, ["message"] = message }.ToString(Formatting.None);
+		}
+
+		static string Key(string method, string path)
+		{
+			return (method == null ? "*" : method.ToUpperInvariant()) + " " + Normalise(path);
+		}
+
+		// "//user/x/" and "/user/x" name the same path.
+		static string Normalise(string path)
+		{
+			while (path.Contains("//"))
+				path = path.Replace("//", "/");
+			path = path.TrimEnd('/');
+			return path.Length == 0 ? "/" : path;
+		}
+
+		// Fills `fields` from a url-encoded, multipart or JSON body and returns the same fields as
+		// an object (JSON values kept as they were sent).
+		static JObject ReadBody(string body, string contentType, Dictionary<string, string> fields)
+		{
+			JObject data = new JObject();
+			if (contentType.StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase)) {
+				string boundary = "--" + Attribute(contentType, "boundary");
+				foreach (string part in body.Split(new[] { boundary }, StringSplitOptions.None)) {
+					int split = part.IndexOf("\r\n\r\n", StringComparison.Ordinal);
+					if (split < 0)
+						continue;
+					string name = Attribute(part.Substring(0, split), "name");
+					string value = part.Substring(split + 4);
+					if (value.EndsWith("\r\n"))
+						value = value.Substring(0, value.Length - 2);
+					if (name != null)
+						fields[name] = value;
+				}
+			} else if (body.TrimStart().StartsWith("{") && ParseJson(body) is JObject json) {
+				foreach (JProperty property in json.Properties()) {
+					fields[property.Name] = property.Value.Type == JTokenType.String ? (string)property.Value : property.Value.ToString(Formatting.None);
+					data[property.Name] = property.Value;
+				}
+				return data;
+			} else {
+				ParseForm(body, fields);
+			}
+			foreach (KeyValuePair<string, string> field in fields)
+				data[field.Key] = field.Value;
+			return data;
+		}
+
+		// Reads name=value (or name="value") out of a header such as Content-Disposition.
+		static string Attribute(string header, string name)
+		{
+			foreach (string piece in header.Split(';', '\n')) {
+				string p = piece.Trim();
+				if (p.StartsWith(name + "=", StringComparison.OrdinalIgnoreCase))
+					return p.Substring(name.Length + 1).Trim().Trim('"');
+			}
+			return null;
+		}
+
+		static void ParseForm(string text, Dictionary<string, string> into)
+		{
+			foreach (string pair in text.Split('&')) {
+				if (pair.Length == 0)
+					continue;
+				int eq = pair.IndexOf('=');
+				string name = eq < 0 ? pair : pair.Substring(0, eq);
+				string value = eq < 0 ? string.Empty : pair.Substring(eq + 1);
+				into[Unescape(name)] = Unescape(value);
+			}
+		}
+
+		static string Unescape(string s)
+		{
+			return Uri.UnescapeDataString(s.Replace('+', ' '));
+		}
+
+		// Parses JSON keeping date-like strings as strings; null when it is not JSON.
+		static JToken ParseJson(string text)
+		{
+			try {
+				using (JsonTextReader reader = new JsonTextReader(new StringReader(text)) { DateParseHandling = DateParseHandling.None })
+					return JToken.ReadFrom(reader);
+			} catch (JsonException) {
+				return null;
+			}
+		}
+	}
+}
