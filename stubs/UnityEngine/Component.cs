@@ -12,40 +12,20 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject?.transform; } }
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-		public bool CompareTag(string tag) { return m_GameObject.tag == tag; }
 
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
 		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-		public void GetComponents<T>(List<T> results) { m_GameObject.GetComponents(results); }
-		public Component GetComponentInChildren(Type t) { return m_GameObject.GetComponentInChildren(t); }
-		public Component GetComponentInChildren(Type t, bool includeInactive) { return m_GameObject.GetComponentInChildren(t, includeInactive); }
-		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type t) { return m_GameObject.GetComponentsInChildren(t); }
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive) { return m_GameObject.GetComponentsInChildren(t, includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-		public void GetComponentsInChildren<T>(List<T> results) { m_GameObject.GetComponentsInChildren(results); }
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { m_GameObject.GetComponentsInChildren(includeInactive, results); }
-		public Component GetComponentInParent(Type t) { return m_GameObject.GetComponentInParent(t); }
 		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInParent<T>(includeInactive); }
 
 		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-		public void SendMessageUpwards(string methodName) { m_GameObject.SendMessageUpwards(methodName); }
-		public void SendMessageUpwards(string methodName, object value) { m_GameObject.SendMessageUpwards(methodName, value); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { m_GameObject.SendMessageUpwards(methodName, options); }
+		public void SendMessageUpwards(string methodName, object value) { m_GameObject.SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessageUpwards(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { m_GameObject.BroadcastMessage(methodName, parameter); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, options); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
 	}
 
@@ -54,6 +34,7 @@ namespace UnityEngine
 		internal bool m_Enabled = true;
 		internal bool m_Awoken, m_Live, m_Started, m_InAwake;
 
+		// Switching off fires OnDisable and stops Update; switching on fires OnEnable.
 		public bool enabled
 		{
 			get { return m_Enabled; }
@@ -66,44 +47,29 @@ namespace UnityEngine
 	{
 		internal readonly List<Routine> m_Routines = new List<Routine>();
 
-		public bool useGUILayout { get; set; } = true;
 		public static void print(object message) { Debug.Log(message); }
 
+		// By name, any visibility, on game time; the call happens even while the object is inactive.
 		public void Invoke(string methodName, float time) { Loop.AddTimer(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Loop.AddTimer(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Loop.CancelTimers(this, null); }
 		public void CancelInvoke(string methodName) { Loop.CancelTimers(this, methodName); }
-		public bool IsInvoking() { return Loop.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return Loop.IsInvoking(this, methodName); }
 
+		// Runs to the first yield at once; the coroutine belongs to this behaviour and stops when its object goes inactive.
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");
 			if (!m_GameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
 				return null;
 			}
 			return Routine.Start(this, routine);
-		}
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo m = Messages.FindMethod(GetType(), methodName, value == null ? 0 : 1);
-			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			IEnumerator e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-			Coroutine c = StartCoroutine(e);
-			if (c != null) c.m_Routine.m_MethodName = methodName;
-			return c;
 		}
 		public void StopCoroutine(Coroutine routine) { routine?.m_Routine.Stop(); }
 		public void StopCoroutine(IEnumerator routine)
 		{
 			foreach (Routine r in m_Routines.ToArray()) if (r.m_Root == routine) r.Stop();
-		}
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Routine r in m_Routines.ToArray()) if (r.m_MethodName == methodName) r.Stop();
 		}
 		public void StopAllCoroutines() { foreach (Routine r in m_Routines.ToArray()) r.Stop(); }
 	}
@@ -134,7 +100,7 @@ namespace UnityEngine
 		}
 
 		// Calls the method on every MonoBehaviour of the object; true when at least one received it.
-		internal static bool Send(GameObject go, string methodName, object value, bool withValue)
+		internal static bool Send(GameObject go, string methodName, object value)
 		{
 			if (go == null || string.IsNullOrEmpty(methodName)) return false;
 			bool any = false;

@@ -16,7 +16,6 @@ namespace UnityEngine.StandIn
 
 		public static float FrameStep { get; set; } = 1f / 60f;
 		public static bool QuitRequested { get { return Loop.s_QuitRequested; } }
-		public static bool IsInFrame { get { return Loop.s_InStep; } }
 
 		public static string PersistentDataPath
 		{
@@ -56,7 +55,7 @@ namespace UnityEngine.StandIn
 
 		// Scenes: a builder per name (registration order gives the build index), run when the scene loads.
 		public static void RegisterScene(string name, Action build) { SceneManagement.SceneManager.Register(name, build); }
-		public static void LoadScene(string name) { SceneManagement.SceneManager.LoadNow(name, false); }
+		public static void LoadScene(string name) { SceneManagement.SceneManager.LoadNow(name); }
 
 		// Runs build with Awake/OnEnable held back until it returns, as a scene or prefab load does, so inspector fields can be set first.
 		public static void Build(Action build)

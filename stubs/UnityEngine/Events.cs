@@ -7,12 +7,8 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
-	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-	public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
 	public enum UnityEventCallState { Off = 0, EditorAndRuntime = 1, RuntimeOnly = 2 }
-	public enum PersistentListenerMode { EventDefined = 0, Void = 1, Object = 2, Int = 3, Float = 4, String = 5, Bool = 6 }
 
 	[Serializable]
 	public abstract class UnityEventBase
@@ -23,22 +19,20 @@ namespace UnityEngine.Events
 		}
 
 		List<PersistentCall> m_Persistent = new List<PersistentCall>();
-		protected readonly List<Delegate> m_Calls = new List<Delegate>();
+		readonly List<Delegate> m_Calls = new List<Delegate>();
 
 		public int GetPersistentEventCount() { return m_Persistent.Count; }
 		public string GetPersistentMethodName(int index) { return m_Persistent[index].methodName; }
 		public Object GetPersistentTarget(int index) { return m_Persistent[index].target; }
 		public void SetPersistentListenerState(int index, UnityEventCallState state) { m_Persistent[index].state = state; }
-		public void RemoveAllListeners() { m_Calls.Clear(); }
-		public override string ToString() { return base.ToString() + " " + GetType().FullName; }
 
 		internal void AddPersistent(Object target, string methodName) { m_Persistent.Add(new PersistentCall { target = target, methodName = methodName }); }
 
-		protected void AddCall(Delegate call) { if (call != null) m_Calls.Add(call); }
-		protected void RemoveCall(Delegate call) { m_Calls.Remove(call); }
+		internal void AddCall(Delegate call) { if (call != null) m_Calls.Add(call); }
+		internal void RemoveCall(Delegate call) { m_Calls.Remove(call); }
 
 		// Persistent calls first (by name on their target, with the event's argument when the method takes one), then runtime listeners.
-		protected void InvokeAll(object[] args)
+		internal void InvokeAll(object[] args)
 		{
 			foreach (PersistentCall p in m_Persistent.ToArray())
 			{
@@ -80,21 +74,5 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction<T0> call) { AddCall(call); }
 		public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
 		public void Invoke(T0 arg0) { InvokeAll(new object[] { arg0 }); }
-	}
-
-	[Serializable]
-	public class UnityEvent<T0, T1> : UnityEventBase
-	{
-		public void AddListener(UnityAction<T0, T1> call) { AddCall(call); }
-		public void RemoveListener(UnityAction<T0, T1> call) { RemoveCall(call); }
-		public void Invoke(T0 arg0, T1 arg1) { InvokeAll(new object[] { arg0, arg1 }); }
-	}
-
-	[Serializable]
-	public class UnityEvent<T0, T1, T2> : UnityEventBase
-	{
-		public void AddListener(UnityAction<T0, T1, T2> call) { AddCall(call); }
-		public void RemoveListener(UnityAction<T0, T1, T2> call) { RemoveCall(call); }
-		public void Invoke(T0 arg0, T1 arg1, T2 arg2) { InvokeAll(new object[] { arg0, arg1, arg2 }); }
 	}
 }

@@ -1,4 +1,4 @@
-// Part of the stand-in of the Unity engine: GameObject (name, tag, layer, active state, components, messages by name).
+// Part of the stand-in of the Unity engine: GameObject (name, tag, active state, components, messages by name, finding).
 using System;
 using System.Collections.Generic;
 
@@ -12,26 +12,24 @@ namespace UnityEngine
 		internal bool m_ActiveSelf = true;
 		internal bool m_DontDestroy;
 		internal bool m_IsAsset;
-		Transform m_Transform;
+		readonly Transform m_Transform;
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] components)
+		// Every object gets a RectTransform, so UI code finds one wherever it looks.
+		public GameObject(string name)
 		{
 			this.name = name;
 			m_Transform = new RectTransform();
 			m_Transform.m_GameObject = this;
 			m_Components.Add(m_Transform);
 			Loop.AddObject(this);
-			foreach (Type t in components) if (GetComponent(t) == null) AddComponent(t);
 		}
 
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
-		public bool isStatic { get; set; }
 		public bool activeSelf { get { return m_ActiveSelf; } }
-		public bool activeInHierarchy { get { return ActiveIgnoringAsset && !m_Transform.root.m_GameObject.m_IsAsset; } }
+		public bool activeInHierarchy { get { return ActiveIgnoringAsset && !m_Transform.Root.m_GameObject.m_IsAsset; } }
 		internal bool ActiveIgnoringAsset
 		{
 			get
@@ -41,24 +39,22 @@ namespace UnityEngine
 				return p == null || p.m_GameObject.ActiveIgnoringAsset;
 			}
 		}
-		[Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-		public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
 
+		// Fires Awake/OnEnable/OnDisable down the hierarchy as objects become active or inactive.
 		public void SetActive(bool value)
 		{
 			if (m_ActiveSelf == value) return;
 			m_ActiveSelf = value;
 			Loop.RefreshTree(this);
 		}
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
+		// Adds what [RequireComponent] asks for first; Awake and OnEnable run at once on an active object.
 		public Component AddComponent(Type componentType)
 		{
 			foreach (object a in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				RequireComponent r = (RequireComponent)a;
-				foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (t != null && GetComponent(t) == null) AddComponent(t);
+				Type t = ((RequireComponent)a).m_Type;
+				if (GetComponent(t) == null) AddComponent(t);
 			}
 			if (typeof(Transform).IsAssignableFrom(componentType)) return m_Transform;
 			Component c = (Component)Activator.CreateInstance(componentType, true);
@@ -75,11 +71,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components) if (!c.m_Destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
 		public Component[] GetComponents(Type type)
 		{
 			List<Component> list = new List<Component>();
@@ -92,66 +83,39 @@ namespace UnityEngine
 			foreach (Component c in m_Components) if (!c.m_Destroyed && c is T t) list.Add(t);
 			return list.ToArray();
 		}
-		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 
-		internal void CollectInChildren(Type type, bool includeInactive, List<Component> into, bool firstOnly)
+		// Depth first from this object; inactive objects are skipped unless includeInactive.
+		internal void CollectInChildren(Type type, bool includeInactive, List<Component> into)
 		{
 			if (!includeInactive && !ActiveIgnoringAsset) return;
-			foreach (Component c in m_Components)
-				if (!c.m_Destroyed && type.IsInstanceOfType(c)) { into.Add(c); if (firstOnly) return; }
-			foreach (Transform child in m_Transform.m_Children.ToArray())
-			{
-				child.m_GameObject.CollectInChildren(type, includeInactive, into, firstOnly);
-				if (firstOnly && into.Count > 0) return;
-			}
-		}
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-		public Component GetComponentInChildren(Type type, bool includeInactive)
-		{
-			List<Component> list = new List<Component>();
-			CollectInChildren(type, includeInactive, list, true);
-			return list.Count > 0 ? list[0] : null;
+			foreach (Component c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) into.Add(c);
+			foreach (Transform child in m_Transform.m_Children.ToArray()) child.m_GameObject.CollectInChildren(type, includeInactive, into);
 		}
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		public T GetComponentInChildren<T>(bool includeInactive)
 		{
-			List<Component> list = new List<Component>();
-			CollectInChildren(type, includeInactive, list, false);
-			return list.ToArray();
+			T[] all = GetComponentsInChildren<T>(includeInactive);
+			return all.Length > 0 ? all[0] : default(T);
 		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			List<Component> list = new List<Component>();
-			CollectInChildren(typeof(T), includeInactive, list, false);
+			CollectInChildren(typeof(T), includeInactive, list);
 			T[] result = new T[list.Count];
 			for (int i = 0; i < result.Length; i++) result[i] = (T)(object)list[i];
 			return result;
 		}
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
-		public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
-
-		public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
-		public Component GetComponentInParent(Type type, bool includeInactive)
+		// This object, then each parent (active ones only).
+		public T GetComponentInParent<T>()
 		{
 			for (Transform t = m_Transform; t != null; t = t.m_Parent)
 			{
-				if (!includeInactive && !t.m_GameObject.ActiveIgnoringAsset) continue;
-				Component c = t.m_GameObject.GetComponent(type);
-				if (c != null) return c;
+				if (!t.m_GameObject.ActiveIgnoringAsset) continue;
+				Component c = t.m_GameObject.GetComponent(typeof(T));
+				if (c != null) return (T)(object)c;
 			}
-			return null;
-		}
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T), false); }
-		public T GetComponentInParent<T>(bool includeInactive) { return (T)(object)GetComponentInParent(typeof(T), includeInactive); }
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			List<T> list = new List<T>();
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-				if (includeInactive || t.m_GameObject.ActiveIgnoringAsset) list.AddRange(t.m_GameObject.GetComponents<T>());
-			return list.ToArray();
+			return default(T);
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
@@ -159,21 +123,15 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
-			if (!Messages.Send(this, methodName, value, true) && options == SendMessageOptions.RequireReceiver)
+			if (!Messages.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
 		{
 			bool any = false;
-			for (Transform t = m_Transform; t != null; t = t.m_Parent) any |= Messages.Send(t.m_GameObject, methodName, value, true);
+			for (Transform t = m_Transform; t != null; t = t.m_Parent) any |= Messages.Send(t.m_GameObject, methodName, value);
 			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
 		{
 			if (!Broadcast(this, methodName, parameter) && options == SendMessageOptions.RequireReceiver)
@@ -181,11 +139,12 @@ namespace UnityEngine
 		}
 		static bool Broadcast(GameObject go, string methodName, object parameter)
 		{
-			bool any = Messages.Send(go, methodName, parameter, true);
+			bool any = Messages.Send(go, methodName, parameter);
 			foreach (Transform child in go.m_Transform.m_Children.ToArray()) any |= Broadcast(child.m_GameObject, methodName, parameter);
 			return any;
 		}
 
+		// Active objects only; "a/b" is a path from a root object.
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in Loop.ObjectsSnapshot())
@@ -210,12 +169,6 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in Loop.ObjectsSnapshot()) if (go.activeInHierarchy && go.tag == tag) return go;
 			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in Loop.ObjectsSnapshot()) if (go.activeInHierarchy && go.tag == tag) list.Add(go);
-			return list.ToArray();
 		}
 	}
 }

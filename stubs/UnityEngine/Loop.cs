@@ -20,7 +20,7 @@ namespace UnityEngine
 
 		sealed class Timer
 		{
-			internal MonoBehaviour owner; internal string name; internal MethodInfo method; internal Object target;
+			internal MonoBehaviour owner; internal string name; internal MethodInfo method;
 			internal double due; internal float rate; internal bool dead;
 		}
 
@@ -46,7 +46,7 @@ namespace UnityEngine
 		internal static void LogException(Exception e)
 		{
 			lock (s_Exceptions) s_Exceptions.Add(e);
-			Debug.LogException(e);
+			Debug.Write("Exception: ", e);
 		}
 
 		// Brings a behaviour's lifecycle in line with its state: Awake once active, OnEnable/OnDisable on changes.
@@ -98,7 +98,7 @@ namespace UnityEngine
 			}
 		}
 
-		// ---- timers (Invoke, InvokeRepeating, Destroy with delay)
+		// ---- timers (Invoke, InvokeRepeating)
 
 		internal static void AddTimer(MonoBehaviour owner, string name, float time, float rate)
 		{
@@ -106,15 +106,9 @@ namespace UnityEngine
 			if (m == null) { Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + name + " couldn't be called."); return; }
 			s_Timers.Add(new Timer { owner = owner, name = name, method = m, due = Time.s_Time + Math.Max(0f, time), rate = rate });
 		}
-		internal static void AddDelayedDestroy(Object target, float time) { s_Timers.Add(new Timer { target = target, due = Time.s_Time + time }); }
 		internal static void CancelTimers(MonoBehaviour owner, string name)
 		{
 			foreach (Timer t in s_Timers) if (t.owner == (object)owner && (name == null || t.name == name)) t.dead = true;
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string name)
-		{
-			foreach (Timer t in s_Timers) if (!t.dead && t.owner == (object)owner && (name == null || t.name == name)) return true;
-			return false;
 		}
 		static void RunTimers()
 		{
@@ -124,7 +118,6 @@ namespace UnityEngine
 			foreach (Timer t in due)
 			{
 				if (t.dead) continue;
-				if (t.target != null) { t.dead = true; QueueDestroy(t.target); continue; }
 				if (t.owner.m_Destroyed) { t.dead = true; continue; }
 				if (t.rate > 0f) t.due += t.rate; else t.dead = true;
 				object r = Messages.Call(t.owner, t.method, null);
@@ -280,7 +273,6 @@ namespace UnityEngine
 		internal readonly IEnumerator m_Root;
 		readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal readonly Coroutine m_Handle;
-		internal string m_MethodName;
 		internal bool m_Done;
 		object m_Wait;
 		int m_ReadyFrame;
@@ -313,7 +305,7 @@ namespace UnityEngine
 		{
 			if (m_Done) return false;
 			if (m_Owner.m_Destroyed || !m_Owner.m_GameObject.activeInHierarchy) { Stop(); return false; }
-			if (endOfFrame != m_EndOfFrame || Time.frameCount < m_ReadyFrame) return false;
+			if (endOfFrame != m_EndOfFrame || Time.s_FrameCount < m_ReadyFrame) return false;
 			switch (m_Wait)
 			{
 				case WaitForSeconds w: return Time.Reached(m_Until);
@@ -343,7 +335,7 @@ namespace UnityEngine
 				if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { m_Stack.Push(nested); continue; }
 				m_Wait = y;
 				m_EndOfFrame = y is WaitForEndOfFrame;
-				m_ReadyFrame = m_EndOfFrame && Loop.s_InStep && !Loop.s_InEndOfFrame ? Time.frameCount : Time.frameCount + 1;
+				m_ReadyFrame = m_EndOfFrame && Loop.s_InStep && !Loop.s_InEndOfFrame ? Time.s_FrameCount : Time.s_FrameCount + 1;
 				if (y is WaitForSeconds ws) m_Until = Time.s_Time + ws.m_Seconds;
 				return;
 			}

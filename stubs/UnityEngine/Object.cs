@@ -6,8 +6,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
 	public class Object
 	{
 		static int s_NextId;
@@ -15,17 +13,17 @@ namespace UnityEngine
 		internal bool m_Destroyed;
 		string m_Name = "";
 
+		// A component's name is its object's name.
 		public string name
 		{
 			get { return this is Component c && c.m_GameObject != null ? c.m_GameObject.name : m_Name; }
 			set { if (this is Component c && c.m_GameObject != null) c.m_GameObject.name = value; else m_Name = value ?? ""; }
 		}
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() { return m_InstanceID; }
 		public override int GetHashCode() { return m_InstanceID; }
 		public override bool Equals(object other) { return other is Object o ? this == o : (other == null && m_Destroyed); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
+		// A destroyed object compares equal to null.
 		static bool IsNull(Object o) { return (object)o == null || o.m_Destroyed; }
 		public static bool operator ==(Object x, Object y)
 		{
@@ -36,58 +34,28 @@ namespace UnityEngine
 		public static bool operator !=(Object x, Object y) { return !(x == y); }
 		public static implicit operator bool(Object exists) { return !IsNull(exists); }
 
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t)
-		{
-			if (IsNull(obj)) return;
-			if (t > 0f) Loop.AddDelayedDestroy(obj, t); else Loop.QueueDestroy(obj);
-		}
-		public static void DestroyImmediate(Object obj) { Loop.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Loop.DestroyNow(obj); }
+		// Done at the end of the frame (OnDisable, then OnDestroy).
+		public static void Destroy(Object obj) { if (!IsNull(obj)) Loop.QueueDestroy(obj); }
+		// Survives scene loads (the whole root object).
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go != null) go.transform.root.gameObject.m_DontDestroy = true;
+			if (go != null) go.transform.Root.m_GameObject.m_DontDestroy = true;
 		}
 
+		// Active objects only, subclasses included, in creation order.
 		public static Object FindObjectOfType(Type type)
 		{
 			foreach (Object o in Loop.FindActive(type)) return o;
 			return null;
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			List<Object> list = new List<Object>(Loop.FindActive(type));
-			Array result = Array.CreateInstance(type.IsSubclassOf(typeof(Object)) || type == typeof(Object) ? type : typeof(Object), list.Count);
-			for (int i = 0; i < list.Count; i++) result.SetValue(list[i], i);
-			return result as Object[] ?? list.ToArray();
-		}
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			List<T> list = new List<T>();
-			foreach (Object o in Loop.FindActive(typeof(T))) list.Add((T)o);
-			return list.ToArray();
-		}
+		public static Object[] FindObjectsOfType(Type type) { return new List<Object>(Loop.FindActive(type)).ToArray(); }
 
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false, null, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, false, null, null); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Clone(original, parent, instantiateInWorldSpace, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, null, true, position, rotation); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Cloner.Clone(original, parent, true, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
-
-		internal Object ShallowCopy() { Object o = (Object)MemberwiseClone(); o.m_InstanceID = System.Threading.Interlocked.Increment(ref s_NextId); o.m_Destroyed = false; return o; }
-	}
-
-	public class ScriptableObject : Object
-	{
-		public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+		// A copy of the whole hierarchy named "name(Clone)", see Cloner.
+		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null, null); }
+		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent, null, null); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, null, position, rotation); }
 	}
 
 	// Instantiate: copies a GameObject hierarchy, its components' fields, and points references into the original hierarchy at the copies.
@@ -95,16 +63,11 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<Type, List<FieldInfo>> s_Fields = new Dictionary<Type, List<FieldInfo>>();
 
-		internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcRoot = original as GameObject ?? (original as Component)?.gameObject;
-			if (srcRoot == null)
-			{
-				Object copy = original.ShallowCopy();
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
+			if (srcRoot == null) throw new ArgumentException("Only GameObjects and components are instantiated here.");
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			List<KeyValuePair<Component, Component>> made = new List<KeyValuePair<Component, Component>>();
 			Loop.s_DeferDepth++;
@@ -115,9 +78,8 @@ namespace UnityEngine
 				foreach (KeyValuePair<Component, Component> pair in made)
 					CopyFields(pair.Key, pair.Value, map);
 				root.name = srcRoot.name + "(Clone)";
-				Transform t = root.transform;
-				if (parent != null) t.SetParent(parent, worldSpace && !position.HasValue);
-				if (position.HasValue) { t.position = position.Value; t.rotation = rotation.Value; }
+				if (parent != null) root.transform.SetParent(parent, false);
+				if (position.HasValue) { root.transform.localRotation = rotation.Value; root.transform.position = position.Value; }
 			}
 			finally { Loop.s_DeferDepth--; }
 			Loop.RefreshTree(root);
@@ -134,8 +96,9 @@ namespace UnityEngine
 			go.m_ActiveSelf = src.m_ActiveSelf;
 			Transform st = src.transform, dt = go.transform;
 			map[st] = dt;
-			dt.m_LocalPosition = st.m_LocalPosition; dt.m_LocalRotation = st.m_LocalRotation; dt.m_LocalScale = st.m_LocalScale;
-			if (st is RectTransform sr && dt is RectTransform dr) { dr.m_AnchorMin = sr.m_AnchorMin; dr.m_AnchorMax = sr.m_AnchorMax; dr.m_SizeDelta = sr.m_SizeDelta; dr.m_Pivot = sr.m_Pivot; }
+			dt.m_LocalPosition = st.m_LocalPosition; dt.m_LocalRotation = st.m_LocalRotation; dt.m_LocalEuler = st.m_LocalEuler; dt.m_LocalScale = st.m_LocalScale;
+			RectTransform sr = (RectTransform)st, dr = (RectTransform)dt;
+			dr.anchorMin = sr.anchorMin; dr.anchorMax = sr.anchorMax; dr.m_SizeDelta = sr.m_SizeDelta;
 			foreach (Component c in src.m_Components)
 			{
 				if (c is Transform) continue;

@@ -8,8 +8,6 @@ using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
-	public class PlayerPrefsException : Exception { public PlayerPrefsException(string error) : base(error) { } }
-
 	public class PlayerPrefs
 	{
 		static readonly object s_Lock = new object();
@@ -51,13 +49,10 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static int GetInt(string key) { return Get(key, 0); }
-		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static string GetString(string key) { return Get(key, ""); }
-		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static bool HasKey(string key) { lock (s_Lock) return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { lock (s_Lock) Values.Remove(key); }
 		public static void DeleteAll() { lock (s_Lock) Values.Clear(); }

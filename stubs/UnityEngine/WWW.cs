@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW : CustomYieldInstruction
 	{
 		static readonly HttpClient s_Client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = true, UseCookies = false }) { Timeout = TimeSpan.FromSeconds(60) };
 
@@ -23,8 +23,6 @@ namespace UnityEngine
 		Texture2D m_Texture;
 
 		public WWW(string url) : this(url, (byte[])null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
@@ -42,12 +40,10 @@ namespace UnityEngine
 			return w;
 		}
 
-		public string url { get; private set; }
+		string url;
 		public bool isDone { get { return m_Done; } }
-		public float progress { get { return m_Done ? 1f : 0f; } }
-		public float uploadProgress { get { return m_Done ? 1f : 0f; } }
-		public int bytesDownloaded { get { return m_Done ? m_Bytes.Length : 0; } }
 		public override bool keepWaiting { get { return !m_Done; } }
+		// Null on success (2xx), else the status line ("404 Not Found") or the transport error.
 		public string error { get { return m_Done ? m_Error : null; } }
 		public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
 		public string text
@@ -60,6 +56,7 @@ namespace UnityEngine
 			}
 		}
 		public Dictionary<string, string> responseHeaders { get { return m_Done ? m_ResponseHeaders : new Dictionary<string, string>(); } }
+		// Nothing is decoded: a blank texture (sized from a PNG or JPEG header), none on error.
 		public Texture2D texture
 		{
 			get
@@ -69,18 +66,7 @@ namespace UnityEngine
 				return m_Texture;
 			}
 		}
-		public Texture2D textureNonReadable { get { return texture; } }
-		public AudioClip GetAudioClip() { return new AudioClip { name = url }; }
-		public AudioClip GetAudioClip(bool threeD) { return GetAudioClip(); }
-		public AssetBundle assetBundle { get { return null; } }
-		public ThreadPriority threadPriority { get; set; }
-		public void LoadImageIntoTexture(Texture2D texture) { if (m_Done) texture.LoadImage(m_Bytes); }
-		public void Dispose() { }
-
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s ?? ""); }
-		public static string EscapeURL(string s, Encoding e) { return EscapeURL(s); }
-		public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s ?? ""); }
-		public static string UnEscapeURL(string s, Encoding e) { return UnEscapeURL(s); }
 
 		internal void Wait(TimeSpan timeout) { m_DoneEvent.Wait(timeout); }
 
@@ -136,57 +122,21 @@ namespace UnityEngine
 		}
 	}
 
+	// Fields sent url-encoded (application/x-www-form-urlencoded).
 	public class WWWForm
 	{
-		readonly List<KeyValuePair<string, byte[]>> m_Fields = new List<KeyValuePair<string, byte[]>>();
-		readonly List<string> m_FileNames = new List<string>(), m_Types = new List<string>();
-		readonly string m_Boundary = "----StandInBoundary" + Guid.NewGuid().ToString("N");
-		bool m_Multipart;
+		readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
 
-		public void AddField(string fieldName, string value) { AddField(fieldName, value, Encoding.UTF8); }
-		public void AddField(string fieldName, string value, Encoding e) { Add(fieldName, e.GetBytes(value ?? ""), null, "text/plain; charset=\"utf-8\""); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, null, null); }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName) { AddBinaryData(fieldName, contents, fileName, null); }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
-		{
-			m_Multipart = true;
-			Add(fieldName, contents ?? new byte[0], fileName ?? fieldName + ".dat", mimeType ?? "application/octet-stream");
-		}
-		void Add(string name, byte[] data, string file, string type) { m_Fields.Add(new KeyValuePair<string, byte[]>(name, data)); m_FileNames.Add(file); m_Types.Add(type); }
-
-		public Dictionary<string, string> headers
-		{
-			get
-			{
-				return new Dictionary<string, string> { { "Content-Type", m_Multipart ? "multipart/form-data; boundary=\"" + m_Boundary + "\"" : "application/x-www-form-urlencoded" } };
-			}
-		}
-
+		public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
+		public Dictionary<string, string> headers { get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
 		public byte[] data
 		{
 			get
 			{
-				MemoryStream s = new MemoryStream();
-				void W(string t) { byte[] b = Encoding.UTF8.GetBytes(t); s.Write(b, 0, b.Length); }
-				for (int i = 0; i < m_Fields.Count; i++)
-				{
-					if (m_Multipart)
-					{
-						W("--" + m_Boundary + "\r\nContent-Type: " + m_Types[i] + "\r\nContent-disposition: form-data; name=\"" + m_Fields[i].Key + "\"");
-						if (m_FileNames[i] != null) W("; filename=\"" + m_FileNames[i] + "\"");
-						W("\r\n\r\n");
-						s.Write(m_Fields[i].Value, 0, m_Fields[i].Value.Length);
-						W("\r\n");
-					}
-					else
-					{
-						if (i > 0) W("&");
-						W(WebUtility.UrlEncode(m_Fields[i].Key) + "=" + WebUtility.UrlEncode(Encoding.UTF8.GetString(m_Fields[i].Value)));
-					}
-				}
-				if (m_Multipart) W("--" + m_Boundary + "--\r\n");
-				return s.ToArray();
+				StringBuilder s = new StringBuilder();
+				foreach (KeyValuePair<string, string> f in m_Fields)
+					s.Append(s.Length > 0 ? "&" : "").Append(WebUtility.UrlEncode(f.Key)).Append('=').Append(WebUtility.UrlEncode(f.Value));
+				return Encoding.UTF8.GetBytes(s.ToString());
 			}
 		}
 	}
