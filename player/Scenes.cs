@@ -1,0 +1,265 @@
+// The game's scenes for the stand-in player. Engine scenes are not shipped, so each builder makes the root
+// objects that the code shows live in that scene (../shared/spec/jobs.md §1) and fills their inspector fields
+// the way Unity serialises them: a reference to the scene's one object of that type where there is one, else a
+// child object holding the component; arrays and lists empty, strings "", [Serializable] classes new.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.StandIn;
+using AldaRex;
+
+public static class Scenes
+{
+	// The stand-in game server the game is pointed at (PR_Config's local-host setting).
+	public static string ServerUrl = "http://127.0.0.1:8090";
+
+	static readonly Assembly game = typeof(HUDBox).Assembly;
+	static readonly List<Component> roots = new List<Component>();
+	static Transform canvas;
+	static readonly Dictionary<string, Type> components = game.GetTypes().Where(t => typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
+		.GroupBy(t => t.Name).Where(g => g.Count() == 1).ToDictionary(g => g.Key, g => g.First());
+
+	// The scenes the game loads by name, each with the types of its root objects.
+	static readonly Dictionary<string, Type[]> scenes = new Dictionary<string, Type[]>
+	{
+		{ "PreSplash", new[] { typeof(PreSplashMenu) } },
+		{ "SplashMenu", new[] { typeof(SplashMenu) } },
+		{ "Game", new[] { typeof(IngameMenuManager), typeof(HUDMenu), typeof(SummaryMenu), typeof(GameTapTap), typeof(Box_Shop) } },
+		{ "Main", new[] { typeof(Velbetix_MainMenu) } },
+		{ "UnicodeConverter", new[] { typeof(UnicodeConverter) } },
+		{ "NorroVan_Demo", new[] { typeof(TestNorroVan), typeof(NorroVan.NorroVanManager) } },
+	};
+
+	// Managers that every scene with menus holds.
+	static readonly Type[] shared = { typeof(Localisation), typeof(SoundManager) };
+
+	public static void Register()
+	{
+		foreach (KeyValuePair<string, Type[]> scene in scenes)
+		{
+			Type[] types = scene.Key == "Game" ? scene.Value.Concat(shared).ToArray() : scene.Value;
+			Engine.RegisterScene(scene.Key, () => Build(types));
+		}
+		Engine.RegisterScene("Menu", () => Build(MenuSceneTypes()));
+	}
+
+	// "Menu" holds the main menu manager, its menus, the popup boxes and every manager the code finds by its
+	// singleton: all the game's singletons but those of the other scenes, the most derived of each family.
+	public static Type[] MenuSceneTypes()
+	{
+		HashSet<Type> elsewhere = new HashSet<Type>(scenes.Values.SelectMany(t => t));
+		List<Type> types = game.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericType
+			&& !elsewhere.Contains(t) && t != typeof(PhotonGameManager)
+			&& (t.GetProperty("instance", BindingFlags.Public | BindingFlags.Static) != null || typeof(Menu).IsAssignableFrom(t))).ToList();
+		types.RemoveAll(t => types.Any(o => o != t && t.IsAssignableFrom(o)));
+		return types.OrderBy(t => t.Name, StringComparer.Ordinal).ToArray();
+	}
+
+	// Builds the root objects of the given types (with PR_Config and an EventSystem) as a scene load does.
+	public static void Build(params Type[] types)
+	{
+		Engine.Build(() =>
+		{
+			roots.Clear();
+			PR_Config config = new GameObject("PR_Config").AddComponent<PR_Config>();
+			config.bLocalHost = true;
+			config.localHost = ServerUrl;
+			roots.Add(config);
+			roots.Add(new GameObject("EventSystem").AddComponent<EventSystem>());
+			canvas = new GameObject("Canvas").transform;
+			GameObject cameraUI = new GameObject("Camera_UI");
+			cameraUI.tag = "Camera_UI";
+			cameraUI.AddComponent<Camera>();
+			foreach (Type t in types)
+			{
+				GameObject go = new GameObject(t.Name);
+				go.AddComponent<CanvasGroup>();
+				roots.Add(go.AddComponent(t));
+			}
+			foreach (Component root in roots.ToArray())
+			{
+				Inspector(root);
+				Wire(root, 0);
+			}
+		});
+	}
+
+	// The inspector values that the code reads and that no rule above can give.
+	static void Inspector(Component c)
+	{
+		SoundManager soundManager = c as SoundManager;
+		if (soundManager != null)
+		{
+			soundManager.gameObject.AddComponent<AudioSource>();
+			soundManager.soundClip = Prefab(typeof(PoolObject), 0);
+			soundManager.soundClip.AddComponent<AudioSource>();
+		}
+		PR_SpawnManager spawnManager = c as PR_SpawnManager;
+		if (spawnManager != null)
+		{
+			spawnManager.ChatItemText = new[] { Prefab(typeof(ChatItem_Text), 0).transform, Prefab(typeof(ChatItem_Text), 0).transform };
+		}
+		Box_MelriviaRegistration melriviaRegistration = c as Box_MelriviaRegistration;
+		if (melriviaRegistration != null)
+		{
+			melriviaRegistration.configMelriviaStates = Data("MelriviaStates");
+		}
+		MainMenuManager mainMenuManager = c as MainMenuManager;
+		if (mainMenuManager != null)
+		{
+			mainMenuManager.objMainMenu = Root<MyMainMenu>();
+			mainMenuManager.objLoginMenu = Root<LoginMenu>();
+			mainMenuManager.objLoginWithOthersMenu = Root<Menu_LoginWithOthers>();
+			mainMenuManager.objRegisterMenu = Root<RegistrationMenu>();
+			mainMenuManager.objMenuBank = Root<Menu_Bank>();
+			mainMenuManager.objMenuGameSelections = Root<GameSelectionMenu>();
+			mainMenuManager.objSocialRoomsMenu = Root<Menu_SocialRooms>();
+			mainMenuManager.objTournamentMenu = Root<TournamentMenu>();
+			mainMenuManager.objLeaderboardsMenu = Root<LeaderboardsMenu>();
+			mainMenuManager.objAuctionsMenu = Root<Menu_Auctions>();
+			mainMenuManager.objAuctionDetailsMenu = Root<Menu_AuctionDetails>();
+			mainMenuManager.objIngameHUDMenu = Root<InGameHUDMenu>();
+		}
+	}
+
+	public static T Root<T>() where T : Component
+	{
+		return roots.OfType<T>().FirstOrDefault();
+	}
+
+	// A data file shipped beside the player (player/data), as the scene would hold it in a TextAsset.
+	public static TextAsset Data(string name)
+	{
+		string path = Path.Combine(AppContext.BaseDirectory, "data", name + ".json");
+		return new TextAsset(File.ReadAllText(path)) { name = name };
+	}
+
+	// Fills the game's serialised fields of a component that nothing has set.
+	public static void Wire(Component c, int depth)
+	{
+		for (Type t = c.GetType(); t != null && t.Assembly == game; t = t.BaseType)
+		{
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsNotSerialized)
+				{
+					Fill(c, f, depth);
+				}
+			}
+		}
+	}
+
+	static void Fill(Component c, FieldInfo f, int depth)
+	{
+		Type ft = f.FieldType;
+		object value = f.GetValue(c);
+		if (value is UnityEngine.Object ? (UnityEngine.Object)value != null : value != null)
+		{
+			return;
+		}
+		if (ft == typeof(string))
+		{
+			f.SetValue(c, string.Empty);
+		}
+		else if (ft.IsArray)
+		{
+			// Lists of scene objects or art hold the six entries that the code indexes at most.
+			Type et = ft.GetElementType();
+			Array array = Array.CreateInstance(et, typeof(UnityEngine.Object).IsAssignableFrom(et) && !et.IsAbstract && et != typeof(TextAsset) ? 6 : 0);
+			for (int i = 0; i < array.Length; i++)
+			{
+				array.SetValue(Element(c, f.Name + i, et, depth), i);
+			}
+			f.SetValue(c, array);
+		}
+		else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+		{
+			f.SetValue(c, Activator.CreateInstance(ft));
+		}
+		else if ((ft == typeof(Transform) || ft == typeof(RectTransform)) && f.Name.EndsWith("Parent", StringComparison.OrdinalIgnoreCase))
+		{
+			f.SetValue(c, canvas);
+		}
+		else if ((ft == typeof(Transform) || ft == typeof(GameObject)) && components.ContainsKey(f.Name))
+		{
+			// A prefab field named after the item class it spawns (SpawnManager's).
+			Transform prefab = Prefab(components[f.Name], depth).transform;
+			f.SetValue(c, ft == typeof(GameObject) ? (object)prefab.gameObject : prefab);
+		}
+		else if (typeof(Component).IsAssignableFrom(ft) && ft != typeof(Transform) && ft != typeof(RectTransform))
+		{
+			Component[] matches = roots.Where(r => ft.IsInstanceOfType(r)).ToArray();
+			if (matches.Length == 1)
+			{
+				f.SetValue(c, matches[0]);
+			}
+			else if (matches.Length == 0)
+			{
+				f.SetValue(c, Element(c, f.Name, ft, depth));
+			}
+		}
+		else if (typeof(UnityEngine.Object).IsAssignableFrom(ft) && ft != typeof(TextAsset))
+		{
+			f.SetValue(c, Element(c, f.Name, ft, depth));
+		}
+		else if (ft.IsClass && ft.Assembly == game && ft.IsSerializable && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+		{
+			f.SetValue(c, Activator.CreateInstance(ft));
+		}
+	}
+
+	// A scene object under the component's object holding a component of the field's type (wired in turn), or
+	// for art a blank placeholder, as missing art is.
+	static object Element(Component parent, string name, Type type, int depth)
+	{
+		if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
+		{
+			return type.IsAbstract ? null : Resources.Load(name, type);
+		}
+		if (depth >= 3 || type.IsAbstract || type == typeof(Component) || type == typeof(MonoBehaviour) || type == typeof(Behaviour)
+			|| typeof(HUDBox).IsAssignableFrom(type) || typeof(Menu).IsAssignableFrom(type) || typeof(MenuManager).IsAssignableFrom(type))
+		{
+			return null;
+		}
+		GameObject child = Child(parent, name).gameObject;
+		if (type == typeof(GameObject))
+		{
+			return child;
+		}
+		if (type.Assembly == game)
+		{
+			child.AddComponent<CanvasGroup>();
+		}
+		if (typeof(Photon.MonoBehaviour).IsAssignableFrom(type))
+		{
+			child.AddComponent<PhotonView>();
+		}
+		Component added = child.GetComponent(type) ?? child.AddComponent(type);
+		Wire(added, depth + 1);
+		return added;
+	}
+
+	// A prefab asset holding the component, wired.
+	public static GameObject Prefab(Type type, int depth)
+	{
+		GameObject prefab = Engine.Prefab(type.Name);
+		if (type.Assembly == game)
+		{
+			prefab.AddComponent<CanvasGroup>();
+		}
+		Wire(prefab.GetComponent(type) ?? prefab.AddComponent(type), depth + 1);
+		return prefab;
+	}
+
+	static Transform Child(Component parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go.transform;
+	}
+}

@@ -1,0 +1,97 @@
+// Base of the job tests: each test starts as a fresh run of the game would, with the engine stand-in reset,
+// the game's static state back to its initial values, PlayerPrefs empty in a folder of its own, and the
+// stand-in game server (one for the whole run) emptied.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using GameServerStandIn;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest
+{
+	protected static readonly GameServer Server = StartServer();
+	// The game's static fields as a new run starts with them.
+	static readonly List<KeyValuePair<FieldInfo, object>> initial = typeof(HUDBox).Assembly.GetTypes()
+		.Where(t => !t.IsGenericTypeDefinition && RunClassConstructor(t))
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly)
+		.Select(f => new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null)))).ToList();
+
+	static bool RunClassConstructor(Type t)
+	{
+		RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+		return true;
+	}
+
+	static object Copy(object value)
+	{
+		if (value is JToken)
+		{
+			return ((JToken)value).DeepClone();
+		}
+		if (value is ICloneable && !(value is string))
+		{
+			return ((ICloneable)value).Clone();
+		}
+		if (value is ICollection && value.GetType().IsGenericType)
+		{
+			return Activator.CreateInstance(value.GetType(), value);
+		}
+		return value;
+	}
+
+	static GameServer StartServer()
+	{
+		GameServer server = new GameServer();
+		server.Start();
+		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+		Scenes.ServerUrl = server.Url;
+		Scenes.Register();
+		return server;
+	}
+
+	protected GameTest()
+	{
+		Engine.Reset();
+		Server.Clear();
+		PlayerPrefs.DeleteAll();
+		foreach (KeyValuePair<FieldInfo, object> f in initial)
+		{
+			f.Key.SetValue(null, Copy(f.Value));
+		}
+	}
+
+	// Builds the root objects of these types as their scene holds them (Scenes.Build), and returns the first.
+	protected static T Build<T>(params Type[] others) where T : Component
+	{
+		Scenes.Build(new[] { typeof(T) }.Concat(others).ToArray());
+		return Scenes.Root<T>();
+	}
+
+	// Taps a button the way the scene wires it (UI_Button → the handler by name), then lets the click lock pass.
+	protected static void Tap(UI_Button button)
+	{
+		button.GetComponent<Button>().onClick.Invoke();
+		Engine.RunFor(0.3f);
+	}
+
+	protected static void Until(Func<bool> condition, float seconds = 30f)
+	{
+		Assert.True(Engine.RunUntil(condition, seconds), "the game did not get there in " + seconds + " s of game time");
+	}
+
+	protected static Request Sent(string path)
+	{
+		return Server.Requests.LastOrDefault(r => r.Path.TrimEnd('/').EndsWith(path));
+	}
+}
