@@ -21,6 +21,8 @@ public static class Scenes
 	static readonly Assembly game = typeof(HUDBox).Assembly;
 	static readonly List<Component> roots = new List<Component>();
 	static Transform canvas;
+	// Inspector values a test gives the roots it builds (called for each root before its fields are filled).
+	public static Action<Component> Inspect;
 	static readonly Dictionary<string, Type> components = game.GetTypes().Where(t => typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
 		.GroupBy(t => t.Name).Where(g => g.Count() == 1).ToDictionary(g => g.Key, g => g.First());
 
@@ -84,6 +86,7 @@ public static class Scenes
 			foreach (Component root in roots.ToArray())
 			{
 				Inspector(root);
+				Inspect?.Invoke(root);
 				Wire(root, 0);
 			}
 		});

@@ -6,8 +6,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using AldaRex;
 using GameServerStandIn;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -64,6 +66,7 @@ public abstract class GameTest
 	{
 		Engine.Reset();
 		Server.Clear();
+		Scenes.Inspect = null;
 		PlayerPrefs.DeleteAll();
 		foreach (KeyValuePair<FieldInfo, object> f in initial)
 		{
@@ -88,6 +91,33 @@ public abstract class GameTest
 	protected static void Until(Func<bool> condition, float seconds = 30f)
 	{
 		Assert.True(Engine.RunUntil(condition, seconds), "the game did not get there in " + seconds + " s of game time");
+	}
+
+	// Signs a player in as a log-in leaves the game: the account registered on the stand-in server, the user,
+	// player and token stored in PR_Profile as PR_User's authenticate callback stores them, and GET /player
+	// answering that player (with the coins and gems given).
+	protected static PR_Player SignIn(long credits = 10000, long gems = 500, string name = "Tester")
+	{
+		string reply;
+		using (HttpClient http = new HttpClient())
+		{
+			reply = http.PostAsync(Server.Url + "/user/register", new FormUrlEncodedContent(new Dictionary<string, string> {
+				{ "name", name }, { "username", name.ToLowerInvariant() }, { "email", name.ToLowerInvariant() + "@example.com" }, { "password", "secret1" } }))
+				.Result.Content.ReadAsStringAsync().Result;
+		}
+		JObject answer = JObject.Parse(reply);
+		JObject player = (JObject)answer["player"];
+		player["credits"] = credits;
+		player["gems"] = gems;
+		PR_Profile.Player = player.ToString();
+		PR_Profile.AccessToken = (string)answer["token"]["token"];
+		JObject user = (JObject)answer["user"];
+		user["player_id"] = PR_Player.ID;
+		PR_Profile.User = user.ToString();
+		GlobalVariables.Player = PR_Player.Player;
+		GlobalVariables.User = PR_User.User;
+		Server.Store("/player", player);
+		return GlobalVariables.Player;
 	}
 
 	protected static Request Sent(string path)
