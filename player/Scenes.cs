@@ -31,7 +31,7 @@ public static class Scenes
 	{
 		{ "PreSplash", new[] { typeof(PreSplashMenu) } },
 		{ "SplashMenu", new[] { typeof(SplashMenu) } },
-		{ "Game", new[] { typeof(IngameMenuManager), typeof(HUDMenu), typeof(SummaryMenu), typeof(GameTapTap), typeof(Box_Shop) } },
+		{ "Game", new[] { typeof(IngameMenuManager), typeof(HUDMenu), typeof(SummaryMenu), typeof(GameTapTap), typeof(InputManager), typeof(Box_Shop) } },
 		{ "Main", new[] { typeof(Velbetix_MainMenu) } },
 		{ "UnicodeConverter", new[] { typeof(UnicodeConverter) } },
 		{ "NorroVan_Demo", new[] { typeof(TestNorroVan), typeof(NorroVan.NorroVanManager) } },
@@ -55,8 +55,10 @@ public static class Scenes
 	public static Type[] MenuSceneTypes()
 	{
 		HashSet<Type> elsewhere = new HashSet<Type>(scenes.Values.SelectMany(t => t));
+		// The store box is in "Menu" too (the bottom bar's store tab).
+		elsewhere.Remove(typeof(Box_Shop));
 		List<Type> types = game.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericType
-			&& !elsewhere.Contains(t) && t != typeof(PhotonGameManager)
+			&& !elsewhere.Contains(t) && !typeof(PhotonNetworkManager).IsAssignableFrom(t)
 			&& (t.GetProperty("instance", BindingFlags.Public | BindingFlags.Static) != null || typeof(Menu).IsAssignableFrom(t))).ToList();
 		types.RemoveAll(t => types.Any(o => o != t && t.IsAssignableFrom(o)));
 		return types.OrderBy(t => t.Name, StringComparer.Ordinal).ToArray();
@@ -112,9 +114,45 @@ public static class Scenes
 		{
 			melriviaRegistration.configMelriviaStates = Data("MelriviaStates");
 		}
+		Box_DailyLoginBonus dailyLoginBonus = c as Box_DailyLoginBonus;
+		if (dailyLoginBonus != null)
+		{
+			dailyLoginBonus.configDailyLoginBonus = Data("DailyLoginBonus");
+		}
+		PhotonRoomInfoManager photonRoomInfoManager = c as PhotonRoomInfoManager;
+		if (photonRoomInfoManager != null)
+		{
+			// The table's game scripts, off until a room opens, and the avatar prefab they spawn by name.
+			GameObject scripts = Child(photonRoomInfoManager, "CardGameScripts").gameObject;
+			scripts.SetActive(false);
+			scripts.AddComponent<PhotonView>();
+			Wire(scripts.AddComponent<PhotonGameManager>(), 1);
+			photonRoomInfoManager.objCardGameScripts = scripts;
+			PhotonNetwork.PrefabCache["Avater"] = Prefab(typeof(Avater), 0);
+			PhotonNetwork.PrefabCache["Avater"].AddComponent<PhotonView>();
+		}
+		AnimalsBetManager animalsBetManager = c as AnimalsBetManager;
+		if (animalsBetManager != null)
+		{
+			animalsBetManager.animalBets = new int[6];
+		}
+		MyMainMenu mainMenu = c as MyMainMenu;
+		if (mainMenu != null)
+		{
+			mainMenu.bHideAtStart = false;
+			mainMenu.bActive = true;
+		}
+		IngameMenuManager ingameMenuManager = c as IngameMenuManager;
+		if (ingameMenuManager != null)
+		{
+			ingameMenuManager.objHUDMenu = Root<HUDMenu>();
+			ingameMenuManager.objSummaryMenu = Root<SummaryMenu>();
+		}
 		MainMenuManager mainMenuManager = c as MainMenuManager;
 		if (mainMenuManager != null)
 		{
+			// The scene opens on the main menu (curMenuType MainMenu); the login menu replaces it.
+			mainMenuManager.activeObject = Root<MyMainMenu>();
 			mainMenuManager.objMainMenu = Root<MyMainMenu>();
 			mainMenuManager.objLoginMenu = Root<LoginMenu>();
 			mainMenuManager.objLoginWithOthersMenu = Root<Menu_LoginWithOthers>();
@@ -127,6 +165,8 @@ public static class Scenes
 			mainMenuManager.objAuctionsMenu = Root<Menu_Auctions>();
 			mainMenuManager.objAuctionDetailsMenu = Root<Menu_AuctionDetails>();
 			mainMenuManager.objIngameHUDMenu = Root<InGameHUDMenu>();
+			mainMenuManager.objAvatersMenu = Root<Menu_Avaters>();
+			mainMenuManager.objAvaterDetailsMenu = Root<Menu_AvaterDetails>();
 		}
 	}
 

@@ -38,7 +38,7 @@ public class Box_BankEnterPassword : HUDBox
 	
 	void onEnterBankPassword()
 	{
-		string strPassword = NorroVanPlugin.DecryptText("YOUR_ENCRYPTION_KEY", GlobalVariables.Player.bank_password);
+		string strPassword = NorroVanPlugin.DecryptText("YOUR_32_CHARACTER_ENCRYPTION_KEY", GlobalVariables.Player.bank_password);
 		if(strPassword == inputEnterPassword.text)
 		{
 			Hide();

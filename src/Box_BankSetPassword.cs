@@ -48,7 +48,7 @@ public class Box_BankSetPassword : HUDBox
 		}
 		
 		BusyIndicatorBox.instance.ShowWithoutBackground();
-		string strPassword = NorroVanPlugin.EncryptText("YOUR_ENCRYPTION_KEY", inputSetPassword.text);
+		string strPassword = NorroVanPlugin.EncryptText("YOUR_32_CHARACTER_ENCRYPTION_KEY", inputSetPassword.text);
 		PR_Player.SetBankPassword(strPassword, callbackSetPassword);
 		inputSetPassword.text = string.Empty;
 	}

@@ -42,4 +42,18 @@ public class Box_BossFightInvites : HUDBox
     {
         base.Show();
     }
+
+    // The clan members are reached in the clan's chat.
+    void onInviteClanMembers()
+    {
+        Box_ClanChat.instance.Show();
+    }
+
+    // Takes part in the boss fight, which is played at a table of the room list.
+    void onPlay()
+    {
+        Hide();
+        AldaRex.PR_BossFight.Participate(GlobalVariables.bossFight.my_id);
+        MainMenuManager.instance.CreateBox(MenuType.GameSelectionMenu);
+    }
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Store page for cars; the navigation and buy handlers are empty, so only the panel shows.
+/// Store page for cars; the navigation handlers are empty, and Buy opens the shop's cars.
 /// </summary>
 public class Box_BuyCars : HUDBox
 {
@@ -68,6 +68,8 @@ public class Box_BuyCars : HUDBox
 
     void onBuy()
     {
+        Hide();
+        Box_BottomBar.instance.GoToStore(ShopItemType.Cars);
     }
 
     /// <summary>

@@ -55,7 +55,7 @@ public class Box_BuyCodes : HUDBox
 			if (_code == 200) {
 				ArrayList arList = PR_Utility.ParseArrayList (dic, "data");
 				foreach (Hashtable _ht in arList) {
-					PR_Telecom _telecom = new PR_Telecom (_ht);
+					PR_Telecom _telecom = new PR_Telecom (_ht.toJson ().toJObject ());
 					bool addItem = false;
 					// An option is kept when no operator is detected or it matches the detected
 					// one. Unknown types are never shown.

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Store page for houses, laid out the same as the car page, with empty handlers.
+/// Store page for houses, laid out the same as the car page; Buy opens the shop's houses.
 /// </summary>
 public class Box_BuyHouses : HUDBox
 {
@@ -68,6 +68,8 @@ public class Box_BuyHouses : HUDBox
 
     void onBuy()
     {
+        Hide();
+        Box_BottomBar.instance.GoToStore(ShopItemType.Houses);
     }
 
     /// <summary>

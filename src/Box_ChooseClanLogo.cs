@@ -135,7 +135,7 @@ public class Box_ChooseClanLogo : HUDBox
     {
         // Pack logos are listed even when not owned; only the buy panel signals that a purchase is
         // needed.
-        if (!PR_Player.Player.isClanIconPackBought("pack01"))
+        if (!PR_Player.Player.isClanIconPackBought("pack_01"))
         {
             objBuyPack.SetActive(true);
         }

@@ -140,6 +140,11 @@ public class Box_ClanMy : DashboardBox
 		{
 			UI_MessageBox.instance.Show(base.gameObject, "Warning", "You must say something in your message box", MessageBoxType.OK, -1, false);
 		}
+		else
+		{
+			BusyIndicatorBox.instance.Show ();
+			AldaRex.PR_Clan.CreateNewClanMessage (InputFieldMessage.text, string.Empty, string.Empty, callbackAddMessage);
+		}
 	}
 
 	int	callbackRequests(WWW www) {

@@ -60,6 +60,11 @@ public class Box_CustomiseNews : MonoBehaviour
         PR_Events.onDashboardRefresh -= onDashboardRefresh;
     }
 
+    private void MakeCanInitialise()
+    {
+        bCanInitialise = true;
+    }
+
     #endregion
 
     #region EVENTS

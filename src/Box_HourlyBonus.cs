@@ -45,12 +45,14 @@ public class Box_HourlyBonus : HUDBox {
 	public override void Show() {
 		base.Show();
 		btnClaim.SetInteractable(false);
+		PR_Player.CheckHourlyBonus(callbackHourlyBonus);
 	}
 
 	private void onClaim() {
 		// bCanClaim guards against presses made before the bonus is ready or after a claim.
 		if(!bCanClaim) {return;}
 		BusyIndicatorBox.instance.Show();
+		PR_Player.ClaimHourlyBonus(callbackHourlyBonusClaim);
 	}
 
 	int callbackHourlyBonus(WWW www) {

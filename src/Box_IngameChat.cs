@@ -67,6 +67,7 @@ public class Box_IngameChat : BottomTabBox
     {
         base.Show();
         bCanSendSticker = true;
+        RetrieveHistory();
     }
 
     #endregion

@@ -88,6 +88,7 @@ public class Box_MoreUserInfo : HUDBox
         user.player_id = player.my_id;
         user.my_id = player.user_id;
         this.user = user;
+        this.player = player;
         btnRemoveFromFriend.gameObject.SetActive(false);
         btnAddToGroupChat.gameObject.SetActive(false);
         btnReport.gameObject.SetActive(true);
@@ -186,6 +187,11 @@ public class Box_MoreUserInfo : HUDBox
         Hide();
         
         BusyIndicatorBox.instance.Show();
+    }
+
+    void onBlock()
+    {
+        PR_User.BlockUser(user.my_id, callbackBlockFriend);
     }
 
     void onReport()

@@ -52,6 +52,11 @@ public class Box_MyGames : MonoBehaviour
         PR_Events.onDashboardRefresh -= onDashboardRefresh;
     }
 
+    private void MakeCanInitialise()
+    {
+        bCanInitialise = true;
+    }
+
     #endregion
 
     #region EVENTS

@@ -166,11 +166,11 @@ public class Box_MyHome : HUDBox {
 	#region CallBacks
 	private void onCoins()
 	{
-		
+		Box_BottomBar.instance.GoToStore(ShopItemType.Coins);
 	}
 	private void onGems()
 	{
-		
+		Box_BottomBar.instance.GoToStore(ShopItemType.Gems);
 	}
 	/// <summary>
 	/// While active this opens the daily coin limit box; otherwise it rebuilds the home box from

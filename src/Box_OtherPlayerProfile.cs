@@ -87,8 +87,9 @@ public class Box_OtherPlayerProfile : HUDBox
 		{
 			int returnedCode = -1;
 			JObject returnedData = PR_Resource.LoadJData(www.text, out returnedCode);
-			// A reply after the box closed is ignored.
-			if (!bActive)
+			// A reply after the box closed is ignored. Hide turns interaction off at once, while
+			// bActive comes only 0.5 s after Show, so a quick reply would be lost on it.
+			if (!canvasGroup.interactable)
 				return 0;
 
 			if (returnedCode == 200)

@@ -1,5 +1,6 @@
 using UnityEngine;
 using AldaRex;
+using NorroVan;
 
 
 
@@ -73,4 +74,36 @@ public class Box_PaymentMode : HUDBox
         base.Show();
     }
 
+    void onVelbetix()
+    {
+        Hide();
+        NorroVanPlugin.PurchaseIAP(iapID, 2);
+    }
+
+    void onOoredoo()
+    {
+        Hide();
+        if (PR_User.IsPhoneVerified(TelecomType.Ooredoo))
+            PR_IAPManager.UseOoredooPhoneBill(GlobalVariables.curOoredooNum, price);
+        else
+            Box_PhoneNumber.instance.Show(TelecomType.Ooredoo);
+    }
+
+    void onBelverex()
+    {
+        Hide();
+        if (PR_User.IsPhoneVerified(TelecomType.Belverex))
+            PR_IAPManager.UseBelverexPhoneBill(GlobalVariables.curBelverexNum, price);
+        else
+            Box_PhoneNumber.instance.Show(TelecomType.Belverex);
+    }
+
+    void onMPT()
+    {
+        Hide();
+        if (PR_User.IsPhoneVerified(TelecomType.MPT))
+            PR_IAPManager.UseMPTPhoneBill(GlobalVariables.curMPTNum, price);
+        else
+            Box_PhoneNumber.instance.Show(TelecomType.MPT);
+    }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using DG.Tweening;
 using AldaRex;
 using UnityEngine;
@@ -78,5 +80,20 @@ public class Box_RequestJoin : HUDBox {
 
     void SendChatMessage(string type, string status, string message)
     {
+        Dictionary<string, string> newMessage = new Dictionary<string, string>();
+        newMessage["application"] = PR_Config.instance.appSKU;
+        newMessage["type"] = type;
+        newMessage["locale"] = PR_Profile.Locale;
+        newMessage["fb_id"] = GlobalVariables.Player.fb_id;
+        newMessage["player_name"] = GlobalVariables.Player.name;
+        newMessage["sender_player_id"] = GlobalVariables.Player.my_id;
+        newMessage["receiver_player_id"] = chatMessage.sender_player_id;
+        newMessage["accepted"] = status;
+        newMessage["avater_content_urls"] = PR_Utility.ParseHashtable(GlobalVariables.Player.avater, "content_urls").ToString();
+        newMessage["sender"] = GlobalVariables.Player.toJsonMinify();
+        newMessage["message"] = message;
+        newMessage["created_at"] = DateTime.UtcNow.ToString();
+
+        PhotonChatUI.ChatManager.Instance.PublishMessage(newMessage);
     }
 }

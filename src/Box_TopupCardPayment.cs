@@ -81,6 +81,21 @@ public class Box_TopupCardPayment : HUDBox
         inputTopupCode.text = string.Empty;
     }
 
+    void onBelverex()
+    {
+        telecomType = TelecomType.Belverex;
+    }
+
+    void onOoredoo()
+    {
+        telecomType = TelecomType.Ooredoo;
+    }
+
+    void onMPT()
+    {
+        telecomType = TelecomType.MPT;
+    }
+
     void onSend()
     {
         // Valid digits

@@ -52,8 +52,7 @@ public class ConfigurationsManager : MonoBehaviour
     /// </summary>
     protected int countToLoad = 3;
     /// <summary>
-    /// Only the game and purchase callbacks raise this, so with three expected it never reaches
-    /// countToLoad on its own.
+    /// Raised by each callback that stored its configuration.
     /// </summary>
     protected int successCount = 0;
     protected int localisationsToLoad = 2;
@@ -343,11 +342,12 @@ public class ConfigurationsManager : MonoBehaviour
 				}
 			}
 
-			// Unlike the other two callbacks this success path does not raise successCount.
 			if(code == 200)
 			{
 				PR_Profile.ConfigGlobalSettings = result.toJson();
 				strConfigGlobalSettings = PR_Profile.ConfigGlobalSettings;
+
+				successCount++;
 			}
 			else
 			{

@@ -72,16 +72,16 @@ public class GameTapTap : MonoBehaviour {
 
     void OnEnable()
     {
-        Messenger<TouchInfo3D>.AddListener("ClickedOnScreen", OnTap);
+        Messenger<TouchInfo>.AddListener("ClickedOnScreen", OnTap);
     }
 
     void OnDisable()
     {
-        Messenger<TouchInfo3D>.RemoveListener("ClickedOnScreen", OnTap);
+        Messenger<TouchInfo>.RemoveListener("ClickedOnScreen", OnTap);
     }
     #endregion Event Listeners
 
-    void OnTap( TouchInfo3D touchInfo )
+    void OnTap( TouchInfo touchInfo )
     {
         numTap ++;
 

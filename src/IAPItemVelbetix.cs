@@ -17,6 +17,8 @@ public class IAPItemVelbetix : NorroVanObject {
 	// Use this for initialization
 	void Start () {
 		btnBuy.AddEventListener (gameObject, "onBuy");
+		btnCheck.AddEventListener (gameObject, "onCheck");
+		btnDetails.AddEventListener (gameObject, "onDetails");
 	}
 
 	void onBuy()

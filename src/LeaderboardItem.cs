@@ -30,6 +30,7 @@ public class LeaderboardItem : PoolObject
 	public void Initialise(int rankIndex, PR_Player player, string custom_data_field)
 	{
 		this.player = player;
+		tournamentScore = null;
 
 		// rankIndex is zero-based, so index 0 shows "#1". Only this overload adds the "#".
 		txtRank.text = "#" + (rankIndex + 1).ToString();
@@ -69,9 +70,14 @@ public class LeaderboardItem : PoolObject
 	
 	private void onItemClicked()
 	{
-		PR_Player player = new PR_Player();
-		player.my_id = tournamentScore.player_id;
-		player.user_id = tournamentScore.user_id;
+		// A player's row opens that player; a tournament row knows its player by the ids.
+		PR_Player player = this.player;
+		if (tournamentScore != null)
+		{
+			player = new PR_Player();
+			player.my_id = tournamentScore.player_id;
+			player.user_id = tournamentScore.user_id;
+		}
 
 		Box_OtherPlayerProfile.instance.Show(player);
 	}

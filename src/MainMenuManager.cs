@@ -49,6 +49,8 @@ public class MainMenuManager : MenuManager
     public Menu objAuctionsMenu;
     public Menu objAuctionDetailsMenu;
     public Menu objIngameHUDMenu;
+    public Menu objAvatersMenu;
+    public Menu objAvaterDetailsMenu;
 
     #region Startup
 
@@ -209,6 +211,12 @@ public class MainMenuManager : MenuManager
                 break;
             case MenuType.SocialRoomsMenu:
                 activeObject = objSocialRoomsMenu;
+                break;
+            case MenuType.AvatersMenu:
+                activeObject = objAvatersMenu;
+                break;
+            case MenuType.AvaterDetailsMenu:
+                activeObject = objAvaterDetailsMenu;
                 break;
         }
 

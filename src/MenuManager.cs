@@ -79,6 +79,9 @@ public class MenuManager : MonoBehaviour
 	protected virtual void ActivateBox()
 	{
 		pendingObject = GetActiveObject (curMenuType);
+		// The in-game manager maps the IngameMenuTypes.
+		if (!pendingObject)
+			pendingObject = GetActiveObject (curIngameMenuType);
 		
 		if (!pendingObject) {
 			if(!PR_Config.bReleaseVersion)

@@ -9,7 +9,8 @@ public class RouletteBetButton : MonoBehaviour
 	public UI_Button btnBet;
 
 	/// <summary>
-	/// Tells the spots apart; RouletteHUDMenu keys its placed bets by it.
+	/// Tells the spots apart; RouletteHUDMenu keys its placed bets by it. An inside bet's spot is named by
+	/// the numbers it covers ("17", "17-18"), which RouletteHUDMenu pays on.
 	/// </summary>
 	public string ButtonID = string.Empty;
 

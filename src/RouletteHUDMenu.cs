@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using AldaRex;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -132,11 +133,40 @@ public class RouletteHUDMenu : Menu
 		long winning = 0;
 		totalBet = 0;
 		int num = RouletteBall.instance.num;
+		int index = 0;
 		foreach (Chip chip in chipList)
 		{
+			RouletteBetButton betButton = betButtonsList[index++];
+			totalBet += chip.chipValue;
+			// A winning chip returns its stake times 36 over the numbers its bet covers (35 to 1 on one number,
+			// 2 to 1 on a column, 1 to 1 on red).
+			if (IsCovered (betButton, num))
+				winning += chip.chipValue * 36 / Enumerable.Range (0, 37).Count (n => IsCovered (betButton, n));
 		}
 		
 		StartCoroutine (ShowWinLost(winning, totalBet));
+	}
+	
+	// Whether the bet wins on that number: the group its type names, or for the inside bets the numbers the
+	// spot is named by ("17", "17-18").
+	bool IsCovered(RouletteBetButton betButton, int num)
+	{
+		switch (betButton.betTypes[0])
+		{
+		case RouletteBetType.TwoToOne01: return GlobalVariables.twoToOne01.Contains (num);
+		case RouletteBetType.TwoToOne02: return GlobalVariables.twoToOne02.Contains (num);
+		case RouletteBetType.TwoToOne03: return GlobalVariables.twoToOne03.Contains (num);
+		case RouletteBetType.Dozen01: return num >= 1 && num <= 12;
+		case RouletteBetType.Dozen02: return num >= 13 && num <= 24;
+		case RouletteBetType.Dozen03: return num >= 25 && num <= 36;
+		case RouletteBetType.Low: return num >= 1 && num <= 18;
+		case RouletteBetType.High: return num >= 19 && num <= 36;
+		case RouletteBetType.Even: return num > 0 && num % 2 == 0;
+		case RouletteBetType.Odd: return num % 2 == 1;
+		case RouletteBetType.Red: return GlobalVariables.redNumbers.Contains (num);
+		case RouletteBetType.Black: return GlobalVariables.blackNumbers.Contains (num);
+		default: return System.Array.IndexOf (betButton.ButtonID.Split ('-'), num.ToString ()) >= 0;
+		}
 	}
 	
 	IEnumerator ShowWinLost(long winning, long totalBet)
@@ -194,11 +224,38 @@ public class RouletteHUDMenu : Menu
 		return 0;
 	}
 	
+	void onChip10()
+	{
+		curChip = 10;
+	}
+	
+	void onChip30()
+	{
+		curChip = 30;
+	}
+	
+	void onChip50()
+	{
+		curChip = 50;
+	}
+	
+	void onChip100()
+	{
+		curChip = 100;
+	}
+	
+	void onChip200()
+	{
+		curChip = 200;
+	}
+	
 	void onClear()
 	{
 		long total = 0;
 		foreach (Chip chip in chipList)
 		{
+			total += chip.chipValue;
+			chip.DestroyChip ();
 		}
 		
 		PR_Player player 		= GlobalVariables.Player;
@@ -267,6 +324,7 @@ public class RouletteHUDMenu : Menu
 				Chip goChip	= SpawnManager.instance.SpawnChip (Vector3.zero);
 				goChip.transform.SetParent (TableLayout, false);
 				goChip.rectTransform.anchoredPosition3D = betButton.finalPos;
+				goChip.chipValue = curChip;
 				betButtonsList.Add (betButton);
 				AddChip (goChip);
 				

@@ -41,6 +41,7 @@ public class Tab_FreeCoins : Tab
 	{
 		btnShareOnFacebook.							AddEventListener(gameObject, "onShareOnFacebook", 							"onSelectionChanged");
 		btnInviteFriends.							AddEventListener(gameObject, "onInviteFriends", 							"onSelectionChanged");
+		btnFillSurvey.								AddEventListener(gameObject, "onFillSurvey", 								"onSelectionChanged");
 	}
 	
 	protected override void			OnScriptEnable()

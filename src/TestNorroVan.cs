@@ -75,6 +75,8 @@ public class TestNorroVan : NorroVan.NorroVanObject {
 	
 	public void CreateMessageBox(string strTitle, string strDesc)
 	{
+		messageBox.SetActive(true);
+		txtEncryptionText.text = strTitle + " : " + strDesc;
 	}
 	
 	void onInitialise()

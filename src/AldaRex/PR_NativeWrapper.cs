@@ -435,13 +435,13 @@ namespace AldaRex
 
         public static void SendSMS(string receiverNo, string message)
         {
-            // The SMS and e-mail calls use the plugin directly, with no platform check, so they
-            // need Android and a prior Initialise.
-            _androidPlugin.Call("SendSMS", receiverNo, message);
+            CallJavaMethod("SendSMS", receiverNo, message);
         }
 
         public static void SendSMS(string message)
         {
+            // The other SMS and the e-mail calls use the plugin directly, with no platform check,
+            // so they need Android and a prior Initialise.
             _androidPlugin.Call("SendSMS", message);
         }
 

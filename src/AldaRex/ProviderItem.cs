@@ -70,7 +70,7 @@ namespace AldaRex
             {
                 itemPrice = this.iapItem.localised_price + (this.iapItem.localised_price * 0.1f);
             }
-            else
+            else if (GlobalVariables.promotion != null)
             {
                 itemPrice = GlobalVariables.promotion.price_mm + (GlobalVariables.promotion.price_mm * 0.1f);
             }

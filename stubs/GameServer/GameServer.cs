@@ -1,7 +1,8 @@
 // STAND-IN: a plain local stand-in of the game's REST server and of the Melrivia account server,
 // not the real servers. An HttpListener on 127.0.0.1 that answers the game's calls as
 // {"code":..., "message":...}, records every request for tests, lets a test set a reply or seed
-// what GET answers, stores what POST sends, and signs users in with tokens it issues.
+// what GET answers, stores what POST sends, and signs users in with tokens it issues. It charges no
+// payment: a top-up card or a direct phone-bill charge is answered "not charged".
 // It computes no game rule.
 using System;
 using System.Collections.Generic;
@@ -192,6 +193,10 @@ namespace GameServerStandIn
 				if (token == null || !tokens.TryGetValue(token, out userId))
 					return Ok(Answer(401, "Not authorised"));
 				return Ok(SignedIn(users.Find(u => Id(u) == userId), token));
+			case "/payment/topup_card":
+			case "/connect/payment/direct_charging":
+				// Payments: no card or phone bill is ever charged here, so nothing is paid unless a test sets the reply.
+				return Ok(Answer(402, "Not charged"));
 			case "/user/logout":
 				if (token != null)
 					tokens.Remove(token);

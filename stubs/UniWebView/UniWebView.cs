@@ -1,6 +1,7 @@
 // Plain stand-in of UniWebView 3.x (the in-app web view): no page is fetched or shown. Load keeps the URL,
 // and in the next Update the page counts as loaded: OnPageFinished fires with status 200 and that URL.
-// A script evaluated on a page gets an empty result; Hide calls its completion at once.
+// A script evaluated on a page gets StandInPageText (what a test sets as the page's text; empty by default, and
+// again after Engine.Reset); Hide calls its completion at once.
 // Nothing here fires OnMessageReceived, OnKeyCodeReceived or OnShouldClose.
 using System;
 using UnityEngine;
@@ -36,6 +37,13 @@ public class UniWebView : MonoBehaviour
 	public event KeyCodeReceivedDelegate OnKeyCodeReceived;
 	public event ShouldCloseDelegate OnShouldClose;
 
+	public static string StandInPageText = string.Empty;
+
+	static UniWebView()
+	{
+		UnityEngine.StandIn.Engine.Resetting += () => StandInPageText = string.Empty;
+	}
+
 	public Rect Frame { get; set; }
 	public string Url { get; private set; }
 	public bool Shown { get; private set; }
@@ -66,7 +74,7 @@ public class UniWebView : MonoBehaviour
 	public void EvaluateJavaScript(string jsString, Action<UniWebViewNativeResultPayload> completionHandler)
 	{
 		if (completionHandler != null)
-			completionHandler(new UniWebViewNativeResultPayload { data = string.Empty });
+			completionHandler(new UniWebViewNativeResultPayload { data = StandInPageText });
 	}
 
 	void Update()

@@ -48,6 +48,8 @@ namespace UnityEngine.StandIn
 			EventSystems.EventSystem.current = null;
 			OpenedURLs.Clear();
 			PointerHits.Clear();
+			GUILayout.s_Click = null;
+			GUILayout.s_Labels.Clear();
 			AnalyticsEvents.Clear();
 			PlayerPrefs.Reload();
 			Resetting?.Invoke();
@@ -111,6 +113,9 @@ namespace UnityEngine.StandIn
 		public static void SetMouseButton(int button, bool down) { Input.SetKey(KeyCode.Mouse0 + button, down); }
 		public static Vector3 MousePosition { get { return Input.s_MousePosition; } set { Input.s_MousePosition = value; } }
 		public static Touch[] Touches { get { return Input.s_Touches; } set { Input.s_Touches = value ?? new Touch[0]; } }
+		// IMGUI: the button with this text is pressed in the next OnGUI pass; the labels drawn in the last pass.
+		public static void ClickGUI(string text) { GUILayout.s_Click = text; }
+		public static IReadOnlyList<string> GUILabels { get { return GUILayout.s_Labels; } }
 		// What EventSystem.RaycastAll reports as under the pointer (there is no hit testing).
 		public static readonly List<GameObject> PointerHits = new List<GameObject>();
 

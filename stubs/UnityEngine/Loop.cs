@@ -203,6 +203,8 @@ namespace UnityEngine
 				RunRoutines(false);
 				StandIn.Engine.RaiseFrameTick();
 				Run(s_Behaviours.ToArray(), "LateUpdate");
+				GUILayout.s_Labels.Clear();
+				Run(s_Behaviours.ToArray(), "OnGUI");
 				s_InEndOfFrame = true;
 				RunRoutines(true);
 				s_InEndOfFrame = false;

@@ -18,7 +18,8 @@ namespace UnityEngine
 		public RequireComponent(Type requiredComponent) { m_Type = requiredComponent; }
 	}
 
-	// IMGUI is not drawn: layout calls do nothing and buttons are never pressed.
+	// IMGUI is not drawn: layout calls do nothing; a button is pressed in the OnGUI pass after the host clicks its
+	// text (Engine.ClickGUI), and the labels of the last pass are kept (Engine.GUILabels).
 	public sealed class GUILayoutOption { }
 	public sealed class GUISkin : Object { }
 	public class GUI
@@ -31,8 +32,10 @@ namespace UnityEngine
 		public static void EndArea() { }
 		public static void BeginHorizontal(params GUILayoutOption[] options) { }
 		public static void EndHorizontal() { }
-		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-		public static void Label(string text, params GUILayoutOption[] options) { }
+		internal static string s_Click;
+		internal static readonly System.Collections.Generic.List<string> s_Labels = new System.Collections.Generic.List<string>();
+		public static bool Button(string text, params GUILayoutOption[] options) { if (text != s_Click) return false; s_Click = null; return true; }
+		public static void Label(string text, params GUILayoutOption[] options) { s_Labels.Add(text); }
 		public static void Label(Texture image, params GUILayoutOption[] options) { }
 		public static void Space(float pixels) { }
 		public static void FlexibleSpace() { }

@@ -1,4 +1,4 @@
-// Part of the stand-in of the Unity engine: WWW and WWWForm over HttpClient (file:// reads the file); texture decodes nothing.
+// Part of the stand-in of the Unity engine: WWW and WWWForm over HttpClient to this machine only (file:// reads the file); texture decodes nothing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -85,6 +85,12 @@ namespace UnityEngine
 					string path = Uri.UnescapeDataString(url.Substring(7));
 					if (File.Exists(path)) m_Bytes = File.ReadAllBytes(path);
 					else m_Error = "Couldn't open file " + path;
+					return;
+				}
+				// The device reaches this machine only: no outside host is asked.
+				if (!new Uri(url).IsLoopback)
+				{
+					m_Error = "Cannot resolve destination host";
 					return;
 				}
 				using (HttpRequestMessage req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url))

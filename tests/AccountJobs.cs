@@ -1,0 +1,222 @@
+// Jobs J1-J5 (issue 11): the account — resuming the session and signing out, Facebook log-in, log-in and
+// registration with a password, phone-number verification, the Melrivia survey account.
+using System.Collections.Generic;
+using System.Linq;
+using AldaRex;
+using Facebook.Unity;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+public class AccountJobs : GameTest
+{
+	static readonly System.Type[] menus = { typeof(MainMenuManager), typeof(MyMainMenu), typeof(LoginMenu), typeof(Menu_LoginWithOthers),
+		typeof(RegistrationMenu), typeof(UI_MessageBox), typeof(BusyIndicatorBox), typeof(MyConfigurationsManager), typeof(PlayerInfoSetter), typeof(Localisation), typeof(SoundManager) };
+
+	static string Message()
+	{
+		return UI_MessageBox.instance.bActive ? UI_MessageBox.instance.txtDescription.Text : null;
+	}
+
+	// Taps OK on the message box and waits until it has faded out.
+	static void Dismiss()
+	{
+		Tap(UI_MessageBox.instance.btnEnter);
+		Until(() => !UI_MessageBox.instance.bActive);
+	}
+
+	[Fact]
+	public void J1_ResumeTheSignedInSessionAndSignOut()
+	{
+		// A token saved by an earlier log-in; the user and player come back from /user/authorize.
+		SignIn(name: "Resumer");
+		string token = PR_Profile.AccessToken;
+		PR_Profile.User = PR_Profile.Player = string.Empty;
+		Build<Box_SSOLogin>(menus.Concat(new[] { typeof(ProfileMenu), typeof(PR_OfflineCacheManager) }).ToArray());
+
+		Until(() => Box_SSOLogin.instance.bActive);
+		Assert.Equal(token, Sent("/user/authorize").Fields["access_token"]);
+		Assert.Equal("Welcome Resumer", Box_SSOLogin.instance.txtStatus.Text);
+		Until(() => !Box_SSOLogin.instance.bActive);
+		Assert.IsType<MyMainMenu>(MainMenuManager.instance.activeObject);
+		Assert.True(PR_User.LoggedIn);
+
+		// Sign out from the profile menu: confirm, POST /user/logout, the saved user and player cleared.
+		Tap(Scenes.Root<ProfileMenu>().btnLogout);
+		Tap(UI_MessageBox.instance.btnEnter);
+		Until(() => !PR_User.LoggedIn);
+		Assert.Equal(string.Empty, PR_Profile.Player);
+		Assert.Equal(token, Sent("/user/logout").Fields["access_token"]);
+		Assert.IsType<LoginMenu>(MainMenuManager.instance.activeObject);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void ASessionCheckThatFailsOffersARetryThatResumesTheSession()
+	{
+		SignIn(name: "Retrier");
+		Server.SetReply("/user/authorize", "down", 503);
+		Build<Box_SSOLogin>(menus.Concat(new[] { typeof(PR_OfflineCacheManager) }).ToArray());
+		Until(() => Message() == "ID_NoInternetConnection");
+		Assert.False(Box_SSOLogin.instance.bActive);
+
+		// The server is back (Clear forgets the account, so it is made anew).
+		Server.Clear();
+		SignIn(name: "Retrier");
+		Tap(UI_MessageBox.instance.btnEnter);
+		Until(() => Box_SSOLogin.instance.bActive);
+		Assert.Equal("Welcome Retrier", Box_SSOLogin.instance.txtStatus.Text);
+		Assert.Equal(PR_Profile.AccessToken, Sent("/user/authorize").Fields["access_token"]);
+	}
+
+	[Fact]
+	public void J2_LogInWithFacebook()
+	{
+		Build<LoginMenu>(menus.Concat(new[] { typeof(AldaRex.AldaRex) }).ToArray());
+		Engine.RunFor(0.5f);
+		MainMenuManager.instance.CreateBox(MenuType.LoginMenu);
+		LoginMenu login = Scenes.Root<LoginMenu>();
+
+		// Nobody signs in to Facebook: the log-in counts as cancelled.
+		Tap(login.btnFacebookLogin);
+		Until(() => Message() == "ID_ErrorFacebookLogin");
+		Dismiss();
+
+		FB.StandInUser = new FBStandInUser { Id = "1007", Name = "Fay Book", Email = "fay@example.com" };
+		Tap(login.btnFacebookLogin);
+		Until(() => MainMenuManager.instance.activeObject is MyMainMenu);
+		Assert.Equal("1007", Sent("/user/social_authenticate").Fields["fb_id"]);
+		Assert.Equal("fay@example.com", Sent("/user/social_authenticate").Fields["email"]);
+		Assert.Contains("Fay Book", Sent("/user/social_authenticate").Fields["fb_profile"]);
+		Assert.True(PR_User.LoggedIn);
+	}
+
+	[Fact]
+	public void J3_RegisterThenLogInWithUsernameAndPassword()
+	{
+		Build<MainMenuManager>(menus);
+		Engine.RunFor(0.5f);
+		MainMenuManager.instance.CreateBox(MenuType.RegisterMenu);
+		RegistrationMenu register = Scenes.Root<RegistrationMenu>();
+		register.inputFullName.text = "Reg Gie";
+		register.inputUsername.text = "reggie";
+		register.inputEmail.text = "reggie@example.com";
+		register.inputPassword.text = register.inputPasswordConfirm.text = "secret1";
+		Tap(register.btnRegister);
+		Until(() => Message() == "ID_RegistrationSuccessful");
+		Assert.Equal("reggie@example.com", Sent("/user/register").Fields["email"]);
+		Assert.Equal("secret1", Sent("/user/register").Fields["password"]);
+		Assert.IsType<MyMainMenu>(MainMenuManager.instance.activeObject);
+		Dismiss();
+
+		// Log in again from the login menu: an empty password is refused before anything is sent, a
+		// wrong one shows the server's refusal, the right one opens the main menu.
+		PR_Profile.User = PR_Profile.Player = PR_Profile.AccessToken = string.Empty;
+		MainMenuManager.instance.CreateBox(MenuType.LoginMenu);
+		Tap(Scenes.Root<LoginMenu>().btnLoginWithOthers);
+		Menu_LoginWithOthers login = Assert.IsType<Menu_LoginWithOthers>(MainMenuManager.instance.activeObject);
+		login.inputUsername.text = "reggie";
+		Tap(login.btnLogin);
+		Until(() => Message() == "ID_PasswordValidation");
+		Assert.Null(Sent("/user/authenticate"));
+		Dismiss();
+
+		login.inputPassword.text = "wrong";
+		Tap(login.btnLogin);
+		Until(() => Message() == "ID_Message_NotAuthorised");
+		Dismiss();
+
+		login.inputPassword.text = "secret1";
+		Tap(login.btnLogin);
+		Until(() => MainMenuManager.instance.activeObject is MyMainMenu);
+		Assert.Equal("reggie", Sent("/user/authenticate").Fields["email"]);
+		Assert.Equal("secret1", Sent("/user/authenticate").Fields["password"]);
+		Assert.Equal("Reg Gie", PR_User.User.name);
+		Assert.True(PR_User.LoggedIn);
+	}
+
+	[Fact]
+	public void J4_VerifyAPhoneNumber()
+	{
+		SignIn();
+		Build<Box_PhoneNumVerification>(typeof(Box_PhoneNumber), typeof(FBAccountKit), typeof(ToastBox), typeof(UI_MessageBox),
+			typeof(BusyIndicatorBox), typeof(Localisation), typeof(SoundManager));
+		Engine.Step();
+
+		// The SMS code: request it for the typed number, then verify the typed code.
+		Box_PhoneNumVerification sms = Box_PhoneNumVerification.instance;
+		sms.Show(TelecomType.Ooredoo, false);
+		Engine.RunFor(0.3f);
+		sms.inputPhoneNum.text = "09971234567";
+		Tap(sms.btnSend);
+		Until(() => Message() == "ID_ConfirmSMSCode");
+		Assert.Equal("09971234567", Sent("/sms/request_verification").Fields["ph_no"]);
+		Dismiss();
+
+		JObject user = JObject.Parse(PR_Profile.User);
+		user["ph_ooredoo"] = "09971234567";
+		user["ph_ooredoo_verified"] = true;
+		Server.SetReply("/sms/verify", user);
+		sms.inputVerificationCode.text = "48213";
+		Tap(sms.btnVerify);
+		Until(() => GlobalVariables.User.ph_ooredoo_verified && !sms.bActive);
+		Assert.Equal("48213", Sent("/sms/verify").Fields["code"]);
+
+		// The web-view flow: the page says the number is verified, and the game stores it.
+		Box_PhoneNumber web = Box_PhoneNumber.instance;
+		web.Show(TelecomType.MPT);
+		web.inputPhoneNum.text = "0951234567";
+		UniWebView.StandInPageText = "Verify your phone number: verified";
+		Tap(web.btnVerify);
+		Until(() => ToastBox.instance.txtToast.Text == "ID_PhoneVerified");
+		Assert.Equal("0951234567", Sent("/user/ph_no").Fields["ph_no"]);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	static void Choose(UI_Dropdown dropdown, int value, IEnumerable<string> options)
+	{
+		dropdown.dropdown.AddOptions(options.ToList());
+		dropdown.dropdown.value = value;
+	}
+
+	[Fact]
+	public void J5_RegisterAMelriviaAccountAndViewIt()
+	{
+		SignIn();
+		Build<Tab_FreeCoins>(typeof(Box_MelriviaRegistration), typeof(Box_MelriviaProfile), typeof(UI_MessageBox), typeof(BusyIndicatorBox),
+			typeof(AnalyticsManager), typeof(Localisation), typeof(SoundManager));
+		Engine.Step();
+		Tap(Tab_FreeCoins.instance.btnFillSurvey);
+		Box_MelriviaRegistration form = Box_MelriviaRegistration.instance;
+		Until(() => form.bActive);
+
+		form.txtName.text = "Mel Rivia";
+		form.txtUsername.text = "melr";
+		form.txtPhone.text = "0951112222";
+		form.txtPassword.text = form.txtPasswordCofirm.text = "pass123";
+		Choose(form.dropDownState, 2, new[] { "-", "Yangon", "Mandalay" });
+		form.dropDownDivision.dropdown.value = 2;
+		string[] numbers = Enumerable.Range(0, 32).Select(i => i == 0 ? "-" : i.ToString()).ToArray();
+		Choose(form.dropDownDay, 15, numbers);
+		Choose(form.dropDownMonth, 6, numbers.Take(13));
+		Choose(form.dropDownYear, 1, new[] { "-", "1990" });
+		JObject player = JObject.Parse(PR_Profile.Player);
+		player["credits"] = 10500;
+		Server.SetReply("/v2/player/credits", player);
+		Tap(form.btnRegister);
+
+		Box_MelriviaProfile profile = Box_MelriviaProfile.instance;
+		Until(() => profile.txtUsername.Text == "melr" && Message() == "ID_CoinsAdded");
+		Assert.Equal("Mel Rivia", profile.txtName.Text);
+		Assert.Equal("Mandalay|Chanayethazan", Sent("/api/users/reg/aldarex").Fields["current_city"]);
+		Assert.Equal("melr", Sent("/api/oauth/token").Fields["username"]);
+		Assert.Equal("melr", Sent("/melrivia/profile").Fields["user_name"]);
+		Assert.Equal("500", Sent("/v2/player/credits").Fields["credits_to_add"]);
+		Assert.Equal(10500, (long)PR_Player.Player.credits);
+
+		Tap(profile.btnDownload);
+		Assert.Contains("http://bit.ly/download_melrivia_android", Engine.OpenedURLs);
+		Assert.Empty(Engine.Exceptions);
+	}
+}

@@ -1,0 +1,283 @@
+// Jobs J32-J37 (issue 17): the Six-Animals dice table, private rooms, roulette, TapTap, leaderboards, tournaments.
+using System;
+using System.Linq;
+using AldaRex;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+public class GameJobs : GameTest
+{
+	// A signed-in player, and the "game" configuration (a 10% commission, one coin room) cached as the server sent it.
+	static void SignedInWithConfig(long credits)
+	{
+		SignIn(credits);
+		PR_Profile.ConfigGame = "{\"configs\":{\"commision\":0.1},\"room_infos\":[{\"name\":\"Yangon\",\"coins\":500,\"environment_type\":\"Yangon\",\"published\":true}]}";
+		PR_Profile.ConfigIAP = "{}";
+		PR_Profile.ConfigGlobalSettings = "{}";
+		PR_Profile.ConfigLastUpdateTime = DateTime.UtcNow.ToString();
+	}
+
+	// The Menu scene with a signed-in player and the "game" configuration cached as the server sent it.
+	static void MenuScene(long credits)
+	{
+		SignedInWithConfig(credits);
+		GlobalVariables.bAuthorised = true;
+		// The scene's clan logos, one per ClanLogoType (profiles show one).
+		Scenes.Inspect = c => { if (c is IconManager) ((IconManager)c).ClanLogos = Enumerable.Range(0, (int)ClanLogoType.Max).Select(i => (Sprite)Resources.Load("ClanLogo" + i, typeof(Sprite))).ToArray(); };
+		Engine.LoadScene("Menu");
+		Engine.RunFor(1.5f);
+		Until(() => MyConfigurationsManager.instance.GetRoomInfos().Count == 1 && PhotonNetwork.connected);
+		// The empty social lists' notice, shown at the start, is closed first.
+		Tap(UI_MessageBox.instance.btnBack);
+		Until(() => !UI_MessageBox.instance.bActive);
+	}
+
+	// The room list (GameSelectionMenu) of the room_infos configuration.
+	static void RoomList(long credits)
+	{
+		MenuScene(credits);
+		MainMenuManager.instance.CreateBox(MenuType.GameSelectionMenu);
+		Engine.Step();
+	}
+
+	static string[] Rpcs()
+	{
+		return PhotonServer.rpcs.Select(r => r.methodName).ToArray();
+	}
+
+	[Fact]
+	public void J32_PlayTheSixAnimalsDiceTable()
+	{
+		RoomList(10000);
+		Tap(UnityEngine.Object.FindObjectOfType<RoomInfoItem>().btnItem);
+		Until(() => AnimalsBetManager.instance.bCanBet);
+		Assert.IsType<InGameHUDMenu>(MainMenuManager.instance.activeObject);
+		Assert.Equal(500, PhotonNetwork.room.CustomProperties["minimum_bet"]);
+		Assert.Equal(new[] { "RestartGameRoundRPC", "GameStartedRPC" }, Rpcs().Where(n => n.EndsWith("RoundRPC") || n == "GameStartedRPC"));
+
+		JObject player = JObject.Parse(PR_Profile.Player);
+		player["credits"] = 7000;
+		Server.SetReply("/v2/player/credits", player);
+		// A bet on every animal: each die then pays its animal's stake, twice, less the commission.
+		foreach (UI_Button animal in AnimalsBetManager.instance.btnAnimals)
+		{
+			Tap(animal);
+		}
+		Until(() => Server.Requests.Count(r => r.Path.EndsWith("/v2/player/credits")) == 6 && InGameHUDMenu.instance.txtCoins.Text == "7K");
+		Assert.Equal("-500", Sent("/v2/player/credits").Fields["credits_to_add"]);
+		Until(() => Box_DiceResult.instance.bActive);
+		Assert.Contains("EndRoundRPC", Rpcs());
+		Assert.Equal("+2700", Box_DiceResult.instance.txtStatus.Text);
+		Until(() => Sent("/v2/player/credits").Fields["credits_to_add"] == "2700");
+		Until(() => Rpcs().Count(n => n == "RestartGameRoundRPC") == 2);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void J32_TooLittleMoneyForTheRoomOffersTheStore()
+	{
+		RoomList(1000);
+		Tap(UnityEngine.Object.FindObjectOfType<RoomInfoItem>().btnItem);
+		Assert.Equal("ID_NotEnoughCreditsForRoom", UI_MessageBox.instance.txtDescription.Text);
+		Tap(UI_MessageBox.instance.btnEnter);
+		Until(() => Box_Shop.instance.bActive);
+		Assert.Null(PhotonNetwork.room);
+	}
+
+	[Fact]
+	public void J33_CreateAPrivateRoom()
+	{
+		MenuScene(100000);
+		Box_CreateNewPrivateRoom box = Box_CreateNewPrivateRoom.instance;
+		box.Show();
+		Engine.Step();
+		box.toggleCoins.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+		Engine.RunFor(0.3f);
+		box.sliderBankAmount.Value = 2;
+		Assert.Equal("Minimum : 2000", box.txtBankAmount.Text);
+		box.inputFieldPassword.text = "1234";
+		Tap(box.btnCreateRoom);
+		Until(() => MainMenuManager.instance.activeObject is InGameHUDMenu && Box_RoundRestart.instance.bActive);
+		Assert.Equal("1234", PhotonNetwork.room.CustomProperties["password"]);
+		Assert.Equal(2000, PhotonNetwork.room.CustomProperties["minimum_bet"]);
+		Assert.Equal("Private", PhotonNetwork.room.CustomProperties["environment"]);
+		Assert.True(PhotonNetwork.isMasterClient);
+	}
+
+	[Fact]
+	public void J33_JoinAPasswordRoom()
+	{
+		MenuScene(10000);
+		ExitGames.Client.Photon.Hashtable properties = new ExitGames.Client.Photon.Hashtable { { "password", "1234" }, { "minimum_bet", 1000 }, { "bet_type", "coins" } };
+		PhotonServer.CreateRoom("Friends", new RoomOptions { MaxPlayers = 6, CustomRoomProperties = properties, CustomRoomPropertiesForLobby = new[] { "password", "minimum_bet", "bet_type" } }, "Friend", "friend");
+		RoomSelectionButton button = UnityEngine.Object.Instantiate(Scenes.Prefab(typeof(RoomSelectionButton), 0)).GetComponent<RoomSelectionButton>();
+		button.Initialise(0, PhotonNetwork.GetRoomList()[0]);
+		Engine.Step();
+		Assert.Equal("Players : 1/6", button.txtNumPlayers.Text);
+		Tap(button.btnJoin);
+		Until(() => Box_Password.instance.bActive);
+		Box_Password.instance.inputPassword.text = "0000";
+		Tap(Box_Password.instance.btnSubmit);
+		Assert.Equal("ID_PasswordWrong", UI_MessageBox.instance.txtDescription.Text);
+		Assert.Null(PhotonNetwork.room);
+		Box_Password.instance.inputPassword.text = "1234";
+		Tap(Box_Password.instance.btnSubmit);
+		Until(() => MainMenuManager.instance.activeObject is InGameHUDMenu && Box_WaitingPlayers.instance.bActive);
+		Assert.Equal("Friends", PhotonNetwork.room.Name);
+		Assert.Equal(1000, (int)GlobalVariables.MinBetAmount);
+	}
+
+	// A betting spot of the roulette table.
+	static RouletteBetButton BetSpot(string id, RouletteBetType type)
+	{
+		RouletteBetButton spot = UnityEngine.Object.Instantiate(Scenes.Prefab(typeof(RouletteBetButton), 0)).GetComponent<RouletteBetButton>();
+		spot.ButtonID = id;
+		spot.betTypes = new[] { type };
+		return spot;
+	}
+
+	[Fact]
+	public void J34_PlayRoulette()
+	{
+		SignedInWithConfig(10000);
+		RouletteHUDMenu menu = Build<RouletteHUDMenu>(typeof(RouletteWheel), typeof(RouletteBall), typeof(RouletteCameraManager), typeof(Box_RouletteWinner),
+			typeof(Box_RouletteLoser), typeof(SpawnManager), typeof(MyConfigurationsManager), typeof(SoundManager), typeof(UI_MessageBox), typeof(BusyIndicatorBox));
+		Server.SetReply("/v2/player/credits", JObject.Parse(PR_Profile.Player));
+		RouletteBetButton seventeen = BetSpot("17", RouletteBetType.Straight), black = BetSpot("Black", RouletteBetType.Black);
+		Engine.Step();
+		menu.btnChip50.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+		Engine.RunFor(0.3f);
+		Tap(seventeen.btnBet);
+		Tap(black.btnBet);
+		Assert.Equal(9900, GlobalVariables.Player.credits);
+		Tap(menu.btnSpin);
+		Until(() => Sent("/v2/player/credits")?.Fields["iap_id"] == "roulette_bet");
+		// The ball comes to rest in pocket 17 (the physics the stand-in leaves out): 50 x 36 on 17, 50 x 2 on black.
+		RouletteBall.instance.num = 17;
+		Until(() => Box_RouletteWinner.instance.bActive);
+		Assert.Equal("1900", Box_RouletteWinner.instance.txtWinAmount.text);
+		Until(() => Sent("/v2/player/credits").Fields["iap_id"] == "roulette_won");
+		Assert.Equal("1710", Sent("/v2/player/credits").Fields["credits_to_add"]);
+
+		// Zero: neither bet wins.
+		Until(() => !Box_RouletteWinner.instance.bActive);
+		Tap(menu.btnSpin);
+		RouletteBall.instance.num = 0;
+		Until(() => Box_RouletteLoser.instance.bActive);
+		Assert.Equal(1, Server.Requests.Count(r => r.Fields.ContainsKey("iap_id") && r.Fields["iap_id"] == "roulette_won"));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void J35_PlayTapTap()
+	{
+		Engine.LoadScene("Game");
+		Engine.Step();
+		GameTapTap.instance.StartGame();
+		Assert.IsType<HUDMenu>(IngameMenuManager.instance.activeObject);
+		for (int i = 0; i < 3; i++)
+		{
+			Engine.Touches = new[] { new Touch { phase = TouchPhase.Began } };
+			Engine.Step();
+			Engine.Touches = null;
+			Engine.Step();
+		}
+		Assert.Equal("Score : 3", GameTapTap.instance.txtScore.text);
+		Until(() => IngameMenuManager.instance.activeObject is SummaryMenu);
+		Assert.Equal("Time Left : 0", GameTapTap.instance.txtTimer.text);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void J36_CheckLeaderboards()
+	{
+		MenuScene(10000);
+		JObject aye = JObject.Parse("{\"_id\":{\"$oid\":\"p2\"},\"name\":\"Aye\",\"custom_data\":{\"gift_points\":120,\"rank_points\":7}}");
+		Server.Store("/leaderboard/custom_data", new JArray(aye));
+		Server.Store("/player/info", aye);
+		Tap(UnityEngine.Object.FindObjectOfType<Menu_MoreRooms>().btnAwards);
+		LeaderboardsMenu menu = (LeaderboardsMenu)MainMenuManager.instance.activeObject;
+		Until(() => menu.parentItems.GetComponentInChildren<LeaderboardItem>(false) != null);
+		LeaderboardItem row = menu.parentItems.GetComponentInChildren<LeaderboardItem>(false);
+		Assert.Equal("gift_points", Sent("/leaderboard/custom_data").Query["custom_data_field"]);
+		Assert.Equal(new[] { "#1", "Aye", "120" }, new[] { row.txtRank.text, row.txtName.text, row.txtScore.text });
+
+		menu.toggleWinRates.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+		Until(() => Sent("/leaderboard/custom_data").Query["custom_data_field"] == "rank_points" && row.txtScore.text == "7");
+		Engine.RunFor(0.3f);
+		Tap(row.btnItem);
+		Until(() => Box_OtherPlayerProfile.instance.bActive && Sent("/player/info") != null);
+		Assert.Equal("p2", Sent("/player/info").Query["player_id"]);
+		Assert.Equal("Aye", Box_OtherPlayerProfile.instance.txtName.Text);
+	}
+
+	[Fact]
+	public void J36_LevelScoresLeaderboard()
+	{
+		SignIn();
+		PR_Profile.Friends = "fb1,fb2";
+		LeaderboardMenu menu = Build<LeaderboardMenu>(typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager));
+		Server.Store("/player/level_scores", new JArray(JObject.Parse("{\"score\":50,\"fb_id\":\"fb1\"}")));
+		Engine.Step();
+		menu.SetupMenu();
+		Until(() => !menu.txtDataNotAvailable.activeSelf);
+		Assert.Equal("all", Sent("/player/level_scores").Query["country_code"]);
+
+		menu.btnFacebook.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+		Until(() => Sent("/player/level_scores").Query.ContainsKey("fb_ids"));
+		Assert.Equal("fb1,fb2", Sent("/player/level_scores").Query["fb_ids"]);
+	}
+
+	[Fact]
+	public void J37_FollowTournamentsClanWarsAndBossFights()
+	{
+		MenuScene(10000);
+		Server.SetReply("/combinations/leaderboards", "{\"code\":200,\"tournaments\":[{\"_id\":{\"$oid\":\"t1\"},\"category\":\"tournament\",\"name\":{\"mm\":\"Thingyan Cup\"}}],"
+			+ "\"clan_wars\":[{\"_id\":{\"$oid\":\"c1\"},\"category\":\"clan_war\",\"name\":{\"mm\":\"Clan War\"}}],"
+			+ "\"boss_fights\":[{\"_id\":{\"$oid\":\"b1\"},\"category\":\"boss_fight\",\"name\":{\"mm\":\"Dragon\"}}]}");
+		Server.SetReply("/tournament/scores", "{\"code\":200,\"count\":20,\"message\":[{\"category\":\"tournament\",\"player_name\":\"Aye\",\"score\":300}]}");
+		Server.SetReply("/clan_war/scores", "{\"code\":200,\"count\":10,\"message\":[{\"category\":\"clan_war\",\"clan\":{\"name\":\"Lions\"},\"score\":90}]}");
+		Server.SetReply("/boss_fight/scores", "{\"code\":200,\"count\":10,\"message\":[{\"category\":\"boss_fight\",\"player_name\":\"Mya\",\"score\":40}]}");
+		TournamentMenu menu = (TournamentMenu)MainMenuManager.instance.CreateBox(MenuType.TournamentMenu);
+		Until(() => menu.parentItems.GetComponentInChildren<LeaderboardItem>(false) != null);
+		LeaderboardItem row = menu.parentItems.GetComponentInChildren<LeaderboardItem>(false);
+		Assert.Equal("t1", Sent("/tournament/scores").Query["tournament_id"]);
+		Assert.Equal("Thingyan Cup", menu.txtTitle.Text);
+		Assert.Equal("Page 1/2", menu.txtPageInfo.Text);
+		Assert.Equal(new[] { "1", "Aye", "300" }, new[] { row.txtRank.text, row.txtName.text, row.txtScore.text });
+
+		Engine.Step();
+		Tap(menu.btnNext);
+		Until(() => row.txtName.text == "Lions");
+		Assert.Equal("c1", Sent("/clan_war/scores").Query["clan_war_id"]);
+		Assert.Equal("Clan War", menu.txtTitle.Text);
+		Tap(menu.btnNext);
+		Until(() => row.txtName.text == "Mya");
+		Assert.Equal("b1", Sent("/boss_fight/scores").Query["boss_fight_id"]);
+	}
+
+	[Fact]
+	public void J37_FightTheBoss()
+	{
+		MenuScene(10000);
+		JObject fight = JObject.Parse("{\"_id\":{\"$oid\":\"b1\"},\"category\":\"boss_fight\",\"name\":{\"mm\":\"Dragon\"},\"credits\":5000,\"dealer_credits\":90000}");
+		fight["end_date"] = DateTime.UtcNow.AddDays(2).AddHours(1);
+		Server.Store("/boss_fight/first", fight);
+		Tap(UnityEngine.Object.FindObjectOfType<Menu_MoreRooms>().btnBossFight);
+		Box_BossFight box = Box_BossFight.instance;
+		Until(() => box.txtAmount.Text == "5000");
+		Assert.Equal("Dragon", box.txtTitle.Text);
+		Assert.StartsWith("2d ", box.txtTimeLeft.Text);
+
+		Tap(box.btnFight);
+		Until(() => Box_BossFightInvites.instance.bActive);
+		Tap(Box_BossFightInvites.instance.btnInviteClanMembers);
+		Until(() => Box_ClanChat.instance.bActive);
+		Tap(Box_BossFightInvites.instance.btnPlay);
+		Until(() => Sent("/boss_fight/participate") != null);
+		Assert.Equal("b1", Sent("/boss_fight/participate").Fields["boss_fight_id"]);
+		Assert.IsType<GameSelectionMenu>(MainMenuManager.instance.activeObject);
+	}
+}
