@@ -14,17 +14,8 @@ public class AccountJobs : GameTest
 	static readonly System.Type[] menus = { typeof(MainMenuManager), typeof(MyMainMenu), typeof(LoginMenu), typeof(Menu_LoginWithOthers),
 		typeof(RegistrationMenu), typeof(UI_MessageBox), typeof(BusyIndicatorBox), typeof(MyConfigurationsManager), typeof(PlayerInfoSetter), typeof(Localisation), typeof(SoundManager) };
 
-	static string Message()
-	{
-		return UI_MessageBox.instance.bActive ? UI_MessageBox.instance.txtDescription.Text : null;
-	}
 
 	// Taps OK on the message box and waits until it has faded out.
-	static void Dismiss()
-	{
-		Tap(UI_MessageBox.instance.btnEnter);
-		Until(() => !UI_MessageBox.instance.bActive);
-	}
 
 	[Fact]
 	public void J1_ResumeTheSignedInSessionAndSignOut()
@@ -81,7 +72,7 @@ public class AccountJobs : GameTest
 		// Nobody signs in to Facebook: the log-in counts as cancelled.
 		Tap(login.btnFacebookLogin);
 		Until(() => Message() == "ID_ErrorFacebookLogin");
-		Dismiss();
+		CloseMessage();
 
 		FB.StandInUser = new FBStandInUser { Id = "1007", Name = "Fay Book", Email = "fay@example.com" };
 		Tap(login.btnFacebookLogin);
@@ -108,7 +99,7 @@ public class AccountJobs : GameTest
 		Assert.Equal("reggie@example.com", Sent("/user/register").Fields["email"]);
 		Assert.Equal("secret1", Sent("/user/register").Fields["password"]);
 		Assert.IsType<MyMainMenu>(MainMenuManager.instance.activeObject);
-		Dismiss();
+		CloseMessage();
 
 		// Log in again from the login menu: an empty password is refused before anything is sent, a
 		// wrong one shows the server's refusal, the right one opens the main menu.
@@ -120,12 +111,12 @@ public class AccountJobs : GameTest
 		Tap(login.btnLogin);
 		Until(() => Message() == "ID_PasswordValidation");
 		Assert.Null(Sent("/user/authenticate"));
-		Dismiss();
+		CloseMessage();
 
 		login.inputPassword.text = "wrong";
 		Tap(login.btnLogin);
 		Until(() => Message() == "ID_Message_NotAuthorised");
-		Dismiss();
+		CloseMessage();
 
 		login.inputPassword.text = "secret1";
 		Tap(login.btnLogin);
@@ -152,7 +143,7 @@ public class AccountJobs : GameTest
 		Tap(sms.btnSend);
 		Until(() => Message() == "ID_ConfirmSMSCode");
 		Assert.Equal("09971234567", Sent("/sms/request_verification").Fields["ph_no"]);
-		Dismiss();
+		CloseMessage();
 
 		JObject user = JObject.Parse(PR_Profile.User);
 		user["ph_ooredoo"] = "09971234567";

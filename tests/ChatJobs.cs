@@ -44,7 +44,7 @@ public class ChatJobs : GameTest
 		Tap(button);
 	}
 
-	static string Message()
+	static new string Message()
 	{
 		return UI_MessageBox.instance.txtDescription.Text;
 	}

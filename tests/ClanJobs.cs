@@ -31,15 +31,9 @@ public class ClanJobs : GameTest
 			["members"] = new JArray(Enumerable.Range(0, members).Select(i => "p" + i)) };
 	}
 
-	static string Message()
+	static new string Message()
 	{
 		return UI_MessageBox.instance.txtDescription.Text;
-	}
-
-	static void CloseMessage()
-	{
-		Tap(UI_MessageBox.instance.btnEnter);
-		Until(() => !UI_MessageBox.instance.bActive);
 	}
 
 	// Taps a toggle button on or off, then lets the click lock pass.

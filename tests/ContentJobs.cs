@@ -11,12 +11,6 @@ using Xunit;
 
 public class ContentJobs : GameTest
 {
-	static void Toggle(UI_ToggleButton toggle)
-	{
-		toggle.GetComponent<Toggle>().isOn = false;
-		toggle.GetComponent<Toggle>().isOn = true;
-		Engine.RunFor(0.3f);
-	}
 
 	static JObject Record(string id, JObject fields)
 	{

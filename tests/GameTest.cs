@@ -88,6 +88,32 @@ public abstract class GameTest
 		Engine.RunFor(0.3f);
 	}
 
+	// The text of the message box while it shows.
+	protected static string Message()
+	{
+		return UI_MessageBox.instance.bActive ? UI_MessageBox.instance.txtDescription.Text : null;
+	}
+
+	// Closes the message box with its OK button, as the user does.
+	protected static void CloseMessage()
+	{
+		Tap(UI_MessageBox.instance.btnEnter);
+		Until(() => !UI_MessageBox.instance.bActive);
+	}
+
+	// Turns a toggle on as a tap does (off first when it is on already, since it ignores a repeated change).
+	protected static void Toggle(UI_ToggleButton toggle)
+	{
+		Toggle t = toggle.GetComponent<Toggle>();
+		if (t.isOn)
+		{
+			t.isOn = false;
+			Engine.RunFor(0.3f);
+		}
+		t.isOn = true;
+		Engine.RunFor(0.3f);
+	}
+
 	protected static void Until(Func<bool> condition, float seconds = 30f)
 	{
 		Assert.True(Engine.RunUntil(condition, seconds), "the game did not get there in " + seconds + " s of game time");

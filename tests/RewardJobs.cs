@@ -51,17 +51,8 @@ public class RewardJobs : GameTest
 		Server.Store("/player", player);
 	}
 
-	static string Message()
-	{
-		return UI_MessageBox.instance.bActive ? UI_MessageBox.instance.txtDescription.Text : null;
-	}
 
 	// Taps OK on the message box shown (a new one is dropped while one shows).
-	static void CloseMessage()
-	{
-		Tap(UI_MessageBox.instance.btnEnter);
-		Until(() => !UI_MessageBox.instance.bActive);
-	}
 
 	// A toast shows while its canvas is visible (it never sets bActive).
 	static string Toast()
@@ -70,17 +61,6 @@ public class RewardJobs : GameTest
 	}
 
 	// Taps a tab toggle: one that is on goes off first, as another tab of its group would turn it off.
-	static void Toggle(UI_ToggleButton toggle)
-	{
-		Toggle t = toggle.GetComponent<Toggle>();
-		if (t.isOn)
-		{
-			t.isOn = false;
-			Engine.RunFor(0.3f);
-		}
-		t.isOn = true;
-		Engine.RunFor(0.3f);
-	}
 
 	[Fact]
 	public void J26_ClaimTimeBasedBonuses()

@@ -52,22 +52,7 @@ public class ShopJobs : GameTest
 		return player;
 	}
 
-	static void Toggle(UI_ToggleButton button)
-	{
-		Toggle toggle = button.GetComponent<Toggle>();
-		if (toggle.isOn)
-		{
-			toggle.isOn = false;
-			Engine.RunFor(0.3f);
-		}
-		toggle.isOn = true;
-		Engine.RunFor(0.3f);
-	}
 
-	static string Message()
-	{
-		return UI_MessageBox.instance.bActive ? UI_MessageBox.instance.txtDescription.Text : null;
-	}
 
 	static void CloseMessage()
 	{
