@@ -4,6 +4,7 @@
 //   dotnet run --project player [-- SCENE [SECONDS]]
 using System;
 using System.Globalization;
+using System.Linq;
 using GameServerStandIn;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -38,10 +39,11 @@ public static class Program
 		return 0;
 	}
 
-	// The menu the user sees: the one the menu manager of the scene has set up.
+	// The menu the user sees: the one a menu manager of the scene has set up, else the scene's own menu.
 	public static string ActiveMenu()
 	{
-		MenuManager manager = UnityEngine.Object.FindObjectOfType(typeof(MenuManager)) as MenuManager;
-		return manager != null && manager.activeObject != null ? manager.activeObject.GetType().Name : "-";
+		MenuManager manager = UnityEngine.Object.FindObjectsOfType(typeof(MenuManager)).Cast<MenuManager>().FirstOrDefault(m => m.activeObject != null);
+		Menu menu = manager != null ? manager.activeObject : UnityEngine.Object.FindObjectOfType(typeof(Menu)) as Menu;
+		return menu != null ? menu.GetType().Name : "-";
 	}
 }

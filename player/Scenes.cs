@@ -26,25 +26,44 @@ public static class Scenes
 	static readonly Dictionary<string, Type> components = game.GetTypes().Where(t => typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
 		.GroupBy(t => t.Name).Where(g => g.Count() == 1).ToDictionary(g => g.Key, g => g.First());
 
-	// The scenes the game loads by name, each with the types of its root objects.
+	// The scenes the game loads by name, each with the types of its own root objects. "Roulette" is the table
+	// that nothing in the code loads (dotnet run --project player -- Roulette).
 	static readonly Dictionary<string, Type[]> scenes = new Dictionary<string, Type[]>
 	{
 		{ "PreSplash", new[] { typeof(PreSplashMenu) } },
 		{ "SplashMenu", new[] { typeof(SplashMenu) } },
-		{ "Game", new[] { typeof(IngameMenuManager), typeof(HUDMenu), typeof(SummaryMenu), typeof(GameTapTap), typeof(InputManager), typeof(Box_Shop) } },
+		{ "Game", new[] { typeof(HUDMenu), typeof(SummaryMenu), typeof(GameTapTap), typeof(InputManager) } },
+		{ "Roulette", new[] { typeof(RouletteHUDMenu), typeof(RouletteWheel), typeof(RouletteBall), typeof(RouletteCameraManager), typeof(Box_RouletteWinner), typeof(Box_RouletteLoser) } },
 		{ "Main", new[] { typeof(Velbetix_MainMenu) } },
 		{ "UnicodeConverter", new[] { typeof(UnicodeConverter) } },
-		{ "NorroVan_Demo", new[] { typeof(TestNorroVan), typeof(NorroVan.NorroVanManager) } },
+		{ "NorroVan_Demo", new[] { typeof(TestNorroVan), typeof(NorroVan.NorroVanManager), typeof(IAPItemVelbetix) } },
 	};
 
-	// Managers that every scene with menus holds.
-	static readonly Type[] shared = { typeof(Localisation), typeof(SoundManager) };
+	// The row each list's inspector holds as its cellViewItem.
+	static readonly Dictionary<Type, Type> cells = new Dictionary<Type, Type>
+	{
+		{ typeof(Box_AllNews), typeof(NewsItem) }, { typeof(Box_LocalNews), typeof(NewsItem) }, { typeof(Box_InternationalNews), typeof(NewsItem) },
+		{ typeof(Box_AllGames), typeof(AllGameItem) }, { typeof(Box_PromotedGames), typeof(PromotedGameItem) }, { typeof(Box_Promotions), typeof(PromotionItem) },
+		{ typeof(Box_Timeline), typeof(PR_TimelineItem) }, { typeof(Box_FriendsTimeline), typeof(PR_TimelineItem) }, { typeof(Box_Notifications), typeof(NotificationItem) },
+		{ typeof(Box_Friends), typeof(FriendItem) }, { typeof(Box_BlockedPlayers), typeof(FriendItem) }, { typeof(Box_SearchPlayers), typeof(FriendItem) },
+		{ typeof(Box_FriendRequests), typeof(FriendRequestItem) }, { typeof(Box_Members), typeof(PlayerItem) },
+		{ typeof(Box_CheckClanRequests), typeof(ClanRequestItem) }, { typeof(Box_ClanSearch), typeof(ClanItem) },
+		{ typeof(Box_Referral_Players), typeof(ReferralPlayerItem) }, { typeof(Box_Referral_Sales), typeof(ReferralSaleItem) },
+	};
+
+	// Managers and boxes that a scene holds as "Menu" does too.
+	static readonly Dictionary<string, Type[]> shared = new Dictionary<string, Type[]>
+	{
+		{ "Game", new[] { typeof(IngameMenuManager), typeof(Box_Shop), typeof(UI_MessageBox), typeof(FadeManager), typeof(Localisation), typeof(SoundManager) } },
+		{ "Roulette", new[] { typeof(SpawnManager), typeof(MyConfigurationsManager), typeof(UI_MessageBox), typeof(BusyIndicatorBox), typeof(Localisation), typeof(SoundManager) } },
+		{ "NorroVan_Demo", new[] { typeof(BusyIndicatorBox) } },
+	};
 
 	public static void Register()
 	{
 		foreach (KeyValuePair<string, Type[]> scene in scenes)
 		{
-			Type[] types = scene.Key == "Game" ? scene.Value.Concat(shared).ToArray() : scene.Value;
+			Type[] types = shared.ContainsKey(scene.Key) ? scene.Value.Concat(shared[scene.Key]).ToArray() : scene.Value;
 			Engine.RegisterScene(scene.Key, () => Build(types));
 		}
 		Engine.RegisterScene("Menu", () => Build(MenuSceneTypes()));
@@ -55,8 +74,6 @@ public static class Scenes
 	public static Type[] MenuSceneTypes()
 	{
 		HashSet<Type> elsewhere = new HashSet<Type>(scenes.Values.SelectMany(t => t));
-		// The store box is in "Menu" too (the bottom bar's store tab).
-		elsewhere.Remove(typeof(Box_Shop));
 		List<Type> types = game.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericType
 			&& !elsewhere.Contains(t) && !typeof(PhotonNetworkManager).IsAssignableFrom(t)
 			&& (t.GetProperty("instance", BindingFlags.Public | BindingFlags.Static) != null || typeof(Menu).IsAssignableFrom(t))).ToList();
@@ -108,11 +125,131 @@ public static class Scenes
 		if (spawnManager != null)
 		{
 			spawnManager.ChatItemText = new[] { Prefab(typeof(ChatItem_Text), 0).transform, Prefab(typeof(ChatItem_Text), 0).transform };
+			spawnManager.ShopItemLarge = Prefab(typeof(ShopItem), 0).transform;
+		}
+		SpawnManager items = c as SpawnManager;
+		if (items != null)
+		{
+			// Two classes are named btnGift; the gift button of the emoji box is the global one.
+			items.btnGift = Prefab(typeof(btnGift), 0).transform;
 		}
 		Box_MelriviaRegistration melriviaRegistration = c as Box_MelriviaRegistration;
 		if (melriviaRegistration != null)
 		{
 			melriviaRegistration.configMelriviaStates = Data("MelriviaStates");
+			// The options the form offers: the states in the order of MelriviaStates, days, months and birth years,
+			// each after the "-" that stands for none chosen.
+			Wire(melriviaRegistration, 0);
+			Options(melriviaRegistration.dropDownState, "Yangon", "Mandalay");
+			Options(melriviaRegistration.dropDownDay, Numbers(1, 31));
+			Options(melriviaRegistration.dropDownMonth, Numbers(1, 12));
+			Options(melriviaRegistration.dropDownYear, Numbers(1940, 2010));
+		}
+		MenuChatManager chatManager = c as MenuChatManager;
+		if (chatManager != null)
+		{
+			chatManager.objChannelPublic = Prefab(typeof(PublicChatChannel), 0);
+			chatManager.objChannelSocial = Prefab(typeof(SocialChatChannel), 0);
+		}
+		Box_IngameChat ingameChat = c as Box_IngameChat;
+		if (ingameChat != null)
+		{
+			ingameChat.photonView = ingameChat.gameObject.AddComponent<PhotonView>();
+		}
+		Box_Emojis emojis = c as Box_Emojis;
+		if (emojis != null)
+		{
+			emojis.emojis = Art<Sprite>(typeof(Emoji));
+		}
+		EmojiManager emojiManager = c as EmojiManager;
+		if (emojiManager != null)
+		{
+			emojiManager.animEmojis = Art<AnimationClip>(typeof(Emoji));
+		}
+		IconManager iconManager = c as IconManager;
+		if (iconManager != null)
+		{
+			iconManager.ClanLogos = Art<Sprite>(typeof(ClanLogoType));
+		}
+		Box_ChooseClanLogo chooseClanLogo = c as Box_ChooseClanLogo;
+		if (chooseClanLogo != null)
+		{
+			// The 26 letter logos, then the 10 of pack 01.
+			chooseClanLogo.defaultLogos = Art<Sprite>(typeof(ClanLogoType)).Take(26).ToArray();
+			chooseClanLogo.logoPack01 = Art<Sprite>(typeof(ClanLogoType)).Skip(26).ToArray();
+		}
+		Box_BuyCodes buyCodes = c as Box_BuyCodes;
+		if (buyCodes != null)
+		{
+			buyCodes.providerItem = Prefab(typeof(ProviderItem), 0);
+		}
+		GameItem gameItem = c as GameItem;
+		if (gameItem != null)
+		{
+			gameItem.gameObject.AddComponent<UI_Button>();
+		}
+		Box_DonateToClan donateToClan = c as Box_DonateToClan;
+		if (donateToClan != null)
+		{
+			Wire(donateToClan, 0);
+			donateToClan.inputFieldCredits.text = donateToClan.inputFieldGems.text = "0";
+		}
+		Tab_News news = c as Tab_News;
+		if (news != null)
+		{
+			news.objAll = Panel<Box_AllNews>();
+			news.objLocal = Panel<Box_LocalNews>();
+			news.objInternational = Panel<Box_InternationalNews>();
+			news.objCustomise = Panel<Box_CustomiseNews>();
+		}
+		Tab_Games games = c as Tab_Games;
+		if (games != null)
+		{
+			games.objMyGames = Panel<Box_MyGames>();
+			games.objAllGames = Panel<Box_AllGames>();
+			games.objPromotedGames = Panel<Box_PromotedGames>();
+		}
+		Tab_Timelines timelines = c as Tab_Timelines;
+		if (timelines != null)
+		{
+			timelines.objTimeline = Panel<Box_Timeline>();
+			timelines.objFriendsTimeline = Panel<Box_FriendsTimeline>();
+			timelines.objNotifications = Panel<Box_Notifications>();
+		}
+		Box_Social social = c as Box_Social;
+		if (social != null)
+		{
+			social.objFriends = Panel<Box_Friends>();
+			social.objRequests = Panel<Box_FriendRequests>();
+		}
+		Box_Referrals referrals = c as Box_Referrals;
+		if (referrals != null)
+		{
+			referrals.objPlayers = Panel<Box_Referral_Players>();
+			referrals.objTransactions = Panel<Box_Referral_Sales>();
+			referrals.objClaims = Panel<Box_Referral_Claims>();
+		}
+		RouletteHUDMenu roulette = c as RouletteHUDMenu;
+		if (roulette != null)
+		{
+			// The table's betting spots: each number, then the outside bets, named by what they cover.
+			for (int n = 0; n <= 36; n++)
+			{
+				Spot(roulette, n.ToString(), RouletteBetType.Straight);
+			}
+			foreach (RouletteBetType type in Enum.GetValues(typeof(RouletteBetType)))
+			{
+				if (type >= RouletteBetType.TwoToOne01)
+				{
+					Spot(roulette, type.ToString(), type);
+				}
+			}
+		}
+		IAPItemVelbetix iapItem = c as IAPItemVelbetix;
+		if (iapItem != null)
+		{
+			// The demo's regular item (TestNorroVan adds it to the store first).
+			iapItem.iapItemID = "YOUR_IAP_ITEM_ID_01";
 		}
 		Box_DailyLoginBonus dailyLoginBonus = c as Box_DailyLoginBonus;
 		if (dailyLoginBonus != null)
@@ -167,7 +304,45 @@ public static class Scenes
 			mainMenuManager.objIngameHUDMenu = Root<InGameHUDMenu>();
 			mainMenuManager.objAvatersMenu = Root<Menu_Avaters>();
 			mainMenuManager.objAvaterDetailsMenu = Root<Menu_AvaterDetails>();
+			mainMenuManager.objPrivateRoomsMenu = Root<Menu_PrivateRooms>();
 		}
+	}
+
+	// A panel that its tab or box shows by activating it: hidden until then.
+	static GameObject Panel<T>() where T : Component
+	{
+		T panel = Root<T>();
+		if (panel == null)
+		{
+			return null;
+		}
+		panel.gameObject.SetActive(false);
+		return panel.gameObject;
+	}
+
+	// Blank placeholders named after the values of an enum (but Max): the art the scene holds for each.
+	static T[] Art<T>(Type values) where T : UnityEngine.Object
+	{
+		return Enum.GetNames(values).Where(n => n != "Max").Select(n => (T)Resources.Load(n, typeof(T))).ToArray();
+	}
+
+	static void Options(UI_Dropdown dropdown, params string[] options)
+	{
+		dropdown.GetComponent<UnityEngine.UI.Dropdown>().AddOptions(new[] { "-" }.Concat(options).ToList());
+	}
+
+	static string[] Numbers(int first, int last)
+	{
+		return Enumerable.Range(first, last - first + 1).Select(n => n.ToString()).ToArray();
+	}
+
+	// A betting spot of the roulette table.
+	static void Spot(RouletteHUDMenu table, string id, RouletteBetType type)
+	{
+		RouletteBetButton spot = Child(table, "Bet " + id).gameObject.AddComponent<RouletteBetButton>();
+		spot.ButtonID = id;
+		spot.betTypes = new[] { type };
+		Wire(spot, 1);
 	}
 
 	public static T Root<T>() where T : Component
@@ -208,6 +383,10 @@ public static class Scenes
 		if (ft == typeof(string))
 		{
 			f.SetValue(c, string.Empty);
+		}
+		else if (f.Name == "cellViewItem" && cells.ContainsKey(c.GetType()))
+		{
+			f.SetValue(c, Prefab(cells[c.GetType()], depth).GetComponent(cells[c.GetType()]));
 		}
 		else if (ft.IsArray)
 		{
@@ -295,7 +474,9 @@ public static class Scenes
 		{
 			prefab.AddComponent<CanvasGroup>();
 		}
-		Wire(prefab.GetComponent(type) ?? prefab.AddComponent(type), depth + 1);
+		Component item = prefab.GetComponent(type) ?? prefab.AddComponent(type);
+		Inspector(item);
+		Wire(item, depth + 1);
 		return prefab;
 	}
 

@@ -44,6 +44,18 @@ public class AccountJobs : GameTest
 	}
 
 	[Fact]
+	public void J1_ABannedPlayerResumingTheSessionIsToldAndTheGameQuits()
+	{
+		SignIn(name: "Banned");
+		Server.SetReply("/user/authorize", "{\"code\":403,\"message\":\"Banned\"}");
+		Engine.LoadScene("Menu");
+		Until(() => UI_MessageBox.instance.bActive);
+		Assert.StartsWith("ID_BannedMessage", Message());
+		Tap(UI_MessageBox.instance.btnEnter);
+		Assert.True(Engine.QuitRequested);
+	}
+
+	[Fact]
 	public void ASessionCheckThatFailsOffersARetryThatResumesTheSession()
 	{
 		SignIn(name: "Retrier");
@@ -165,10 +177,10 @@ public class AccountJobs : GameTest
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	static void Choose(UI_Dropdown dropdown, int value, IEnumerable<string> options)
+	// Picks the option of the form's dropdown that shows this text.
+	static void Choose(UI_Dropdown dropdown, string text)
 	{
-		dropdown.dropdown.AddOptions(options.ToList());
-		dropdown.dropdown.value = value;
+		dropdown.dropdown.value = dropdown.dropdown.options.FindIndex(o => o.text == text);
 	}
 
 	[Fact]
@@ -186,12 +198,11 @@ public class AccountJobs : GameTest
 		form.txtUsername.text = "melr";
 		form.txtPhone.text = "0951112222";
 		form.txtPassword.text = form.txtPasswordCofirm.text = "pass123";
-		Choose(form.dropDownState, 2, new[] { "-", "Yangon", "Mandalay" });
-		form.dropDownDivision.dropdown.value = 2;
-		string[] numbers = Enumerable.Range(0, 32).Select(i => i == 0 ? "-" : i.ToString()).ToArray();
-		Choose(form.dropDownDay, 15, numbers);
-		Choose(form.dropDownMonth, 6, numbers.Take(13));
-		Choose(form.dropDownYear, 1, new[] { "-", "1990" });
+		Choose(form.dropDownState, "Mandalay");
+		Choose(form.dropDownDivision, "Chanayethazan");
+		Choose(form.dropDownDay, "15");
+		Choose(form.dropDownMonth, "6");
+		Choose(form.dropDownYear, "1990");
 		JObject player = JObject.Parse(PR_Profile.Player);
 		player["credits"] = 10500;
 		Server.SetReply("/v2/player/credits", player);
@@ -201,6 +212,7 @@ public class AccountJobs : GameTest
 		Until(() => profile.txtUsername.Text == "melr" && Message() == "ID_CoinsAdded");
 		Assert.Equal("Mel Rivia", profile.txtName.Text);
 		Assert.Equal("Mandalay|Chanayethazan", Sent("/api/users/reg/aldarex").Fields["current_city"]);
+		Assert.Equal(new System.DateTime(1990, 6, 15).ToString(), Sent("/api/users/reg/aldarex").Fields["dob"]);
 		Assert.Equal("melr", Sent("/api/oauth/token").Fields["username"]);
 		Assert.Equal("melr", Sent("/melrivia/profile").Fields["user_name"]);
 		Assert.Equal("500", Sent("/v2/player/credits").Fields["credits_to_add"]);

@@ -15,17 +15,6 @@ public class ChatJobs : GameTest
 {
 	const string PublicChannel = "app_sku_public_";
 
-	// The chat channel handlers as the scene's MenuChatManager holds them (prefabs of PublicChatChannel and SocialChatChannel).
-	static void ChatChannels(Component c)
-	{
-		MenuChatManager chat = c as MenuChatManager;
-		if (chat != null)
-		{
-			chat.objChannelPublic = Scenes.Prefab(typeof(PublicChatChannel), 0);
-			chat.objChannelSocial = Scenes.Prefab(typeof(SocialChatChannel), 0);
-		}
-	}
-
 	// Types into the field and leaves it (the keyboard's Done), which ends the edit.
 	static void Type(UI_UnityInputField field, string text)
 	{
@@ -59,7 +48,6 @@ public class ChatJobs : GameTest
 	static Box_Chat OpenLobbyChat(int shown, params JObject[] history)
 	{
 		Server.Store("/chat/messages", new JArray(history));
-		Scenes.Inspect = ChatChannels;
 		Box_Chat box = Build<Box_Chat>(typeof(Box_BottomBar), typeof(MenuChatManager), typeof(Box_ChatMessages), typeof(Box_Stickers), typeof(UI_MessageBox),
 			typeof(ToastBox), typeof(BusyIndicatorBox), typeof(SpawnManager), typeof(Localisation), typeof(SoundManager));
 		// The boxes hide themselves as the scene starts.
@@ -177,13 +165,6 @@ public class ChatJobs : GameTest
 	// The table's boxes with my avatar seated in a Photon room, as PhotonNetworkManager.PrepareGame seats it.
 	static Box_IngameChat SitAtTable()
 	{
-		Scenes.Inspect = c =>
-		{
-			if (c is Box_IngameChat) ((Box_IngameChat)c).photonView = c.gameObject.AddComponent<PhotonView>();
-			if (c is Box_Emojis) ((Box_Emojis)c).emojis = Enumerable.Range(0, 32).Select(i => (Sprite)Resources.Load("emoji" + i, typeof(Sprite))).ToArray();
-			// Two classes are named btnGift; the scene's prefab holds the global one.
-			if (c is SpawnManager) ((SpawnManager)c).btnGift = Scenes.Prefab(typeof(btnGift), 0).transform;
-		};
 		Box_IngameChat chat = Build<Box_IngameChat>(typeof(Box_BottomBar), typeof(Box_MyAvater), typeof(AvaterManager), typeof(InGameHUDMenu),
 			typeof(Box_InternetSignal), typeof(ChipsManager), typeof(Box_Emojis), typeof(EmojiManager), typeof(Box_Stickers), typeof(UI_MessageBox), typeof(ToastBox),
 			typeof(BusyIndicatorBox), typeof(SpawnManager), typeof(SoundManager));
@@ -250,9 +231,9 @@ public class ChatJobs : GameTest
 		Tap(Box_MyAvater.instance.btnAvater);
 		Until(() => Box_Emojis.instance.bActive && Box_Emojis.instance.parentGifts.GetComponentsInChildren<btnGift>().Length == 1);
 		Assert.Equal(32, Box_Emojis.instance.parentItems.GetComponentsInChildren<btnEmoji>().Length);
-		Tap(Box_Emojis.instance.parentItems.GetComponentsInChildren<btnEmoji>()[2].btnMain);
+		Tap(Box_Emojis.instance.parentItems.GetComponentsInChildren<btnEmoji>()[20].btnMain);
 		PhotonRpc emoji = PhotonServer.rpcs.Last(r => r.methodName == "ShowEmojiRPC");
-		Assert.Equal(2, emoji.parameters[0]);
+		Assert.Equal(20, emoji.parameters[0]);
 		Assert.Equal(PhotonTargets.Others, emoji.target);
 		Until(() => !Box_Emojis.instance.parentItems.gameObject.activeSelf && Box_MyAvater.instance.objEmoji.transform.localScale.x == 1f);
 
@@ -270,6 +251,7 @@ public class ChatJobs : GameTest
 		Assert.Equal("g-rose", Sent("/player/send_gift").Fields["ingame_gift_id"]);
 		Assert.Equal("p-friend", Sent("/player/send_gift").Fields["receiver_player_ids"]);
 		Assert.Null(GlobalVariables.ingameGift);
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -348,7 +330,6 @@ public class ChatJobs : GameTest
 	public void J16_AcceptAFriendsInviteAndFollowThemIntoTheirRoom()
 	{
 		SignIn(name: "Tester");
-		Scenes.Inspect = ChatChannels;
 		Engine.LoadScene("Menu");
 		Until(() => MainMenuManager.instance != null && MainMenuManager.instance.activeObject is MyMainMenu && PhotonNetwork.connected);
 		Engine.RunFor(1f);

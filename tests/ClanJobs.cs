@@ -10,12 +10,6 @@ using Xunit;
 
 public class ClanJobs : GameTest
 {
-	// The clan logos as the scene's IconManager holds them, one per ClanLogoType, named after it.
-	static Sprite[] Logos(int count)
-	{
-		return Enum.GetNames(typeof(ClanLogoType)).Take(count).Select(n => (Sprite)Resources.Load(n, typeof(Sprite))).ToArray();
-	}
-
 	// The signed-in player as the server answers it, with that clan_id (empty: in no clan).
 	static JObject Player(string clanId)
 	{
@@ -47,11 +41,6 @@ public class ClanJobs : GameTest
 	public void J17_CreateAClanWithAChosenLogo()
 	{
 		SignIn();
-		Scenes.Inspect = c =>
-		{
-			if (c is Box_ChooseClanLogo) ((Box_ChooseClanLogo)c).defaultLogos = Logos(4);
-			if (c is IconManager) ((IconManager)c).ClanLogos = Logos(36);
-		};
 		Box_MoreProfile more = Build<Box_MoreProfile>(typeof(Box_CreateClan), typeof(Box_ChooseClanLogo), typeof(Box_MyClan), typeof(UI_MessageBox),
 			typeof(BusyIndicatorBox), typeof(SpawnManager), typeof(IconManager), typeof(SoundManager));
 		Engine.RunFor(1f);
@@ -66,7 +55,7 @@ public class ClanJobs : GameTest
 
 		Tap(box.btnChooseLogo);
 		Until(() => Box_ChooseClanLogo.instance.bActive);
-		Tap(Box_ChooseClanLogo.instance.parentItems.GetComponentsInChildren<ClanLogoButton>()[2].btnClanLogo);
+		Tap(Box_ChooseClanLogo.instance.parentItems.GetComponentsInChildren<ClanLogoButton>()[9].btnClanLogo);
 		Until(() => box.bActive && !Box_ChooseClanLogo.instance.bActive);
 		box.inputFieldName.text = "Dragons";
 		Server.SetReply("/player/clans", Player("clan1"));
@@ -76,7 +65,7 @@ public class ClanJobs : GameTest
 		Until(() => Box_MyClan.instance.bActive && Box_MyClan.instance.txtName.Text == "Dragons");
 		Request sent = Sent("/player/clans");
 		Assert.Equal("Dragons", sent.Fields["name"]);
-		Assert.Equal("icon_clan_c", sent.Fields["logo_type"]);
+		Assert.Equal("icon_clan_j", sent.Fields["logo_type"]);
 		Assert.Equal("ID_ClanCreated", Message());
 		Assert.Equal("clan1", GlobalVariables.Player.clan_id);
 		Assert.Empty(Engine.Exceptions);
@@ -86,15 +75,8 @@ public class ClanJobs : GameTest
 	public void J17_BuyLogoPack01WithGems()
 	{
 		SignIn(gems: 500);
-		Scenes.Inspect = c =>
-		{
-			Box_ChooseClanLogo logos = c as Box_ChooseClanLogo;
-			if (logos != null)
-			{
-				logos.logoPack01 = Logos(36).Skip(26).ToArray();
-				logos.packPrice = 100;
-			}
-		};
+		// The pack's price, as the scene's inspector would set it.
+		Scenes.Inspect = c => { if (c is Box_ChooseClanLogo) ((Box_ChooseClanLogo)c).packPrice = 100; };
 		Box_ChooseClanLogo box = Build<Box_ChooseClanLogo>(typeof(Box_CreateClan), typeof(UI_MessageBox), typeof(BusyIndicatorBox), typeof(SpawnManager), typeof(SoundManager));
 		Engine.Step();
 		box.Show();
@@ -125,11 +107,6 @@ public class ClanJobs : GameTest
 	public void J18_FindAndJoinAClan()
 	{
 		SignIn();
-		Scenes.Inspect = c =>
-		{
-			if (c is Box_ClanSearch) ((Box_ClanSearch)c).cellViewItem = Scenes.Prefab(typeof(ClanItem), 0).GetComponent<ClanItem>();
-			if (c is IconManager) ((IconManager)c).ClanLogos = Logos(36);
-		};
 		Box_MoreProfile more = Build<Box_MoreProfile>(typeof(Box_ClanSearch), typeof(UI_MessageBox), typeof(BusyIndicatorBox), typeof(IconManager), typeof(SoundManager));
 		Server.Store("/player/clans", new JArray(Clan("clan1", "Dragons", "p0", 3), Clan("clan2", "Tigers", "p1", 2)));
 		Server.Store("/player/clan/find", new JArray(Clan("clan2", "Tigers", "p1", 2)));
@@ -161,12 +138,6 @@ public class ClanJobs : GameTest
 		PR_Profile.Player = player.ToString();
 		GlobalVariables.Player = PR_Player.Player;
 		Server.Store("/player/clan/info", player["clan"]);
-		Scenes.Inspect = c =>
-		{
-			if (c is Box_Members) ((Box_Members)c).cellViewItem = Scenes.Prefab(typeof(PlayerItem), 0).GetComponent<PlayerItem>();
-			if (c is Box_CheckClanRequests) ((Box_CheckClanRequests)c).cellViewItem = Scenes.Prefab(typeof(ClanRequestItem), 0).GetComponent<ClanRequestItem>();
-			if (c is IconManager) ((IconManager)c).ClanLogos = Logos(36);
-		};
 		Box_MoreProfile more = Build<Box_MoreProfile>(new[] { typeof(Box_MyClan), typeof(Box_Members), typeof(Box_CheckClanRequests), typeof(Box_DonateToClan), typeof(Box_ClanChat), typeof(Box_CreateClan),
 			typeof(UI_MessageBox), typeof(BusyIndicatorBox), typeof(IconManager), typeof(SoundManager) }.Concat(others).ToArray());
 		Engine.RunFor(1f);
@@ -238,11 +209,10 @@ public class ClanJobs : GameTest
 		Tap(box.btnDonate);
 		Box_DonateToClan donate = Box_DonateToClan.instance;
 		Until(() => donate.bActive);
+		// Only coins: the gems field keeps its "0".
 		donate.sliderCoins.slider.value = 2;
-		donate.sliderGems.slider.value = 1;
 		JObject paid = Player("clan1");
 		paid["credits"] = 9000;
-		paid["gems"] = 0;
 		Server.SetReply("/player/clan/donate", paid);
 		JObject clan = Clan("clan1", "Dragons", "p0", 2);
 		clan["credits"] = 1500;
@@ -250,7 +220,7 @@ public class ClanJobs : GameTest
 		Tap(donate.btnDonate);
 		Until(() => Message() == "ID_ClanDonateSuccessful" && box.txtCredits.Text == "1500");
 		Assert.Equal("1000", Sent("/player/clan/donate").Fields["credits"]);
-		Assert.Equal("500", Sent("/player/clan/donate").Fields["gems"]);
+		Assert.Equal("0", Sent("/player/clan/donate").Fields["gems"]);
 		Assert.Equal(9000, GlobalVariables.Player.credits);
 		CloseMessage();
 

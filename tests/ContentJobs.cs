@@ -32,26 +32,6 @@ public class ContentJobs : GameTest
 			["author"] = new JObject { ["title"] = new JObject { ["mm"] = "Ko Aung" } },
 			["category_news"] = new JArray(new JObject { ["mm"] = "Weather" }), ["posted_at"] = "2020-01-02T00:00:00.000Z" })));
 		Server.Store("/news/categories", new JArray(Record("c1", new JObject { ["title"] = new JObject { ["mm"] = "Sport" } })));
-		// The tab's four panels, off until their toggle shows them; the lists' cells are news items.
-		Scenes.Inspect = c =>
-		{
-			Tab_News tab = c as Tab_News;
-			if (tab != null)
-			{
-				tab.objAll = Scenes.Root<Box_AllNews>().gameObject;
-				tab.objLocal = Scenes.Root<Box_LocalNews>().gameObject;
-				tab.objInternational = Scenes.Root<Box_InternationalNews>().gameObject;
-				tab.objCustomise = Scenes.Root<Box_CustomiseNews>().gameObject;
-			}
-			if (c is DashboardBox || c is Box_CustomiseNews)
-			{
-				c.gameObject.SetActive(false);
-			}
-			if (c is DashboardBox)
-			{
-				((DashboardBox)c).cellViewItem = Scenes.Prefab(typeof(NewsItem), 0).GetComponent<NewsItem>();
-			}
-		};
 		Tab_News news = Build<Tab_News>(typeof(Box_AllNews), typeof(Box_LocalNews), typeof(Box_InternationalNews), typeof(Box_CustomiseNews),
 			typeof(Box_NewsDetails), typeof(Box_Dashboard), typeof(BusyIndicatorBox), typeof(SpawnManager), typeof(SoundManager));
 		Engine.RunFor(1f);
@@ -99,32 +79,17 @@ public class ContentJobs : GameTest
 		Server.Store("/advertisements", new JArray(ad));
 		Server.Store("/advertisements/campaign", new JArray(ad));
 		Server.SetReply("/advertisement/interstitial_click_count", "{}", 500);
-		// The tab's three panels, off until their toggle shows them, with their own cells.
-		Scenes.Inspect = c =>
-		{
-			Tab_Games tab = c as Tab_Games;
-			if (tab != null)
-			{
-				tab.objMyGames = Scenes.Root<Box_MyGames>().gameObject;
-				tab.objAllGames = Scenes.Root<Box_AllGames>().gameObject;
-				tab.objPromotedGames = Scenes.Root<Box_PromotedGames>().gameObject;
-			}
-			if (c is DashboardBox || c is Box_MyGames)
-			{
-				c.gameObject.SetActive(false);
-			}
-			if (c is DashboardBox)
-			{
-				((DashboardBox)c).cellViewItem = Scenes.Prefab(c is Box_AllGames ? typeof(AllGameItem) : typeof(PromotedGameItem), 0).GetComponent<EnhancedScrollerCellViewItem>();
-			}
-		};
 		Tab_Games games = Build<Tab_Games>(typeof(Box_MyGames), typeof(Box_AllGames), typeof(Box_PromotedGames), typeof(PR_AdsManager),
 			typeof(Box_InterstitialAds), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SpawnManager), typeof(SoundManager));
 		Engine.RunFor(1f);
 
 		games.Show();
 		Until(() => Scenes.Root<Box_MyGames>().GetComponentsInChildren<GameItem>().Length == 1);
-		Assert.Equal("Dice King", Scenes.Root<Box_MyGames>().GetComponentInChildren<GameItem>(false).txtTitle.Text);
+		GameItem myGame = Scenes.Root<Box_MyGames>().GetComponentInChildren<GameItem>(false);
+		Assert.Equal("Dice King", myGame.txtTitle.Text);
+		Engine.Step();
+		Tap(myGame.GetComponent<UI_Button>());
+		Assert.Equal("https://play.example/diceM", Engine.OpenedURLs.Last());
 		Toggle(games.toggleAllGames);
 		Until(() => Scenes.Root<Box_AllGames>().scroller.GetComponentsInChildren<AllGameItem>().Length == 1);
 		AllGameItem gameItem = Scenes.Root<Box_AllGames>().scroller.GetComponentInChildren<AllGameItem>(false);
@@ -160,7 +125,6 @@ public class ContentJobs : GameTest
 			["player_from"] = Record("p9", new JObject { ["name"] = "Mya" }) })));
 		Server.Store("/player/game_events", new JArray(Record("e1", new JObject { ["amount_won"] = 150,
 			["player"] = new JObject { ["name"] = "Tester" }, ["dealer"] = new JObject { ["name"] = "Dealer" } })));
-		Scenes.Inspect = c => { if (c is IconManager) ((IconManager)c).ClanLogos = new Sprite[(int)ClanLogoType.Max]; };
 		Box_MoreProfile more = Build<Box_MoreProfile>(typeof(Box_Notes), typeof(Box_MyTransfers), typeof(Box_NotificationsCount), typeof(Box_GameEvents),
 			typeof(Box_OtherPlayerProfile), typeof(IconManager), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(ToastBox), typeof(SpawnManager), typeof(SoundManager), typeof(Localisation));
 		Engine.RunFor(1f);
@@ -291,13 +255,6 @@ public class ContentJobs : GameTest
 		Server.SetReply("/v2/player/credits", after);
 		Server.Store("/configurations", new JObject { ["data"] = new JObject() });
 		Server.Store("/settings", new JObject { ["data"] = new JObject() });
-		Scenes.Inspect = c =>
-		{
-			if (c is Box_BuyCodes)
-			{
-				((Box_BuyCodes)c).providerItem = Scenes.Prefab(typeof(ProviderItem), 0);
-			}
-		};
 		Box_TrialEnded trial = Build<Box_TrialEnded>(typeof(Box_FullVersion), typeof(Box_ActivateCode), typeof(Box_PaymentProviders),
 			typeof(Box_BuyCodes), typeof(UnlockCodeItem), typeof(Box_SendCode),
 			typeof(MyConfigurationsManager), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(ToastBox), typeof(SpawnManager), typeof(SoundManager));
@@ -437,20 +394,19 @@ public class ContentJobs : GameTest
 	{
 		bool activated = false;
 		Messenger<bool>.AddListener("OnGameActivated", (Action<bool>)(v => activated = true));
-		IAPItemVelbetix item = Build<IAPItemVelbetix>(typeof(TestNorroVan), typeof(NorroVan.NorroVanManager), typeof(BusyIndicatorBox));
-		item.iapItemID = "ITEM01";
-		item.requestCode = 7;
+		Engine.LoadScene("NorroVan_Demo");
 		Engine.RunFor(1f);
+		IAPItemVelbetix item = UnityEngine.Object.FindObjectOfType<IAPItemVelbetix>();
 
 		Tap(item.btnBuy);
 		Assert.True(BusyIndicatorBox.instance.objBackground.activeSelf);
 		// The plugin's answers come back to NorroVanManager by name: not bought, then the purchase failed.
 		NorroVan.NorroVanManager manager = Scenes.Root<NorroVan.NorroVanManager>();
-		manager.SendMessage("OnCheckIapPurchased", "FAILED,ITEM01");
-		manager.SendMessage("OnPurchased", "FAILED,7");
+		manager.SendMessage("OnCheckIapPurchased", "FAILED," + item.iapItemID);
+		manager.SendMessage("OnPurchased", "FAILED,0");
 		Assert.False(BusyIndicatorBox.instance.objBackground.activeSelf);
 		Tap(item.btnDetails);
-		Assert.Equal("ITEM01 : 1.0", TestNorroVan.instance.txtEncryptionText.text);
+		Assert.Equal("YOUR_IAP_ITEM_ID_01 : 1.0", TestNorroVan.instance.txtEncryptionText.text);
 		Assert.False(activated);
 		Assert.Empty(Engine.Exceptions);
 	}

@@ -13,7 +13,8 @@ public class GameJobs : GameTest
 	static void SignedInWithConfig(long credits)
 	{
 		SignIn(credits);
-		PR_Profile.ConfigGame = "{\"configs\":{\"commision\":0.1},\"room_infos\":[{\"name\":\"Yangon\",\"coins\":500,\"environment_type\":\"Yangon\",\"published\":true}]}";
+		PR_Profile.ConfigGame = "{\"configs\":{\"commision\":0.1},\"room_infos\":[{\"name\":\"Yangon\",\"coins\":500,\"environment_type\":\"Yangon\",\"published\":true}],"
+			+ "\"chat_packs\":[{\"type\":\"chat_pack_basic\",\"gems\":0,\"messages\":[{\"message_en\":\"Good game\",\"message_mm\":\"Good game\"}]}]}";
 		PR_Profile.ConfigIAP = "{}";
 		PR_Profile.ConfigGlobalSettings = "{}";
 		PR_Profile.ConfigLastUpdateTime = DateTime.UtcNow.ToString();
@@ -24,14 +25,10 @@ public class GameJobs : GameTest
 	{
 		SignedInWithConfig(credits);
 		GlobalVariables.bAuthorised = true;
-		// The scene's clan logos, one per ClanLogoType (profiles show one).
-		Scenes.Inspect = c => { if (c is IconManager) ((IconManager)c).ClanLogos = Enumerable.Range(0, (int)ClanLogoType.Max).Select(i => (Sprite)Resources.Load("ClanLogo" + i, typeof(Sprite))).ToArray(); };
 		Engine.LoadScene("Menu");
 		Engine.RunFor(1.5f);
 		Until(() => MyConfigurationsManager.instance.GetRoomInfos().Count == 1 && PhotonNetwork.connected);
-		// The empty social lists' notice, shown at the start, is closed first.
-		Tap(UI_MessageBox.instance.btnBack);
-		Until(() => !UI_MessageBox.instance.bActive);
+		Assert.False(UI_MessageBox.instance.bActive);
 	}
 
 	// The room list (GameSelectionMenu) of the room_infos configuration.
@@ -76,6 +73,20 @@ public class GameJobs : GameTest
 	}
 
 	[Fact]
+	public void J15_SayAChatPackPhraseAtTheTable()
+	{
+		RoomList(10000);
+		Tap(UnityEngine.Object.FindObjectOfType<RoomInfoItem>().btnItem);
+		Until(() => AnimalsBetManager.instance.bCanBet);
+		Box_ChatPack.instance.Show();
+		Engine.RunFor(0.6f);
+		Tap(Box_ChatPack.instance.parentBasic.GetComponentInChildren<ChatPackItem>(false).btnChatPackItem);
+		Assert.Equal("Good game", PhotonServer.rpcs.Last(r => r.methodName == "ShowChatMessageRPC").parameters[0]);
+		Until(() => !Box_ChatPack.instance.bActive);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void J32_TooLittleMoneyForTheRoomOffersTheStore()
 	{
 		RoomList(1000);
@@ -86,13 +97,20 @@ public class GameJobs : GameTest
 		Assert.Null(PhotonNetwork.room);
 	}
 
+	// More Rooms → Private room: the private rooms menu with the lobby's private rooms.
+	static Menu_PrivateRooms PrivateRooms()
+	{
+		Tap(UnityEngine.Object.FindObjectOfType<Menu_MoreRooms>().btnPrivateRoom);
+		return Assert.IsType<Menu_PrivateRooms>(MainMenuManager.instance.activeObject);
+	}
+
 	[Fact]
 	public void J33_CreateAPrivateRoom()
 	{
 		MenuScene(100000);
+		Tap(PrivateRooms().btnCreateRoom);
 		Box_CreateNewPrivateRoom box = Box_CreateNewPrivateRoom.instance;
-		box.Show();
-		Engine.Step();
+		Until(() => box.bActive);
 		box.toggleCoins.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
 		Engine.RunFor(0.3f);
 		box.sliderBankAmount.Value = 2;
@@ -110,10 +128,14 @@ public class GameJobs : GameTest
 	public void J33_JoinAPasswordRoom()
 	{
 		MenuScene(10000);
-		ExitGames.Client.Photon.Hashtable properties = new ExitGames.Client.Photon.Hashtable { { "password", "1234" }, { "minimum_bet", 1000 }, { "bet_type", "coins" } };
-		PhotonServer.CreateRoom("Friends", new RoomOptions { MaxPlayers = 6, CustomRoomProperties = properties, CustomRoomPropertiesForLobby = new[] { "password", "minimum_bet", "bet_type" } }, "Friend", "friend");
-		RoomSelectionButton button = UnityEngine.Object.Instantiate(Scenes.Prefab(typeof(RoomSelectionButton), 0)).GetComponent<RoomSelectionButton>();
-		button.Initialise(0, PhotonNetwork.GetRoomList()[0]);
+		ExitGames.Client.Photon.Hashtable properties = new ExitGames.Client.Photon.Hashtable { { "password", "1234" }, { "minimum_bet", 1000 }, { "bet_type", "coins" },
+			{ "environment", "Private" } };
+		PhotonServer.CreateRoom("Friends", new RoomOptions { MaxPlayers = 6, CustomRoomProperties = properties,
+			CustomRoomPropertiesForLobby = new[] { "password", "minimum_bet", "bet_type", "environment" } }, "Friend", "friend");
+		PhotonServer.CreateRoom("Yangon_1", new RoomOptions { MaxPlayers = 6, CustomRoomProperties = new ExitGames.Client.Photon.Hashtable { { "environment", "Yangon" } },
+			CustomRoomPropertiesForLobby = new[] { "environment" } }, "Other", "other");
+		RoomSelectionButton button = PrivateRooms().parent.GetComponentInChildren<RoomSelectionButton>(false);
+		Assert.Single(button.transform.parent.GetComponentsInChildren<RoomSelectionButton>());
 		Engine.Step();
 		Assert.Equal("Players : 1/6", button.txtNumPlayers.Text);
 		Tap(button.btnJoin);
@@ -130,22 +152,20 @@ public class GameJobs : GameTest
 	}
 
 	// A betting spot of the roulette table.
-	static RouletteBetButton BetSpot(string id, RouletteBetType type)
+	static RouletteBetButton BetSpot(string id)
 	{
-		RouletteBetButton spot = UnityEngine.Object.Instantiate(Scenes.Prefab(typeof(RouletteBetButton), 0)).GetComponent<RouletteBetButton>();
-		spot.ButtonID = id;
-		spot.betTypes = new[] { type };
-		return spot;
+		return UnityEngine.Object.FindObjectsOfType(typeof(RouletteBetButton)).Cast<RouletteBetButton>().Single(b => b.ButtonID == id);
 	}
 
 	[Fact]
 	public void J34_PlayRoulette()
 	{
 		SignedInWithConfig(10000);
-		RouletteHUDMenu menu = Build<RouletteHUDMenu>(typeof(RouletteWheel), typeof(RouletteBall), typeof(RouletteCameraManager), typeof(Box_RouletteWinner),
-			typeof(Box_RouletteLoser), typeof(SpawnManager), typeof(MyConfigurationsManager), typeof(SoundManager), typeof(UI_MessageBox), typeof(BusyIndicatorBox));
+		Engine.LoadScene("Roulette");
+		Engine.Step();
+		RouletteHUDMenu menu = RouletteHUDMenu.instance;
 		Server.SetReply("/v2/player/credits", JObject.Parse(PR_Profile.Player));
-		RouletteBetButton seventeen = BetSpot("17", RouletteBetType.Straight), black = BetSpot("Black", RouletteBetType.Black);
+		RouletteBetButton seventeen = BetSpot("17"), black = BetSpot("Black");
 		Engine.Step();
 		menu.btnChip50.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
 		Engine.RunFor(0.3f);

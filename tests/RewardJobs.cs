@@ -273,21 +273,6 @@ public class RewardJobs : GameTest
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	// A list panel of Box_Referrals as the scene holds it: a child object with the list, whose scroller makes
-	// cells of the given item.
-	static GameObject Panel(Component box, Type list, Type cell = null)
-	{
-		GameObject panel = new GameObject(list.Name);
-		panel.transform.SetParent(box.transform, false);
-		DashboardBox dashboard = (DashboardBox)panel.AddComponent(list);
-		if (cell != null)
-		{
-			dashboard.cellViewItem = (EnhancedScrollerCellViewItem)Scenes.Prefab(cell, 1).GetComponent(cell);
-		}
-		Scenes.Wire(dashboard, 1);
-		return panel;
-	}
-
 	[Fact]
 	public void J29_UseReferrals()
 	{
@@ -296,17 +281,7 @@ public class RewardJobs : GameTest
 		Server.Store("/referral/sales", new JArray(new JObject { ["player"] = new JObject { ["name"] = "Buyer One" },
 			["iap_item"] = new JObject { ["credits"] = 10000, ["iap_type"] = "coin" } }));
 		Server.SetReply("/referral/info", "{\"code\":200,\"message\":\"OK\",\"credits\":500,\"gems\":3}");
-		Scenes.Inspect = c =>
-		{
-			Box_Referrals box = c as Box_Referrals;
-			if (box != null)
-			{
-				box.objPlayers = Panel(box, typeof(Box_Referral_Players), typeof(ReferralPlayerItem));
-				box.objTransactions = Panel(box, typeof(Box_Referral_Sales), typeof(ReferralSaleItem));
-				box.objClaims = Panel(box, typeof(Box_Referral_Claims));
-			}
-		};
-		Box_MoreProfile more = BuildWith<Box_MoreProfile>(typeof(Box_Referrals), typeof(Tab_MyProfile), typeof(Box_EnterReferralCode), typeof(Box_RefereeInfo));
+		Box_MoreProfile more = BuildWith<Box_MoreProfile>(typeof(Box_Referrals), typeof(Box_Referral_Players), typeof(Box_Referral_Sales), typeof(Box_Referral_Claims), typeof(Tab_MyProfile), typeof(Box_EnterReferralCode), typeof(Box_RefereeInfo));
 		Box_Referrals referrals = Box_Referrals.instance;
 
 		// The referred players, their purchases and the points to claim.

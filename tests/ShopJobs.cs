@@ -126,6 +126,11 @@ public class ShopJobs : GameTest
 		Assert.Equal("b1", Sent("/sellable_item/buy").Fields["sellable_item_id"]);
 		Assert.Equal("ID_TransactionSuccessful", Message());
 		Assert.True(Rows(shop)[0].objUsing.activeSelf);
+		// Cars show in the large row.
+		Server.Store("/sellable_items", new JArray(new JObject { ["_id"] = "c1", ["type"] = "car", ["gems"] = 300, ["title"] = Title("Jeep") }));
+		Toggle(shop.btnCars);
+		Until(() => Rows(shop).Length == 1 && Rows(shop)[0].txtTitle.Text == "Jeep");
+		Assert.Equal("car", Sent("/sellable_items").Query["type"]);
 		Toggle(shop.btnStickers);
 		Until(() => Sent("/sticker_groups") != null);
 		Assert.Empty(Engine.Exceptions);
@@ -302,9 +307,12 @@ public class ShopJobs : GameTest
 		Server.Store("/packages", new JArray(new JObject { ["_id"] = "p1", ["slug"] = "starter", ["title"] = "Starter", ["credits"] = 5000, ["gems"] = 200,
 			["price_mm"] = 3000, ["price_en"] = 2.99, ["store_ids"] = new JObject { ["playstore_id"] = "play.starter" } }));
 		PR_PackageManager packages = Build<PR_PackageManager>(boxes.Concat(new[] { typeof(Box_PromotionPackage), typeof(PR_PromotionManager),
-			typeof(Box_FirstTimePromotion), typeof(Box_Shop), typeof(Box_BottomBar) }).ToArray());
+			typeof(Box_FirstTimePromotion), typeof(Box_Shop), typeof(Box_BottomBar), typeof(Box_Promotions) }).ToArray());
 		Parsed();
 		Until(() => packages.cachedPackagesList.Count == 1);
+		// The promotions panel lists the package.
+		Until(() => Box_Promotions.instance.scroller.GetComponentsInChildren<PromotionItem>().Length == 1);
+		Assert.Equal("2.99 USD", Box_Promotions.instance.scroller.GetComponentInChildren<PromotionItem>(false).txtPrice.text);
 
 		// The package shows at every third interstitial; the test's own call pays for it.
 		StandInStore.PayNextPurchase("play.starter");

@@ -28,12 +28,6 @@ public class SocialJobs : GameTest
 		return UI_MessageBox.instance.txtDescription.Text;
 	}
 
-	// The cell prefab a list's inspector holds.
-	static T Cell<T>() where T : Component
-	{
-		return Scenes.Prefab(typeof(T), 0).GetComponent<T>();
-	}
-
 	[Fact]
 	public void J6_ViewMyProfileAndAnotherPlayers()
 	{
@@ -42,8 +36,6 @@ public class SocialJobs : GameTest
 		me["name"] = "Tester Renamed";
 		Server.Store("/player", me);
 		Server.SetReply("/player/info", Record("p2", new { name = "Other", credits = 777, gems = 8, country_code = "mm" }));
-		// The scene holds a logo for each clan logo type.
-		Scenes.Inspect = c => { if (c is IconManager) ((IconManager)c).ClanLogos = Enumerable.Range(0, (int)ClanLogoType.Max).Select(i => (Sprite)Resources.Load("ClanLogo" + i, typeof(Sprite))).ToArray(); };
 		Box_MyProfile profile = Build<Box_MyProfile>(typeof(Box_OtherPlayerProfile), typeof(PlayerItem), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager), typeof(IconManager));
 		Engine.RunFor(1f);
 
@@ -160,24 +152,6 @@ public class SocialJobs : GameTest
 		Server.Store("/user/friends", new JArray(Record("u-alice", new { name = "Alice" })));
 		Server.Store("/user/friend_requests", new JArray(Record("r1", new { sender_user_id = "u-bob", sender_name = "Bob" })));
 		Server.Store("/user/find", new JArray(Record("u-carol", new { name = "Carol" })));
-		// The social box holds the friends and requests panels; each list holds its cell.
-		Scenes.Inspect = c =>
-		{
-			Box_Social social = c as Box_Social;
-			if (social != null)
-			{
-				social.objFriends = Scenes.Root<Box_Friends>().gameObject;
-				social.objRequests = Scenes.Root<Box_FriendRequests>().gameObject;
-				social.objFriends.transform.SetParent(social.transform);
-				social.objRequests.transform.SetParent(social.transform);
-			}
-			if (c is Box_Friends)
-				((DashboardBox)c).cellViewItem = Cell<FriendItem>();
-			if (c is Box_SearchPlayers)
-				((HUDBox)c).cellViewItem = Cell<FriendItem>();
-			if (c is Box_FriendRequests)
-				((DashboardBox)c).cellViewItem = Cell<FriendRequestItem>();
-		};
 		Box_Social box = Build<Box_Social>(typeof(Box_Friends), typeof(Box_FriendRequests), typeof(Box_SearchPlayers), typeof(Box_MoreUserInfo), typeof(MyConfigurationsManager),
 			typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager), typeof(Localisation));
 		Engine.RunFor(1f);
@@ -221,7 +195,6 @@ public class SocialJobs : GameTest
 		JObject blocker = JObject.Parse(PR_Profile.User);
 		blocker["blocked_user_ids"] = new JArray("u-dave", "u-eve");
 		Server.SetReply("/user/blocks", blocker, 200, "POST");
-		Scenes.Inspect = c => { if (c is Box_BlockedPlayers) ((HUDBox)c).cellViewItem = Cell<FriendItem>(); };
 		Box_BlockedPlayers blocked = Build<Box_BlockedPlayers>(typeof(Box_MoreUserInfo), typeof(Box_Report), typeof(MyConfigurationsManager), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager), typeof(ToastBox), typeof(Localisation));
 		Engine.RunFor(1f);
 
@@ -297,9 +270,13 @@ public class SocialJobs : GameTest
 		SignIn(500, 20, "Tester");
 		Server.Store("/social/posts", new JArray(Record("s1", new { title = "Hello", description = "World", user_id = "u-other", likes = new JArray(), shares = new JArray(), comments = new JArray() })));
 		Server.Store("/social/post/comments", new JArray(Record("c1", new { title = "Nice one" })));
-		Scenes.Inspect = c => { if (c is Box_Timeline) ((DashboardBox)c).cellViewItem = Cell<PR_TimelineItem>(); };
-		Box_Timeline timeline = Build<Box_Timeline>(typeof(Box_Comments), typeof(Box_NewPost), typeof(SpawnManager), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager));
+		Tab_Timelines tab = Build<Tab_Timelines>(typeof(Box_Timeline), typeof(Box_FriendsTimeline), typeof(Box_Notifications), typeof(Box_Comments), typeof(Box_NewPost),
+			typeof(SpawnManager), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager));
 		Engine.RunFor(1f);
+		Assert.Null(Sent("/social/posts"));
+		tab.Show();
+		Tap(tab.toggleTimeline.GetComponent<Toggle>());
+		Box_Timeline timeline = Box_Timeline.instance;
 		Until(() => timeline.scroller.GetComponentInChildren<PR_TimelineItem>(false) != null);
 		Engine.Step();
 		PR_TimelineItem post = timeline.scroller.GetComponentInChildren<PR_TimelineItem>(false);
