@@ -167,7 +167,7 @@ public class ChatJobs : GameTest
 	{
 		Box_IngameChat chat = Build<Box_IngameChat>(typeof(Box_BottomBar), typeof(Box_MyAvater), typeof(AvaterManager), typeof(InGameHUDMenu),
 			typeof(Box_InternetSignal), typeof(ChipsManager), typeof(Box_Emojis), typeof(EmojiManager), typeof(Box_Stickers), typeof(UI_MessageBox), typeof(ToastBox),
-			typeof(BusyIndicatorBox), typeof(SpawnManager), typeof(SoundManager));
+			typeof(BusyIndicatorBox), typeof(SpawnManager), typeof(PhotonRoomInfoManager), typeof(SoundManager));
 		Engine.RunFor(1f);
 		PhotonNetwork.ConnectUsingSettings("1");
 		Until(() => PhotonNetwork.connected);
@@ -177,9 +177,6 @@ public class ChatJobs : GameTest
 		PhotonNetwork.player.NickName = GlobalVariables.Player.name;
 		PhotonNetwork.player.SetCustomProperties(new Hashtable { [PhotonEnums.Player.SlotIndex] = 0, [PhotonEnums.Player.PlayerID] = PR_Player.ID,
 			[PhotonEnums.Player.UserID] = GlobalVariables.Player.user_id });
-		GameObject avater = Scenes.Prefab(typeof(Avater), 0);
-		avater.AddComponent<PhotonView>();
-		PhotonNetwork.PrefabCache["Avater"] = avater;
 		Avater mine = PhotonNetwork.Instantiate("Avater", Vector3.zero, Quaternion.identity, 0).GetComponent<Avater>();
 		Until(() => AvaterManager.instance.myAvater == mine && Box_MyAvater.instance.bActive);
 		return chat;
