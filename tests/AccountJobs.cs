@@ -81,6 +81,7 @@ public class AccountJobs : GameTest
 		Assert.Equal("fay@example.com", Sent("/user/social_authenticate").Fields["email"]);
 		Assert.Contains("Fay Book", Sent("/user/social_authenticate").Fields["fb_profile"]);
 		Assert.True(PR_User.LoggedIn);
+		Assert.Equal("Fay Book", PR_Player.Player.name);
 	}
 
 	[Fact]
@@ -145,14 +146,11 @@ public class AccountJobs : GameTest
 		Assert.Equal("09971234567", Sent("/sms/request_verification").Fields["ph_no"]);
 		CloseMessage();
 
-		JObject user = JObject.Parse(PR_Profile.User);
-		user["ph_ooredoo"] = "09971234567";
-		user["ph_ooredoo_verified"] = true;
-		Server.SetReply("/sms/verify", user);
 		sms.inputVerificationCode.text = "48213";
 		Tap(sms.btnVerify);
-		Until(() => GlobalVariables.User.ph_ooredoo_verified && !sms.bActive);
+		Until(() => !sms.bActive);
 		Assert.Equal("48213", Sent("/sms/verify").Fields["code"]);
+		Assert.Equal("Tester", GlobalVariables.User.name);
 
 		// The web-view flow: the page says the number is verified, and the game stores it.
 		Box_PhoneNumber web = Box_PhoneNumber.instance;
@@ -162,6 +160,7 @@ public class AccountJobs : GameTest
 		Tap(web.btnVerify);
 		Until(() => ToastBox.instance.txtToast.Text == "ID_PhoneVerified");
 		Assert.Equal("0951234567", Sent("/user/ph_no").Fields["ph_no"]);
+		Assert.Equal("tester@example.com", GlobalVariables.User.email);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -192,9 +191,6 @@ public class AccountJobs : GameTest
 		Choose(form.dropDownDay, 15, numbers);
 		Choose(form.dropDownMonth, 6, numbers.Take(13));
 		Choose(form.dropDownYear, 1, new[] { "-", "1990" });
-		JObject player = JObject.Parse(PR_Profile.Player);
-		player["credits"] = 10500;
-		Server.SetReply("/v2/player/credits", player);
 		Tap(form.btnRegister);
 
 		Box_MelriviaProfile profile = Box_MelriviaProfile.instance;
@@ -205,6 +201,7 @@ public class AccountJobs : GameTest
 		Assert.Equal("melr", Sent("/melrivia/profile").Fields["user_name"]);
 		Assert.Equal("500", Sent("/v2/player/credits").Fields["credits_to_add"]);
 		Assert.Equal(10500, (long)PR_Player.Player.credits);
+		Assert.Equal("Tester", PR_Player.Player.name);
 
 		Tap(profile.btnDownload);
 		Assert.Contains("http://bit.ly/download_melrivia_android", Engine.OpenedURLs);

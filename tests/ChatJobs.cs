@@ -149,7 +149,10 @@ public class ChatJobs : GameTest
 		SignIn(name: "Tester");
 		Server.Store("/chat/private_message/players", new JArray(new JObject { ["_id"] = new JObject { ["$oid"] = "p-friend" }, ["name"] = "Friend",
 			["player_id_from"] = PR_Player.ID, ["player_name_from"] = "Tester" }));
-		Server.Store("/chat/private_messages", new JArray(Said("p-friend", "u-friend", "Friend", "Are you there?")));
+		// Beside it, a message of another conversation.
+		JObject elsewhere = Said(PR_Player.ID, PR_User.User.my_id, "Tester", "To someone else");
+		elsewhere["player_id_to"] = "p-other";
+		Server.Store("/chat/private_messages", new JArray(Said("p-friend", "u-friend", "Friend", "Are you there?"), elsewhere));
 		Box_ChatList list = Build<Box_ChatList>(typeof(Box_PrivateChat), typeof(Box_Stickers), typeof(UI_MessageBox), typeof(ToastBox), typeof(BusyIndicatorBox),
 			typeof(SpawnManager), typeof(SoundManager));
 		Engine.RunFor(1f);
@@ -260,13 +263,13 @@ public class ChatJobs : GameTest
 		Until(() => Box_Emojis.instance.bActive);
 		Tap(Box_Emojis.instance.parentGifts.GetComponentInChildren<btnGift>(false).btnMain);
 		Assert.Equal("ID_TapFriendToSendGift", ToastBox.instance.txtToast.Text);
-		JObject paid = JObject.Parse(PR_Profile.Player);
-		paid["credits"] = 9900;
-		Server.SetReply("/player/send_gift", paid);
+		PR_Player before = GlobalVariables.Player;
 		Tap(theirs.btnAvater);
 		Assert.Equal("g-rose", (string)JObject.Parse((string)PhotonServer.rpcs.Last(r => r.methodName == "SendGiftRPC").parameters[2])["my_id"]);
 		Assert.Single(ChipsManager.instance.parentItem.GetComponentsInChildren<IngameGiftItem>());
-		Until(() => GlobalVariables.Player.credits == 9900);
+		Until(() => GlobalVariables.Player != before);
+		Assert.Equal("Tester", GlobalVariables.Player.name);
+		Assert.Equal(10000, GlobalVariables.Player.credits);
 		Assert.Equal("g-rose", Sent("/player/send_gift").Fields["ingame_gift_id"]);
 		Assert.Equal("p-friend", Sent("/player/send_gift").Fields["receiver_player_ids"]);
 		Assert.Null(GlobalVariables.ingameGift);
@@ -289,12 +292,12 @@ public class ChatJobs : GameTest
 		Assert.Equal("Friend", gift.txtName.Text);
 		Assert.Equal("50", gift.txtAmount.Text);
 
-		JObject paid = JObject.Parse(PR_Profile.Player);
-		paid["credits"] = 10050;
-		Server.SetReply("/player/claim_gift", paid);
+		PR_Player before = GlobalVariables.Player;
 		Tap(gift.btnClaim);
 		Assert.False(gift.gameObject.activeSelf);
-		Until(() => GlobalVariables.Player.credits == 10050);
+		Until(() => GlobalVariables.Player != before);
+		Assert.Equal("Tester", GlobalVariables.Player.name);
+		Assert.Equal(10000, GlobalVariables.Player.credits);
 		Assert.Equal("g-rose", Sent("/player/claim_gift").Fields["ingame_gift_id"]);
 		Assert.Equal("t1", Sent("/player/claim_gift").Fields["ingame_gift_transaction_id"]);
 	}
@@ -324,11 +327,6 @@ public class ChatJobs : GameTest
 		Until(() => Box_ExchangeWithGems.instance.bActive);
 		Assert.Null(Sent("/v2/player/gems"));
 
-		JObject paid = JObject.Parse(PR_Profile.Player);
-		paid["gems"] = 450;
-		Server.SetReply("/v2/player/gems", paid);
-		paid["items"] = new JArray("chat_pack_pro");
-		Server.SetReply("/player/items", paid);
 		Tap(box.btnBuyPro);
 		Until(() => Message() == "ID_ChatPackBought");
 		Assert.Equal("-50", Sent("/v2/player/gems").Fields["gems_to_add"]);

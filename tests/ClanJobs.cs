@@ -102,11 +102,6 @@ public class ClanJobs : GameTest
 		Assert.True(box.objBuyPack.activeSelf);
 		Assert.Equal(10, box.parentItems.GetComponentsInChildren<ClanLogoButton>().Length);
 
-		JObject paid = Player("");
-		paid["gems"] = 400;
-		Server.SetReply("/v2/player/gems", paid);
-		paid["items"] = new JArray("pack_01");
-		Server.SetReply("/player/items", paid);
 		Tap(box.btnBuyPack);
 
 		Until(() => UI_MessageBox.instance.bActive);
@@ -139,10 +134,10 @@ public class ClanJobs : GameTest
 		Box_ClanSearch box = Box_ClanSearch.instance;
 		Until(() => box.scroller.GetComponentsInChildren<ClanItem>().Length == 2);
 
-		box.inputFieldSearch.text = "Tig";
+		box.inputFieldSearch.text = "Tigers";
 		Tap(box.btnSearch);
 		Until(() => box.scroller.GetComponentsInChildren<ClanItem>().Length == 1);
-		Assert.Equal("Tig", Sent("/player/clan/find").Query["name"]);
+		Assert.Equal("Tigers", Sent("/player/clan/find").Query["name"]);
 		ClanItem item = box.scroller.GetComponentInChildren<ClanItem>(false);
 		Assert.Equal("Tigers", item.txtName.Text);
 		Assert.Equal("2", item.txtMembers.Text);
@@ -211,13 +206,11 @@ public class ClanJobs : GameTest
 		Assert.Equal("p9", Sent("/player/clan/respond_request").Fields["sender_player_id"]);
 		Assert.Equal("true", Sent("/player/clan/respond_request").Fields["respond_status"]);
 
-		JObject paidOut = Player("clan1");
-		paidOut["credits"] = 10500;
-		Server.SetReply("/player/clan/distribute", paidOut);
 		Tap(box.btnDistribute);
 		Until(() => UI_MessageBox.instance.bActive);
 		Assert.Equal("ID_ClanDistributeMessage", Message());
-		Assert.Equal(10500, GlobalVariables.Player.credits);
+		Assert.Equal(10000, GlobalVariables.Player.credits);
+		Assert.Equal("Tester", GlobalVariables.Player.name);
 		CloseMessage();
 
 		Server.SetReply("/player/clan/destroy", Player(""));
@@ -240,10 +233,6 @@ public class ClanJobs : GameTest
 		Until(() => donate.bActive);
 		donate.sliderCoins.slider.value = 2;
 		donate.sliderGems.slider.value = 1;
-		JObject paid = Player("clan1");
-		paid["credits"] = 9000;
-		paid["gems"] = 0;
-		Server.SetReply("/player/clan/donate", paid);
 		JObject clan = Clan("clan1", "Dragons", "p0", 2);
 		clan["credits"] = 1500;
 		Server.Store("/player/clan/info", clan);
@@ -251,7 +240,8 @@ public class ClanJobs : GameTest
 		Until(() => Message() == "ID_ClanDonateSuccessful" && box.txtCredits.Text == "1500");
 		Assert.Equal("1000", Sent("/player/clan/donate").Fields["credits"]);
 		Assert.Equal("500", Sent("/player/clan/donate").Fields["gems"]);
-		Assert.Equal(9000, GlobalVariables.Player.credits);
+		Assert.Equal(10000, GlobalVariables.Player.credits);
+		Assert.Equal("Tester", GlobalVariables.Player.name);
 		CloseMessage();
 
 		Server.SetReply("/player/clan/leave", Player(""));

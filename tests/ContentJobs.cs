@@ -285,10 +285,6 @@ public class ContentJobs : GameTest
 	public void J43_UpgradeToTheFullVersionAndBuyAndSendUnlockCodes()
 	{
 		SignIn(2000);
-		// The server's answer to the spending: the player with 1500 coins less.
-		JObject after = JObject.Parse(PR_Profile.Player);
-		after["credits"] = 500;
-		Server.SetReply("/v2/player/credits", after);
 		Server.Store("/configurations", new JObject { ["data"] = new JObject() });
 		Server.Store("/settings", new JObject { ["data"] = new JObject() });
 		Scenes.Inspect = c =>

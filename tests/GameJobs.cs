@@ -57,9 +57,6 @@ public class GameJobs : GameTest
 		Assert.Equal(500, PhotonNetwork.room.CustomProperties["minimum_bet"]);
 		Assert.Equal(new[] { "RestartGameRoundRPC", "GameStartedRPC" }, Rpcs().Where(n => n.EndsWith("RoundRPC") || n == "GameStartedRPC"));
 
-		JObject player = JObject.Parse(PR_Profile.Player);
-		player["credits"] = 7000;
-		Server.SetReply("/v2/player/credits", player);
 		// A bet on every animal: each die then pays its animal's stake, twice, less the commission.
 		foreach (UI_Button animal in AnimalsBetManager.instance.btnAnimals)
 		{
@@ -144,7 +141,6 @@ public class GameJobs : GameTest
 		SignedInWithConfig(10000);
 		RouletteHUDMenu menu = Build<RouletteHUDMenu>(typeof(RouletteWheel), typeof(RouletteBall), typeof(RouletteCameraManager), typeof(Box_RouletteWinner),
 			typeof(Box_RouletteLoser), typeof(SpawnManager), typeof(MyConfigurationsManager), typeof(SoundManager), typeof(UI_MessageBox), typeof(BusyIndicatorBox));
-		Server.SetReply("/v2/player/credits", JObject.Parse(PR_Profile.Player));
 		RouletteBetButton seventeen = BetSpot("17", RouletteBetType.Straight), black = BetSpot("Black", RouletteBetType.Black);
 		Engine.Step();
 		menu.btnChip50.GetComponent<UnityEngine.UI.Toggle>().isOn = true;

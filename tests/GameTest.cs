@@ -120,8 +120,8 @@ public abstract class GameTest
 	}
 
 	// Signs a player in as a log-in leaves the game: the account registered on the stand-in server, the user,
-	// player and token stored in PR_Profile as PR_User's authenticate callback stores them, and GET /player
-	// answering that player (with the coins and gems given).
+	// player and token stored in PR_Profile as PR_User's authenticate callback stores them, and the server's
+	// player of that account holding the coins and gems given.
 	protected static PR_Player SignIn(long credits = 10000, long gems = 500, string name = "Tester")
 	{
 		string reply;
@@ -142,7 +142,7 @@ public abstract class GameTest
 		PR_Profile.User = user.ToString();
 		GlobalVariables.Player = PR_Player.Player;
 		GlobalVariables.User = PR_User.User;
-		Server.Store("/player", player);
+		Server.StorePlayer(PR_Profile.AccessToken, player);
 		return GlobalVariables.Player;
 	}
 

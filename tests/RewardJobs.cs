@@ -29,26 +29,14 @@ public class RewardJobs : GameTest
 		return "{\"code\":" + code + ",\"message\":\"" + message + "\"" + extra + "}";
 	}
 
-	// The player that calls changing it answer, with these balances.
-	static void Answers(long credits, long gems, params string[] paths)
-	{
-		JObject player = JObject.Parse(PR_Profile.Player);
-		player["credits"] = credits;
-		player["gems"] = gems;
-		foreach (string path in paths)
-		{
-			Server.SetReply(path, player);
-		}
-	}
-
-	// The signed-in player with these fields, as PR_Profile caches it after a log-in.
+	// The signed-in player with these fields, as PR_Profile caches it after a log-in and the server holds it.
 	static void Player(JObject fields)
 	{
 		JObject player = JObject.Parse(PR_Profile.Player);
 		player.Merge(fields);
 		PR_Profile.Player = player.ToString();
 		GlobalVariables.Player = PR_Player.Player;
-		Server.Store("/player", player);
+		Server.StorePlayer(PR_Profile.AccessToken, fields);
 	}
 
 
@@ -76,7 +64,6 @@ public class RewardJobs : GameTest
 		Assert.Equal("23", Sent("/player/check_daily_bonus").Query["hours_difference"]);
 
 		// The monthly calendar opens for a player who never claimed; day 1 gives 1000 coins.
-		Answers(2000, 50, "/v2/player/credits", "/v2.1/player/custom_data", "/v2.1/player/custom_data/increase");
 		calendar.CheckDailyLogin();
 		Until(() => calendar.bActive);
 		DailyLoginItem[] days = calendar.parentItems.GetComponentsInChildren<DailyLoginItem>();
@@ -98,7 +85,6 @@ public class RewardJobs : GameTest
 		Server.SetReply("/player/claim_hourly_bonus", Reply(200, "OK"));
 		chest.CheckBonus();
 		Until(() => chest.txtTime.Text == "ID_Ready");
-		Answers(2300, 51, "/v2/player/credits", "/v2/player/gems");
 		Tap(chest.btnChest);
 		Until(() => Box_BonusClaimed.instance.bActive && Sent("/v2/player/gems") != null);
 		Assert.Equal("300", Box_BonusClaimed.instance.txtCoins.Text);
@@ -109,7 +95,6 @@ public class RewardJobs : GameTest
 
 		// The hourly bonus box checks when shown and claims its 600 coins.
 		Box_HourlyBonus hourly = Box_HourlyBonus.instance;
-		Answers(2900, 51, "/v2/player/credits", "/player/last_hourly_bonus_date");
 		hourly.Show();
 		Until(() => hourly.txtTime.Text == "ID_Ready");
 		int claims = Server.Requests.Count(r => r.Path.EndsWith("/claim_hourly_bonus"));
@@ -173,12 +158,12 @@ public class RewardJobs : GameTest
 		Assert.True(row("Play 5 games").objProgressBar.activeSelf);
 		Until(() => box.txtNextQuest.Text.StartsWith("ID_NewQuestsAvailableIn\n"));
 
-		Answers(1500, 51, "/daily_quest/claim");
 		Tap(row("Win 3 games").btnClaim);
 		Until(() => row("Win 3 games").txtStatus.Text == "ID_AlreadyClaimed");
 		Assert.Equal("q1", Sent("/daily_quest/claim").Fields["daily_quest_id"]);
 		Assert.False(row("Win 3 games").btnClaim.gameObject.activeSelf);
-		Assert.Equal(1500, GlobalVariables.Player.credits);
+		Assert.Equal(1000, GlobalVariables.Player.credits);
+		Assert.Equal("Tester", GlobalVariables.Player.name);
 
 		// Opened again, the claimed quest shows it and offers no second claim.
 		Tap(box.btnBack);
@@ -322,12 +307,12 @@ public class RewardJobs : GameTest
 		Toggle(referrals.toggleClaims);
 		Box_Referral_Claims claims = referrals.objClaims.GetComponent<Box_Referral_Claims>();
 		Until(() => claims.txtClaimAmount.Text == "You'll receive 500 coins");
-		Answers(1500, 50, "/referral/claim_all");
 		Tap(claims.btnClaim);
 		Until(() => Message() == "ID_CoinsAdded");
 		Assert.Equal("coin", Sent("/referral/claim_all").Fields["type"]);
 		Assert.Equal("ID_Coins : 0", claims.txtCoins.Text);
-		Assert.Equal(1500, GlobalVariables.Player.credits);
+		Assert.Equal(1000, GlobalVariables.Player.credits);
+		Assert.Equal("Tester", GlobalVariables.Player.name);
 		CloseMessage();
 
 		// A referee code: one too short is refused before sending, a good one names the referrer.
@@ -373,7 +358,6 @@ public class RewardJobs : GameTest
 		Assert.Equal(Config_Links.GetStoreLink(), Engine.OpenedURLs.Single());
 
 		// The first share on Facebook gives the configured coins and is counted.
-		Answers(51000, 50, "/v2/player/credits", "/v2.1/player/custom_data/increase");
 		Tap(box.btnShareOnFacebook);
 		Until(() => Message() == "ID_Reward_ShareFacebook");
 		Assert.Equal("50000", Sent("/v2/player/credits").Fields["credits_to_add"]);
@@ -382,12 +366,11 @@ public class RewardJobs : GameTest
 		CloseMessage();
 
 		// Inviting friends gives at least 5000 coins and is counted.
-		Answers(56000, 50, "/v2/player/credits", "/v2.1/player/custom_data/increase");
 		Tap(box.btnInviteFriends);
 		Until(() => Message() == "ID_Reward_FriendsInvited");
 		Assert.Equal("5000", Sent("/v2/player/credits").Fields["credits_to_add"]);
 		Assert.Equal("invite_count", Sent("/v2.1/player/custom_data/increase").Fields["custom_data_field"]);
-		Until(() => GlobalVariables.Player.credits == 56000);
+		Assert.Equal("Tester", GlobalVariables.Player.name);
 		CloseMessage();
 
 		// A second share, the first one counted, is not rewarded.

@@ -94,7 +94,6 @@ public class ShopJobs : GameTest
 		// Reopened with the test's own payment: the store starts and the gems are added.
 		StandInStore.PayNextPurchase("play.gems100");
 		shop.Show();
-		Balances("/v2/player/gems", 1000, 600);
 		Tap(Rows(shop)[0].btnBuy);
 		Until(() => Message() != null);
 		Assert.Equal("ID_TransactionSuccessful", Message());
@@ -105,8 +104,6 @@ public class ShopJobs : GameTest
 
 		// Coins paid with gems: the gems are taken, then the coins added.
 		Toggle(shop.btnCoins);
-		Balances("/v2/player/gems", 1000, 550);
-		Balances("/v2/player/credits", 2000, 550);
 		Tap(Rows(shop).Single().btnBuy);
 		Until(() => Sent("/v2/player/credits") != null && Message() != null);
 		Assert.Equal("-50", Sent("/v2/player/gems").Fields["gems_to_add"]);
@@ -185,12 +182,12 @@ public class ShopJobs : GameTest
 		Assert.Null(Sent("/v2/player/gems"));
 		Toggle(topup.toggleMPT);
 		Server.SetReply("/payment/topup_card", new JObject());
-		Balances("/v2/player/gems", 1000, 600);
 		Tap(topup.btnSend);
 		Until(() => Message() != null);
 		Assert.Equal("MPT", Sent("/payment/topup_card").Fields["telecom_type"]);
 		Assert.Equal("100", Sent("/v2/player/gems").Fields["gems_to_add"]);
 		Assert.Equal("ID_TransactionSuccessful", Message());
+		Assert.Equal(600, GlobalVariables.Player.gems);
 		Assert.Equal(0, PR_Profile.InvalidTopupUsedCount);
 		CloseMessage();
 
@@ -313,8 +310,6 @@ public class ShopJobs : GameTest
 		Box_PromotionPackage box = Box_PromotionPackage.instance;
 		Until(() => box.bActive);
 		Assert.Equal("2.99 USD", box.txtPrice.text);
-		Balances("/v2/player/credits", 6000, 500);
-		Balances("/v2/player/gems", 6000, 700);
 		Tap(box.btnBuy);
 		Until(() => Message() != null && Sent("/v2/player/gems") != null);
 		Assert.Equal("ID_TransactionSuccessful", Message());
@@ -352,12 +347,12 @@ public class ShopJobs : GameTest
 		Assert.Equal("Exchange Rate 10 coins = 1 gems", toGems.txtExchangeRate.text);
 		toGems.slider.Value = 3;
 		Assert.Equal(new[] { "300", "30" }, new[] { toGems.txtCoins.text, toGems.txtGems.text });
-		Balances("/player/exchange_credits_to_gems", 700, 530);
 		Tap(toGems.btnExchange);
 		Until(() => Message() != null);
 		Assert.Equal("We've successfully exchanged the coins to the gems!", Message());
 		Assert.Equal(new[] { "300", "0.1" }, new[] { Sent("/player/exchange_credits_to_gems").Fields["amount"], Sent("/player/exchange_credits_to_gems").Fields["exchange_rate"] });
-		Assert.Equal(530, GlobalVariables.Player.gems);
+		Assert.Equal(500, GlobalVariables.Player.gems);
+		Assert.Equal("Tester", GlobalVariables.Player.name);
 		CloseMessage();
 
 		// Gems to coins at the other rate; a refusal of the server is shown.
@@ -371,7 +366,7 @@ public class ShopJobs : GameTest
 		Until(() => Message() != null);
 		Assert.Equal("Not enough gems", Message());
 		Assert.Equal(new[] { "200", "20" }, new[] { Sent("/player/exchange_gems_to_credits").Fields["amount"], Sent("/player/exchange_gems_to_credits").Fields["exchange_rate"] });
-		Assert.Equal(530, GlobalVariables.Player.gems);
+		Assert.Equal(500, GlobalVariables.Player.gems);
 	}
 
 	static string Toast()
@@ -502,7 +497,6 @@ public class ShopJobs : GameTest
 		Until(() => bid.bActive);
 		Assert.Equal("1100", bid.txtAmount.Text);
 		Tap(bid.btnPlus);
-		Balances("/auction/bid", 3800, 500);
 		Tap(bid.btnCreateNewBid);
 		Until(() => Toast() == "ID_NewBidCreated" && Server.Requests.Count(r => r.Path == "/auction/info") == 2);
 		Assert.Equal(new[] { "a1", "1200", "0" }, new[] { "auction_id", "credits", "gems" }.Select(f => Sent("/auction/bid").Fields[f]));

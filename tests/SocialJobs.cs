@@ -38,9 +38,7 @@ public class SocialJobs : GameTest
 	public void J6_ViewMyProfileAndAnotherPlayers()
 	{
 		SignIn(1200, 30, "Tester");
-		JObject me = Me();
-		me["name"] = "Tester Renamed";
-		Server.Store("/player", me);
+		Server.StorePlayer(PR_Profile.AccessToken, new JObject { ["name"] = "Tester Renamed" });
 		Server.SetReply("/player/info", Record("p2", new { name = "Other", credits = 777, gems = 8, country_code = "mm" }));
 		// The scene holds a logo for each clan logo type.
 		Scenes.Inspect = c => { if (c is IconManager) ((IconManager)c).ClanLogos = Enumerable.Range(0, (int)ClanLogoType.Max).Select(i => (Sprite)Resources.Load("ClanLogo" + i, typeof(Sprite))).ToArray(); };
@@ -258,9 +256,6 @@ public class SocialJobs : GameTest
 	public void J11_TransferCoinsOrGems()
 	{
 		SignIn(5500, 600, "Tester");
-		JObject after = Me();
-		after["credits"] = 500;
-		Server.SetReply("/v2/player/transfer_credits", after);
 		Server.SetReply("/v2/player/transfer_gems", (object)"Not enough gems", 400);
 		Box_MoreUserInfo info = Build<Box_MoreUserInfo>(typeof(Box_CreditsTransfer), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager), typeof(ToastBox));
 		Engine.RunFor(1f);
@@ -278,7 +273,8 @@ public class SocialJobs : GameTest
 		Until(() => Shown() == "ID_TransferCompleted");
 		Assert.Equal("p-eve", Sent("/v2/player/transfer_credits").Fields["player_id_to"]);
 		Assert.Equal("5000", Sent("/v2/player/transfer_credits").Fields["amount"]);
-		Assert.Equal(500L, (long)PR_Player.Player.credits);
+		Assert.Equal(5500L, (long)PR_Player.Player.credits);
+		Assert.Equal("Tester", PR_Player.Player.name);
 		CloseMessage();
 
 		// The server's refusal is shown and the amount kept.

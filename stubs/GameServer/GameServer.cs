@@ -1,12 +1,16 @@
 // STAND-IN: a plain local stand-in of the game's REST server and of the Melrivia account server,
 // not the real servers. An HttpListener on 127.0.0.1 that answers the game's calls as
 // {"code":..., "message":...}, records every request for tests, lets a test set a reply or seed
-// what GET answers, stores what POST sends, and signs users in with tokens it issues. It charges no
-// payment: a top-up card or a direct phone-bill charge is answered "not charged".
-// It computes no game rule.
+// what GET answers, stores what POST sends (with the sender's player_id) and answers a GET with the
+// stored records that match its query, and signs users in with tokens it issues. Where the game
+// stores the answer as its player or user, a POST answers the sender's own: the player with each sent
+// <name>_to_add added to its <name> and item_to_add to its items, the user with the sent fields
+// merged in. It charges no payment: a top-up card or a direct phone-bill charge is answered
+// "not charged". It computes no other game rule.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -34,6 +38,28 @@ namespace GameServerStandIn
 		// Fields that every game request carries (PR_Resource.AddAppDetails, all but platform); not
 		// kept in stored records.
 		static readonly string[] appFields = { "app_id", "app_key", "secret_code", "access_token", "random_seed", "application_code", "bundle_code" };
+		// POSTs whose answer the game stores as its player (PR_PlayerBase, PR_Player, PR_IngameGift,
+		// PR_GameSession, PR_Referral, PR_Avater, PR_Clan, PR_Resource.callBackUpdatePlayerInfo).
+		static readonly HashSet<string> playerPaths = new HashSet<string> {
+			"/v2/player/credits", "/v2/player/gems", "/v2/player/keys", "/v2/player/money_points", "/v2/player/tickets",
+			"/v2/player/temporary_credits", "/v2/player/temporary_gems", "/v2/player/transfer_credits", "/v2/player/transfer_gems",
+			"/v2/player/subscriptions", "/player/temporary_credits/exchange_from_credits", "/player/temporary_gems/exchange_from_gems",
+			"/player/exchange_from_temporary_credits", "/v2.1/player/custom_data", "/v2.1/player/custom_data/increase",
+			"/v2.1/player/custom_data/string/increase", "/v2.1/player/custom_data/string/remove", "/v2.1/player/key_value_data",
+			"/v2.1/player/key_value_data/increase", "/player/purchases", "/player/restore_purchases", "/player/referral_code",
+			"/player/referrals", "/player/referral/transactions", "/player/dealer_tickets", "/player/items", "/player/points",
+			"/player/exchange_credits_to_gems", "/player/exchange_gems_to_credits", "/player/bank/password", "/player/ban",
+			"/player/credits/store_in_bank", "/player/credits/withdrawl_from_bank", "/player/gems/store_in_bank",
+			"/player/gems/withdrawl_from_bank", "/player/send_gift", "/player/claim_gift", "/game_sessions/cancel",
+			"/referral/referral_code", "/referral/claim", "/referral/claim_all", "/avater/buy", "/avater/player", "/player/clans",
+			"/player/clan/destroy", "/player/clan/leave", "/player/clan/donate", "/player/clan/distribute", "/auctions", "/auction/bid",
+			"/daily_quest/claim", "/sticker_group/buy", "/sellable_item/buy", "/sellable_item/gift", "/reward/claim",
+			"/reward/ph_bill/claim", "/claimable_item/claim"
+		};
+		// POSTs whose answer the game stores as its user (PR_User).
+		static readonly HashSet<string> userPaths = new HashSet<string> {
+			"/user/credits", "/user/upgrade_game", "/user/key_value_data", "/sms/verify", "/user/ph_no", "/user/blocks", "/user/block/remove"
+		};
 
 		readonly object gate = new object();
 		readonly List<Request> requests = new List<Request>();
@@ -109,6 +135,12 @@ namespace GameServerStandIn
 			lock (gate) stored[Normalise(path)] = records.DeepClone();
 		}
 
+		/// <summary>Sets these fields on the player signed in with the token (a test seeds the account so).</summary>
+		public void StorePlayer(string token, JObject fields)
+		{
+			lock (gate) players[tokens[token]].Merge(fields);
+		}
+
 		/// <summary>Forgets requests, replies, stored data, accounts and tokens.</summary>
 		public void Clear()
 		{
@@ -170,7 +202,7 @@ namespace GameServerStandIn
 			if (replies.TryGetValue(Key(request.Method, path), out reply) || replies.TryGetValue(Key(null, path), out reply))
 				return reply;
 
-			string token = Field(request, "access_token");
+			string token = Field(request, "access_token") ?? Claim(request, "app_auth", "access_token");
 			string userId;
 			switch (path) {
 			case "/user/register":
@@ -225,17 +257,48 @@ namespace GameServerStandIn
 				return Ok(new JObject { ["message"] = "010", ["user"] = Public(melriviaUser) }.ToString(Formatting.None));
 			}
 
+			JObject player = token != null && tokens.TryGetValue(token, out userId) ? players[userId] : null;
 			if (request.Method == "POST") {
+				bool own = playerPaths.Contains(path) || userPaths.Contains(path);
+				if (own && player == null)
+					return Ok(Answer(401, "Not authorised"));
 				JObject record = Record(data);
 				record["_id"] = new JObject { ["$oid"] = NewId() };
+				if (player != null && record["player_id"] == null)
+					record["player_id"] = Id(player);
 				JToken old;
 				JArray list = stored.TryGetValue(path, out old) ? old as JArray ?? new JArray(old) : new JArray();
 				list.Add(record);
 				stored[path] = list;
-				return Ok(Answer(200, record));
+				if (!own)
+					return Ok(Answer(200, record));
+				if (userPaths.Contains(path)) {
+					JObject signedIn = users.Find(u => Id(u) == (string)player["user_id"]);
+					foreach (JProperty field in Record(data).Properties())
+						if (field.Name != "created_at")
+							signedIn[field.Name] = field.Value;
+					return Ok(Answer(200, signedIn.DeepClone()));
+				}
+				long amount;
+				foreach (JProperty field in data.Properties()) {
+					string name = field.Name.EndsWith("_to_add") ? field.Name.Substring(0, field.Name.Length - "_to_add".Length) : null;
+					if (name == "item")
+						((JArray)(player["items"] ?? (player["items"] = new JArray()))).Add(field.Value.DeepClone());
+					else if (name != null && field.Value is JValue && long.TryParse((string)field.Value, out amount))
+						player[name] = ((long?)player[name] ?? 0) + amount;
+				}
+				return Ok(Answer(200, player.DeepClone()));
 			}
+			if (path == "/player" && player != null)
+				return Ok(Answer(200, player.DeepClone()));
+			// A list answers the records whose fields match the query's fields that they hold.
 			JToken found;
-			return Ok(Answer(200, stored.TryGetValue(path, out found) ? found.DeepClone() : new JArray()));
+			if (!stored.TryGetValue(path, out found))
+				return Ok(Answer(200, new JArray()));
+			if (!(found is JArray))
+				return Ok(Answer(200, found.DeepClone()));
+			return Ok(Answer(200, new JArray(found.Where(r => !(r is JObject) || request.Query.All(q => r[q.Key] == null || q.Value.Length == 0 || Text(r[q.Key]) == q.Value))
+				.Select(r => r.DeepClone()))));
 		}
 
 		// Creates a user and its player from the sign-up fields.
@@ -247,6 +310,8 @@ namespace GameServerStandIn
 			user["_id"] = new JObject { ["$oid"] = NewId() };
 			if (user["fb_profile"] != null)
 				user["fb_profile"] = ParseJson((string)user["fb_profile"]) as JObject ?? new JObject();
+			if (string.IsNullOrEmpty((string)user["name"]) && user["fb_profile"]?["name"] != null)
+				user["name"] = user["fb_profile"]["name"].DeepClone();
 			int age;
 			user["age"] = int.TryParse((string)user["age"], out age) ? age : 0;
 			user["credits"] = 0;
@@ -317,6 +382,26 @@ namespace GameServerStandIn
 		static bool Same(JObject record, string name, string value)
 		{
 			return !string.IsNullOrEmpty(value) && (string)record[name] == value;
+		}
+
+		// A value as a query string gives it: an id object as its $oid.
+		static string Text(JToken value)
+		{
+			if (value is JObject && value["$oid"] != null)
+				return (string)value["$oid"];
+			return value.Type == JTokenType.String ? (string)value : value.ToString(Formatting.None);
+		}
+
+		// A claim of a JWT request header (PR_Resource.AddJWTAppInfo); the signature is not checked.
+		static string Claim(Request request, string header, string name)
+		{
+			string jwt;
+			if (!request.Headers.TryGetValue(header, out jwt) || jwt.Split('.').Length != 3)
+				return null;
+			string payload = jwt.Split('.')[1].Replace('-', '+').Replace('_', '/');
+			payload = payload.PadRight(payload.Length + (4 - payload.Length % 4) % 4, '=');
+			JObject claims = ParseJson(Encoding.UTF8.GetString(Convert.FromBase64String(payload))) as JObject;
+			return claims == null ? null : (string)claims[name];
 		}
 
 		static string Field(Request request, string name)
