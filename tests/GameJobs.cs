@@ -54,9 +54,6 @@ public class GameJobs : GameTest
 		Assert.Equal(500, PhotonNetwork.room.CustomProperties["minimum_bet"]);
 		Assert.Equal(new[] { "RestartGameRoundRPC", "GameStartedRPC" }, Rpcs().Where(n => n.EndsWith("RoundRPC") || n == "GameStartedRPC"));
 
-		JObject player = JObject.Parse(PR_Profile.Player);
-		player["credits"] = 7000;
-		Server.SetReply("/v2/player/credits", player);
 		// A bet on every animal: each die then pays its animal's stake, twice, less the commission.
 		foreach (UI_Button animal in AnimalsBetManager.instance.btnAnimals)
 		{
@@ -164,7 +161,6 @@ public class GameJobs : GameTest
 		Engine.LoadScene("Roulette");
 		Engine.Step();
 		RouletteHUDMenu menu = RouletteHUDMenu.instance;
-		Server.SetReply("/v2/player/credits", JObject.Parse(PR_Profile.Player));
 		RouletteBetButton seventeen = BetSpot("17"), black = BetSpot("Black");
 		Engine.Step();
 		menu.btnChip50.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
