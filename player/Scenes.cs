@@ -167,6 +167,7 @@ public static class Scenes
 			mainMenuManager.objIngameHUDMenu = Root<InGameHUDMenu>();
 			mainMenuManager.objAvatersMenu = Root<Menu_Avaters>();
 			mainMenuManager.objAvaterDetailsMenu = Root<Menu_AvaterDetails>();
+			mainMenuManager.objMyProfileMenu = Root<ProfileMenu>();
 		}
 	}
 

@@ -200,6 +200,10 @@ public class Avater : Photon.MonoBehaviour {
         Started();
     }
 
+    void CheckActive() {
+        txtSpeed.text = PhotonNetwork.networkingPeer.RoundTripTime + " ms";
+    }
+
     private void OnEnable() {
         // Subscribed only while enabled, so a disabled or destroyed avatar is not refreshed.
         PR_Events.onPlayerRefresh += onPlayerRefresh;

@@ -129,6 +129,7 @@ public class Box_CreateClan : HUDBox
                 UI_MessageBox.instance.Show(gameObject, "ID_Successful", "ID_ClanCreated");
                 Hide();
                 Box_MyClan.instance.Show();
+                Messenger<bool>.Invoke("OnClanCreated", true);
             }
             else
             {

@@ -101,6 +101,8 @@ public class Box_PaymentProviders : HUDBox
         }
 
         InitiliseTelecomPayments();
+        MyPlay_Payment.SetPaymentInfo(id, gid, sku, price, callback);
+        MyPlay_Payment.GetPaymentProviders(callbackProviders);
     }
 
     void ClearProvideritems()

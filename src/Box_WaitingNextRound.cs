@@ -48,8 +48,8 @@ public class Box_WaitingNextRound : HUDBox
 
     protected override void Started()
     {
-        
-
+        btnInviteFriends.AddEventListener(this.gameObject, "onInviteFriends", "onSelectionChanged");
+        btnLeaveGame.AddEventListener(this.gameObject, "onLeaveGame", "onSelectionChanged");
     }
 
     /// <summary>

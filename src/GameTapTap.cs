@@ -39,6 +39,7 @@ public class GameTapTap : MonoBehaviour {
 
 	void Start ()
     {
+        StartGame();
 	}
     
     public void StartGame()

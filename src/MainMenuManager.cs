@@ -51,6 +51,7 @@ public class MainMenuManager : MenuManager
     public Menu objIngameHUDMenu;
     public Menu objAvatersMenu;
     public Menu objAvaterDetailsMenu;
+    public Menu objMyProfileMenu;
 
     #region Startup
 
@@ -217,6 +218,9 @@ public class MainMenuManager : MenuManager
                 break;
             case MenuType.AvaterDetailsMenu:
                 activeObject = objAvaterDetailsMenu;
+                break;
+            case MenuType.MyProfileMenu:
+                activeObject = objMyProfileMenu;
                 break;
         }
 

@@ -36,6 +36,10 @@ public class MyMainMenu : Menu
 	{
 		base.SetupMenu();
 		CheckLobbyRoom();
+		Box_DailyLoginBonus.instance.CheckDailyLogin();
+		Box_DailyBonus.instance.CheckForBonus();
+		Box_HourlyChest.instance.CheckBonus();
+		Box_DailyChest.instance.CheckBonus();
 	}
 
 	/// <summary>

@@ -138,6 +138,19 @@ public class PhotonGameManager : PhotonNetworkManager
 		Invoke("SetTotalBankMoney", 2);
     }
 
+    void SetTotalBankMoney()
+    {
+        if (!PhotonNetwork.isMasterClient)
+            return;
+
+        int totalBankMoney = 0;
+        foreach (PhotonPlayer photonPlayer in PhotonNetwork.playerList)
+        {
+            totalBankMoney += PhotonUtility.GetPlayerProperties<int>(photonPlayer, PhotonEnums.Player.CurBetMoney);
+        }
+        PhotonUtility.SetRoomProperties(PhotonEnums.Room.BankMoney, totalBankMoney);
+    }
+
     [PunRPC]
     protected virtual void EndRoundRPC(int[] diceScoresArray)
     {

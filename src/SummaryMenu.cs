@@ -76,6 +76,11 @@ public class SummaryMenu : Menu
 		Invoke ("RefreshRaceInfos", 0.2f);
 	}
 	
+	void RefreshRaceInfos()
+	{
+		infoList.Clear ();
+	}
+	
 	void onVote()
 	{
 	}

@@ -12,7 +12,8 @@ using Xunit;
 public class AccountJobs : GameTest
 {
 	static readonly System.Type[] menus = { typeof(MainMenuManager), typeof(MyMainMenu), typeof(LoginMenu), typeof(Menu_LoginWithOthers),
-		typeof(RegistrationMenu), typeof(UI_MessageBox), typeof(BusyIndicatorBox), typeof(MyConfigurationsManager), typeof(PlayerInfoSetter), typeof(Localisation), typeof(SoundManager) };
+		typeof(RegistrationMenu), typeof(UI_MessageBox), typeof(BusyIndicatorBox), typeof(MyConfigurationsManager), typeof(PlayerInfoSetter), typeof(Localisation), typeof(SoundManager),
+		typeof(Box_DailyLoginBonus), typeof(Box_DailyBonus), typeof(Box_HourlyChest), typeof(Box_DailyChest), typeof(SpawnManager) };
 
 
 	// Taps OK on the message box and waits until it has faded out.
@@ -34,7 +35,9 @@ public class AccountJobs : GameTest
 		Assert.True(PR_User.LoggedIn);
 
 		// Sign out from the profile menu: confirm, POST /user/logout, the saved user and player cleared.
-		Tap(Scenes.Root<ProfileMenu>().btnLogout);
+		ProfileMenu profile = Assert.IsType<ProfileMenu>(MainMenuManager.instance.CreateBox(MenuType.MyProfileMenu));
+		Assert.Equal("Resumer", profile.txtName.Text);
+		Tap(profile.btnLogout);
 		Tap(UI_MessageBox.instance.btnEnter);
 		Until(() => !PR_User.LoggedIn);
 		Assert.Equal(string.Empty, PR_Profile.Player);

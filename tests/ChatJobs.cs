@@ -348,6 +348,9 @@ public class ChatJobs : GameTest
 	public void J16_AcceptAFriendsInviteAndFollowThemIntoTheirRoom()
 	{
 		SignIn(name: "Tester");
+		// Signed in to Facebook earlier (J2).
+		Facebook.Unity.FB.StandInUser = new Facebook.Unity.FBStandInUser { Id = "10001", Name = "Tester" };
+		Facebook.Unity.FB.LogInWithReadPermissions(new[] { "public_profile", "email" });
 		Scenes.Inspect = ChatChannels;
 		Engine.LoadScene("Menu");
 		Until(() => MainMenuManager.instance != null && MainMenuManager.instance.activeObject is MyMainMenu && PhotonNetwork.connected);
@@ -370,7 +373,7 @@ public class ChatJobs : GameTest
 		Assert.True(GlobalVariables.bPlayingWithFriends);
 		Until(() => !Box_RequestJoin.instance.bActive && MainMenuManager.instance.activeObject is MyMainMenu);
 
-		PhotonServer.CreateRoom("FriendsRoom", new RoomOptions { MaxPlayers = 6 }, "Friend", "u-friend");
+		PhotonServer.CreateRoom("FriendsRoom", new RoomOptions { MaxPlayers = 6, CustomRoomProperties = new Hashtable { { PhotonEnums.Room.GameStarted, true } } }, "Friend", "u-friend");
 		Dictionary<string, string> follow = FromFriend("join_room", "Friend joined a room");
 		follow["room_name"] = "FriendsRoom";
 		ChatServer.Publish(PublicChannel, "u-friend", follow);
@@ -378,5 +381,16 @@ public class ChatJobs : GameTest
 		Assert.Equal("FriendsRoom", PhotonNetwork.room.Name);
 		Assert.Equal("join", Sent("/social/room_info").Fields["type"]);
 		Assert.Equal("FriendsRoom", (string)JObject.Parse(Sent("/social/room_info").Fields["room_info"])["name"]);
+
+		// The friends' round is on: waiting for the next one, the player invites Facebook friends, then leaves.
+		Until(() => Box_WaitingNextRound.instance.bActive);
+		Tap(Box_WaitingNextRound.instance.btnInviteFriends);
+		Until(() => Sent("/v2/player/credits") != null && UI_MessageBox.instance.bActive);
+		Assert.Equal("facebook_invite", Sent("/v2/player/credits").Fields["iap_id"]);
+		CloseMessage();
+		Tap(Box_WaitingNextRound.instance.btnLeaveGame);
+		Assert.Equal("ID_DisconnectConfirm", Message());
+		Tap(UI_MessageBox.instance.btnEnter);
+		Until(() => PhotonNetwork.room == null);
 	}
 }

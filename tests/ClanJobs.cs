@@ -225,6 +225,16 @@ public class ClanJobs : GameTest
 		Until(() => Box_CreateClan.instance.bActive && Message() == "ID_ClanDestroyMessage");
 		Assert.NotNull(Sent("/player/clan/destroy"));
 		Assert.Equal(string.Empty, GlobalVariables.Player.clan_id);
+		CloseMessage();
+
+		// A new clan: the panel shows it, with the owner's buttons.
+		Box_CreateClan create = Box_CreateClan.instance;
+		create.imgIcon.sprite = Logos(1)[0]; // the logo the box shows
+		create.inputFieldName.text = "Tigers";
+		Server.SetReply("/player/clans", Player("clan2"));
+		Server.Store("/player/clan/info", Clan("clan2", "Tigers", PR_Player.ID, 1));
+		Tap(create.btnCreate);
+		Until(() => box.bActive && box.txtName.Text == "Tigers" && box.btnDestroyClan.gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -299,7 +299,7 @@ public class ContentJobs : GameTest
 			}
 		};
 		Box_TrialEnded trial = Build<Box_TrialEnded>(typeof(Box_FullVersion), typeof(Box_ActivateCode), typeof(Box_PaymentProviders),
-			typeof(Box_BuyCodes), typeof(UnlockCodeItem), typeof(Box_SendCode),
+			typeof(Box_BuyCodes), typeof(UnlockCodeItem), typeof(Box_SendCode), typeof(Box_PhoneNumber),
 			typeof(MyConfigurationsManager), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(ToastBox), typeof(SpawnManager), typeof(SoundManager));
 		Until(() => PR_Profile.ConfigLastUpdateTime != string.Empty);
 		Engine.RunFor(1f);
@@ -340,6 +340,11 @@ public class ContentJobs : GameTest
 		Assert.True(PR_Config.bBuyingGameCode);
 		Assert.Equal("MPT bill", buy.parentItems.GetComponentInChildren<ProviderItem>(false).txtTitle.Text);
 		Assert.Null(Sent("/unlock_code/buy"));
+		// Tapped once its row has started (the frame after it was made, as in Unity), the carrier asks for the
+		// player's MPT number first.
+		Engine.Step();
+		Tap(buy.parentItems.GetComponentInChildren<ProviderItem>(false).btnItem);
+		Until(() => Box_PhoneNumber.instance.bActive);
 
 		// A bought code is texted to a phone number.
 		PR_Profile.UnlockCodes = "[{\"unlock_code\":\"CV-1234\",\"price_mmk\":1500}]";

@@ -57,6 +57,9 @@ public class GameJobs : GameTest
 		Assert.Equal(500, PhotonNetwork.room.CustomProperties["minimum_bet"]);
 		Assert.Equal(new[] { "RestartGameRoundRPC", "GameStartedRPC" }, Rpcs().Where(n => n.EndsWith("RoundRPC") || n == "GameStartedRPC"));
 
+		// The bank holds the round's stakes; my avatar tells the connection speed.
+		Until(() => PhotonUtility.GetRoomProperties<int>(PhotonEnums.Room.BankMoney) == 500 && AvaterManager.instance.myAvater.txtSpeed.text == "0 ms");
+
 		JObject player = JObject.Parse(PR_Profile.Player);
 		player["credits"] = 7000;
 		Server.SetReply("/v2/player/credits", player);
@@ -175,7 +178,6 @@ public class GameJobs : GameTest
 	{
 		Engine.LoadScene("Game");
 		Engine.Step();
-		GameTapTap.instance.StartGame();
 		Assert.IsType<HUDMenu>(IngameMenuManager.instance.activeObject);
 		for (int i = 0; i < 3; i++)
 		{
@@ -185,7 +187,14 @@ public class GameJobs : GameTest
 			Engine.Step();
 		}
 		Assert.Equal("Score : 3", GameTapTap.instance.txtScore.text);
+		// The summary refreshes its race infos by name: the run's log tells of no method that couldn't be called.
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.IO.TextWriter output = Console.Out;
+		Console.SetOut(log);
 		Until(() => IngameMenuManager.instance.activeObject is SummaryMenu);
+		Engine.RunFor(0.5f);
+		Console.SetOut(output);
+		Assert.DoesNotContain("couldn't be called", log.ToString());
 		Assert.Equal("Time Left : 0", GameTapTap.instance.txtTimer.text);
 		Assert.Empty(Engine.Exceptions);
 	}

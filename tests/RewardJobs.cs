@@ -66,19 +66,24 @@ public class RewardJobs : GameTest
 	public void J26_ClaimTimeBasedBonuses()
 	{
 		SignIn(1000, 50);
-		Box_DailyLoginBonus calendar = BuildWith<Box_DailyLoginBonus>(typeof(Box_HourlyChest), typeof(Box_HourlyBonus), typeof(Box_BonusClaimed),
-			typeof(Box_DailyBonus));
-
-		// The daily bonus box opens when the server says the bonus is due, and the date is recorded.
+		Box_DailyLoginBonus calendar = BuildWith<Box_DailyLoginBonus>(typeof(Box_HourlyChest), typeof(Box_DailyChest), typeof(Box_HourlyBonus), typeof(Box_BonusClaimed),
+			typeof(Box_DailyBonus), typeof(MainMenuManager), typeof(MyMainMenu), typeof(Menu_Bank));
 		Server.SetReply("/player/check_daily_bonus", Reply(200, "OK"));
-		Box_DailyBonus.instance.CheckForBonus();
-		Until(() => Box_DailyBonus.instance.bActive && Sent("/player/last_bonus_date") != null);
+		Server.SetReply("/player/check_hourly_bonus", Reply(200, "OK"));
+		Server.SetReply("/player/claim_hourly_bonus", Reply(200, "OK"));
+		Answers(2000, 50, "/v2/player/credits", "/v2.1/player/custom_data", "/v2.1/player/custom_data/increase");
+
+		// The main menu opens for the signed-in player (back from the bank): the daily bonus box opens as the server
+		// says the bonus is due (the date is recorded), the monthly calendar for a player who never claimed, and the
+		// chests tell their time.
+		MainMenuManager.instance.CreateBox(MenuType.BankMenu);
+		Tap(Scenes.Root<Menu_Bank>().btnBack);
+		Box_HourlyChest chest = Box_HourlyChest.instance;
+		Until(() => Box_DailyBonus.instance.bActive && Sent("/player/last_bonus_date") != null && calendar.bActive
+			&& chest.txtTime.Text == "ID_Ready" && Box_DailyChest.instance.txtTime.Text == "ID_Ready");
 		Assert.Equal("23", Sent("/player/check_daily_bonus").Query["hours_difference"]);
 
-		// The monthly calendar opens for a player who never claimed; day 1 gives 1000 coins.
-		Answers(2000, 50, "/v2/player/credits", "/v2.1/player/custom_data", "/v2.1/player/custom_data/increase");
-		calendar.CheckDailyLogin();
-		Until(() => calendar.bActive);
+		// Day 1 of the calendar gives 1000 coins.
 		DailyLoginItem[] days = calendar.parentItems.GetComponentsInChildren<DailyLoginItem>();
 		Assert.Equal(30, days.Length);
 		Assert.Equal("1K", days[0].txtBonusCredits.Text);
@@ -92,12 +97,7 @@ public class RewardJobs : GameTest
 		Until(() => !calendar.bActive);
 		Assert.Equal(2000, GlobalVariables.Player.credits);
 
-		// The hourly chest, once ready, claims and shows the coins and gems won.
-		Box_HourlyChest chest = Box_HourlyChest.instance;
-		Server.SetReply("/player/check_hourly_bonus", Reply(200, "OK"));
-		Server.SetReply("/player/claim_hourly_bonus", Reply(200, "OK"));
-		chest.CheckBonus();
-		Until(() => chest.txtTime.Text == "ID_Ready");
+		// The hourly chest, ready, claims and shows the coins and gems won.
 		Answers(2300, 51, "/v2/player/credits", "/v2/player/gems");
 		Tap(chest.btnChest);
 		Until(() => Box_BonusClaimed.instance.bActive && Sent("/v2/player/gems") != null);

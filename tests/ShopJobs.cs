@@ -136,13 +136,17 @@ public class ShopJobs : GameTest
 		return new JObject { ["type"] = type, ["platforms"] = "android", ["network_codes"] = networks, ["published"] = published, ["number"] = "8405", ["title"] = Title(type) };
 	}
 
-	// A money purchase of gems from the shop, which on the "mm" network goes to the local payment providers.
+	// A money purchase of gems from the shop, which on the "mm" network goes to the local payment providers: the
+	// MyPlay host's methods, or when it can't be reached (billing.example, off this machine) the configured ones.
 	static ProviderItem[] Providers()
 	{
 		Box_Shop.instance.Show(ShopItemType.Gems);
 		Engine.Step();
 		Tap(Rows(Box_Shop.instance)[0].btnBuy);
 		Until(() => Box_PaymentProviders.instance.bActive);
+		Engine.RunFor(0.5f);
+		if (Message() == "ID_ConnectionError")
+			CloseMessage();
 		return Box_PaymentProviders.instance.parentItems.GetComponentsInChildren<ProviderItem>();
 	}
 
@@ -160,15 +164,16 @@ public class ShopJobs : GameTest
 		SignIn(1000, 500);
 		Configs(Telecom("topup_cards"), Telecom("ooredoo", "mm", false), Telecom("easypoints"), Telecom("coda", "th"), Telecom("mpt"));
 		Build<Box_Shop>(boxes.Concat(new[] { typeof(Box_PaymentProviders), typeof(Box_BottomBar), typeof(Box_TopupCardPayment), typeof(Box_Easypoint),
-			typeof(Box_PhoneNumber), typeof(Box_WaitingSMS), typeof(Localisation) }).ToArray());
+			typeof(Box_PhoneNumber), typeof(Box_WaitingSMS), typeof(Box_PaymentDetails), typeof(Localisation) }).ToArray());
 		Parsed();
+		Func<string, ProviderItem> row = title => Providers().Single(r => r.txtTitle.Text == title);
 
 		ProviderItem[] rows = Providers();
-		Assert.Equal(new[] { "topup_cards", "easypoints", "mpt" }, rows.Select(r => r.txtTitle.Text));
+		Assert.Equal(new[] { "easypoints", "mpt", "topup_cards" }, rows.Select(r => r.txtTitle.Text).OrderBy(t => t));
 		Assert.Equal("Buying 100 gem(s) for 1000Ks", Box_PaymentProviders.instance.txtTitle.Text);
 
 		// Top-up card: the carrier toggles choose the card's telecom; a card the server refuses counts two strikes.
-		Tap(rows[0].btnItem);
+		Tap(rows.Single(r => r.txtTitle.Text == "topup_cards").btnItem);
 		Box_TopupCardPayment topup = Box_TopupCardPayment.instance;
 		Until(() => topup.bActive);
 		topup.inputTopupCode.text = "123456789012345678";
@@ -195,8 +200,7 @@ public class ShopJobs : GameTest
 		CloseMessage();
 
 		// EasyPoints: the code is redeemed for the item's price; only a confirmed redemption ("00") adds gems.
-		rows = Providers();
-		Tap(rows[1].btnItem);
+		Tap(row("easypoints").btnItem);
 		Box_Easypoint easypoint = Box_Easypoint.instance;
 		Until(() => easypoint.bActive);
 		easypoint.inputCodes.text = "EP12345";
@@ -213,15 +217,29 @@ public class ShopJobs : GameTest
 		CloseMessage();
 
 		// Phone bill: an unverified number is asked for first; a verified one starts the carrier payment (price + 10%).
-		rows = Providers();
-		Tap(rows[2].btnItem);
+		ProviderItem mpt = row("mpt");
+		Tap(mpt.btnItem);
 		Until(() => Box_PhoneNumber.instance.bActive);
 		Assert.Null(Sent("/payment/phone_bill/start"));
 		Verified("mpt");
-		Tap(rows[2].btnItem);
+		Tap(mpt.btnItem);
 		Until(() => Box_WaitingSMS.instance.bActive);
 		Request bill = Sent("/payment/phone_bill/start");
 		Assert.Equal(new[] { "mpt", "8405", "1100", "100" }, new[] { "telecom", "sender_ph_no", "amount_to_pay", "gems_to_add" }.Select(f => bill.Fields[f]));
+
+		// The MyPlay host on this machine lists its methods for this item (once the box, closed by the bill payment,
+		// has done hiding); its top-up sends the code for this item.
+		Engine.RunFor(1f);
+		PR_Config.myplayHost = Server.Url + "/";
+		Server.SetReply("/payments.php", "{\"payid\":7,\"methods\":[{\"type\":\"topup\"}]}");
+		Tap(row("ID_MyPlay_BelverexTopup_Title").btnItem);
+		Assert.Equal(new[] { "UID001", "gems_100", "1000" }, new[] { "id", "sku", "price" }.Select(f => Sent("/payments.php").Query[f]));
+		Box_PaymentDetails details = Box_PaymentDetails.instance;
+		Until(() => details.bActive);
+		details.inputCodes.text = "5551234";
+		Tap(details.btnPay);
+		Until(() => Sent("/topup.php") != null);
+		Assert.Equal(new[] { "UID001", "5551234", "gems_100" }, new[] { "id", "code", "sku" }.Select(f => Sent("/topup.php").Query[f]));
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -1084,9 +1084,8 @@ namespace AldaRex
 					if (code == 200) {
 						Hashtable player_data = PR_Utility.ParseHashtable (data_table, "player");
 						Hashtable user_data = PR_Utility.ParseHashtable (data_table, "user");
-						// GlobalVariables.Player is not updated here, unlike the authenticate and
-						// authorize handlers.
 						PR_Profile.Player = player_data.toJson ();
+						GlobalVariables.Player = PR_Player.Player;
 						string token = PR_Utility.ParseString (PR_Utility.ParseHashtable (data_table, "token"), "token");
 						if (!string.IsNullOrEmpty (token)) {
 							PR_Profile.AccessToken = PR_Utility.ParseString (PR_Utility.ParseHashtable (data_table, "token"), "token");
