@@ -82,9 +82,9 @@ public class AldaRexManager : MonoBehaviour {
                ( realMessage.Contains( "verify" ) ||
                 realMessage.Contains( "verification" ) ) )
             {
-                string verifyCode = GetVerificationCode(message);
+                string verifyCode = GetVerificationCode(realMessage);
 
-                PR_Events.FireVerificationCodeReceivedEvent(message);
+                PR_Events.FireVerificationCodeReceivedEvent(verifyCode);
             }
 
         }

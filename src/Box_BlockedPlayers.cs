@@ -39,7 +39,7 @@ public class Box_BlockedPlayers : HUDBox
 		base.Show ();
 
 		BusyIndicatorBox.instance.ShowWithoutBackground ();
-		AldaRex.PR_User.GetBlockedUsers (0, 30, callbackFindUsers);
+		AldaRex.PR_User.GetBlockedUsers (30, 0, callbackFindUsers);
 	}
 	
 	/// <summary>

@@ -69,7 +69,7 @@ public class Box_BuyHouses : HUDBox
     void onBuy()
     {
         Hide();
-        Box_BottomBar.instance.GoToStore(ShopItemType.Houses);
+        Box_Shop.instance.Show(ShopItemType.Houses);
     }
 
     /// <summary>

@@ -100,7 +100,7 @@ public class Box_ConfirmClaimGifts : HUDBox
                 break;
         }
 
-        if (gift.type != "ph_bill_ooredoo" && gift.type == "ph_bill_belverex" && gift.type == "ph_bill_mpt")
+        if (gift.type != "ph_bill_ooredoo" && gift.type != "ph_bill_belverex" && gift.type != "ph_bill_mpt")
         {
             AldaRex.PR_Gift.ExchangeWithBillPoints(gift.type, gift.amount, gift.required_credits, callbackRequestGift);
         }
@@ -150,8 +150,6 @@ public class Box_ConfirmClaimGifts : HUDBox
             }
             else
             {
-                // With an empty telecomType no case matches, and the click then neither sends a
-                // request nor opens a box.
                 switch (telecomType)
                 {
                     case "mpt":

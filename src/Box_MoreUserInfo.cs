@@ -198,9 +198,9 @@ public class Box_MoreUserInfo : HUDBox
     {
         if (player != null)
         {
+            PR_Player.ReportPlayer(player.my_id, "He's cheating the game!", callbackReport);
             Hide();
             BusyIndicatorBox.instance.Show();
-            PR_Player.ReportPlayer(player.my_id, "He's cheating the game!", callbackReport);
         }
     }
 

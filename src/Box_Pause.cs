@@ -140,7 +140,7 @@ public class Box_Pause : HUDBox {
 
     if (GlobalVariables.Player.temporary_credits > 0
       || GlobalVariables.Player.temporary_gems > 0) {
-      AldaRex.PR_Player.RefundTemporaryCredits("refund_temporaResetCardPropertiesry_credits", GlobalVariables.gameType.ToString());
+      AldaRex.PR_Player.RefundTemporaryCredits("refund_temporary_credits", GlobalVariables.gameType.ToString());
     }
 
     yield return new WaitForSeconds(0.6f);

@@ -34,7 +34,7 @@ public static class MyUtility
 		}
 
 		if (bShowDecimals) {
-			value = Math.Floor(value * 100d) / 100d;
+			value = (double)(Math.Floor((decimal)value * 100m) / 100m);
 			return sign + value.ToString("0.##", CultureInfo.InvariantCulture) + suffix;
 		}
 		return sign + Math.Floor(value).ToString(CultureInfo.InvariantCulture) + suffix;

@@ -134,11 +134,11 @@ public class AccountJobs : GameTest
 	public void J4_VerifyAPhoneNumber()
 	{
 		SignIn();
-		Build<Box_PhoneNumVerification>(typeof(Box_PhoneNumber), typeof(FBAccountKit), typeof(ToastBox), typeof(UI_MessageBox),
+		Build<Box_PhoneNumVerification>(typeof(Box_PhoneNumber), typeof(FBAccountKit), typeof(AldaRexManager), typeof(ToastBox), typeof(UI_MessageBox),
 			typeof(BusyIndicatorBox), typeof(Localisation), typeof(SoundManager));
 		Engine.Step();
 
-		// The SMS code: request it for the typed number, then verify the typed code.
+		// The SMS code: request it for the typed number; the code then comes by SMS.
 		Box_PhoneNumVerification sms = Box_PhoneNumVerification.instance;
 		sms.Show(TelecomType.Ooredoo, false);
 		Engine.RunFor(0.3f);
@@ -152,8 +152,8 @@ public class AccountJobs : GameTest
 		user["ph_ooredoo"] = "09971234567";
 		user["ph_ooredoo_verified"] = true;
 		Server.SetReply("/sms/verify", user);
-		sms.inputVerificationCode.text = "48213";
-		Tap(sms.btnVerify);
+		// The code comes by SMS: the device hands the message to AldaRexManager, which fills it in and verifies it.
+		Scenes.Root<AldaRexManager>().SendMessage("CheckVerification", "28011,NorlaTor verification is 48213," + PR_NativeWrapper.gcmProjectID);
 		Until(() => GlobalVariables.User.ph_ooredoo_verified && !sms.bActive);
 		Assert.Equal("48213", Sent("/sms/verify").Fields["code"]);
 

@@ -62,6 +62,7 @@ public class GameJobs : GameTest
 
 		JObject player = JObject.Parse(PR_Profile.Player);
 		player["credits"] = 7000;
+		player["temporary_credits"] = 300;
 		Server.SetReply("/v2/player/credits", player);
 		// A bet on every animal: each die then pays its animal's stake, twice, less the commission.
 		foreach (UI_Button animal in AnimalsBetManager.instance.btnAnimals)
@@ -75,6 +76,13 @@ public class GameJobs : GameTest
 		Assert.Equal("+2700", Box_DiceResult.instance.txtStatus.Text);
 		Until(() => Sent("/v2/player/credits").Fields["credits_to_add"] == "2700");
 		Until(() => Rpcs().Count(n => n == "RestartGameRoundRPC") == 2);
+
+		// Quitting from the pause box hands the temporary coins back.
+		Tap(InGameHUDMenu.instance.btnPause);
+		Until(() => Box_Pause.instance.bActive);
+		Tap(Box_Pause.instance.btnQuitGame);
+		Until(() => Sent("/player/exchange_from_temporary_credits") != null);
+		Assert.Equal("refund_temporary_credits", Sent("/player/exchange_from_temporary_credits").Fields["iap_id"]);
 		Assert.Empty(Engine.Exceptions);
 	}
 

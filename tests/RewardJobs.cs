@@ -262,6 +262,14 @@ public class RewardJobs : GameTest
 		Assert.Equal("3000", sent.Fields["required_credits"]);
 		Assert.Equal("false", sent.Fields["is_bill_point"]);
 		Assert.Equal(2000, PR_Utility.ParseInt(GlobalVariables.Player.custom_data, "gift_points"));
+		CloseMessage();
+
+		// A gift that is no phone bill is exchanged for bill points (no screen in the code confirms one yet).
+		confirm.Show(new PR_Gift(Gift("Mug", "prize", 1, 2000)), string.Empty);
+		Engine.RunFor(0.5f);
+		Tap(confirm.btnConfirm);
+		Until(() => Sent("/gift/bill_points") != null);
+		Assert.Equal(new[] { "prize", "1", "2000" }, new[] { "type", "amount", "required_points" }.Select(f => Sent("/gift/bill_points").Fields[f]));
 
 		// The gifts already claimed, with their codes.
 		claimed["gift_code"] = "MPT-CODE-1";

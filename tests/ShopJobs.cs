@@ -446,7 +446,7 @@ public class ShopJobs : GameTest
 			(opened.btnDepositGems, deposit.slider, deposit.btnExchange, 2, "/player/gems/store_in_bank", "100", "ID_SuccessfullyDeposited"),
 			(opened.btnWithdrawCoins, withdraw.slider, withdraw.btnExchange, 3, "/player/credits/withdrawl_from_bank", "150", "ID_SuccessfullyWithdrawled"),
 			(opened.btnWithdrawGems, withdraw.slider, withdraw.btnExchange, 1, "/player/gems/withdrawl_from_bank", "50", "ID_SuccessfullyWithdrawled") };
-		player["bank_credits"] = 2000;
+		player["bank_credits"] = 1150;
 		player["bank_gems"] = 100;
 		player["credits"] = 3000;
 		foreach (var (button, slider, exchange, steps, path, amount, message) in moves)
@@ -461,7 +461,7 @@ public class ShopJobs : GameTest
 			Assert.Equal(amount, Sent(path).Fields["amount"]);
 			CloseMessage();
 		}
-		Assert.Equal(new[] { "3K", "2K", "100" }, new[] { bank.txtCoins.Text, bank.txtAccountCoins.Text, bank.txtAccountGems.Text });
+		Assert.Equal(new[] { "3K", "1.15K", "100" }, new[] { bank.txtCoins.Text, bank.txtAccountCoins.Text, bank.txtAccountGems.Text });
 		Assert.Empty(Engine.Exceptions);
 	}
 

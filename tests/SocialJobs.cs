@@ -121,7 +121,7 @@ public class SocialJobs : GameTest
 		badged["key_value_data"] = new JObject { ["badge_url"] = badge };
 		Server.SetReply("/v2.1/player/key_value_data", badged);
 		Box_MoreProfile more = Build<Box_MoreProfile>(typeof(Box_MyThings), typeof(Box_MoreMySellableItem), typeof(Box_MyProfileExtended), typeof(MySortableItem),
-			typeof(Box_MyHome), typeof(Box_GameInfo), typeof(Box_BuyHouses), typeof(Box_BottomBar), typeof(Box_Shop), typeof(MyConfigurationsManager), typeof(SpawnManager), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager), typeof(ToastBox));
+			typeof(Box_MyHome), typeof(Box_GameInfo), typeof(Box_BuyHouses), typeof(Box_BuyCars), typeof(Box_BottomBar), typeof(Box_Shop), typeof(MyConfigurationsManager), typeof(SpawnManager), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager), typeof(ToastBox));
 		Engine.RunFor(1f);
 
 		Tap(more.btnMyThings);
@@ -141,15 +141,24 @@ public class SocialJobs : GameTest
 		Assert.Equal(badge, used.Fields["data"]);
 		Assert.NotNull(Sent("/art/badge1.png"));
 
-		// At home, Buy on the houses page opens the shop on its houses.
+		// After a visit to the shop from the bottom bar's Store (the bar stays on Store), Buy at home opens the shop
+		// on its houses, and again on its cars.
+		Toggle(Box_BottomBar.instance.btnStore);
+		Until(() => Box_Shop.instance.bActive);
+		Tap(Box_Shop.instance.btnBack);
+		Until(() => !Box_Shop.instance.bActive);
 		Box_MyHome home = Box_MyHome.instance;
 		home.Show(0);
 		Tap(home.btnHouses);
 		Tap(Box_BuyHouses.instance.btnBuy);
-		Until(() => Sent("/sellable_items") != null);
-		Assert.Equal("house", Sent("/sellable_items").Query["type"]);
+		Until(() => Sent("/sellable_items")?.Query["type"] == "house");
 		Assert.True(Box_Shop.instance.GetComponent<CanvasGroup>().interactable);
 		Assert.False(Box_BuyHouses.instance.GetComponent<CanvasGroup>().interactable);
+		Tap(Box_Shop.instance.btnBack);
+		Until(() => !Box_Shop.instance.bActive);
+		Tap(home.btnCars);
+		Tap(Box_BuyCars.instance.btnBuy);
+		Until(() => Sent("/sellable_items").Query["type"] == "car" && Box_Shop.instance.bActive);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -228,6 +237,7 @@ public class SocialJobs : GameTest
 		blocked.Show();
 		Until(() => blocked.scroller.GetComponentInChildren<FriendItem>(false)?.txtName.text == "Dave");
 		Assert.Equal("GET", Sent("/user/blocks").Method);
+		Assert.Equal(new[] { "30", "0" }, new[] { Sent("/user/blocks").Query["count_per_page"], Sent("/user/blocks").Query["page_index"] });
 
 		PR_Player eve = new PR_Player(Record("p-eve", new { user_id = "u-eve", name = "Eve" }));
 		Box_MoreUserInfo info = Box_MoreUserInfo.instance;
@@ -251,6 +261,14 @@ public class SocialJobs : GameTest
 		Until(() => Shown() == "ID_ReportSuccessfulMessage");
 		Assert.Equal("p-eve", Sent("/player/reports").Fields["player_id_to"]);
 		Assert.Equal("He cheats at every table", Sent("/player/reports").Fields["message"]);
+		CloseMessage();
+
+		// The user-info box's Report reports the player it shows.
+		info.Show(eve, Vector3.zero);
+		Tap(info.btnReport);
+		Until(() => Shown() == "ID_PlayerReported");
+		Assert.Equal("p-eve", Sent("/player/reports").Fields["player_id_to"]);
+		Assert.Equal("He's cheating the game!", Sent("/player/reports").Fields["message"]);
 		Assert.Empty(Engine.Exceptions);
 	}
 
