@@ -104,6 +104,14 @@ public class GameJobs : GameTest
 		Box_CreateNewPrivateRoom box = Box_CreateNewPrivateRoom.instance;
 		box.Show();
 		Engine.Step();
+		// Too few gems for one step of the bank: the slider stays on its minimum, which the gems don't cover.
+		GlobalVariables.Player.gems = 40;
+		box.toggleGems.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+		Engine.RunFor(0.3f);
+		Tap(box.btnCreateRoom);
+		Assert.Equal("ID_NotEnoughCredits", UI_MessageBox.instance.txtDescription.Text);
+		Assert.Null(PhotonNetwork.room);
+		Tap(UI_MessageBox.instance.btnEnter);
 		box.toggleCoins.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
 		Engine.RunFor(0.3f);
 		box.sliderBankAmount.Value = 2;

@@ -136,11 +136,11 @@ namespace UnityEngine.UI
 		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 		public float minValue { get { return m_Min; } set { m_Min = value; Set(m_Value); } }
 		public float maxValue { get { return m_Max; } set { m_Max = value; Set(m_Value); } }
-		// Kept between minValue and maxValue; a change fires onValueChanged.
+		// Clamped as Unity does (Mathf.Clamp(value, minValue, maxValue): below a reversed range gives the minimum); a change fires onValueChanged.
 		public float value { get { return m_Value; } set { Set(value); } }
 		void Set(float input)
 		{
-			float v = Mathf.Clamp(input, System.Math.Min(m_Min, m_Max), System.Math.Max(m_Min, m_Max));
+			float v = Mathf.Clamp(input, m_Min, m_Max);
 			if (m_Value == v) return;
 			m_Value = v;
 			onValueChanged.Invoke(v);
