@@ -178,6 +178,13 @@ public static class Scenes
 			chooseClanLogo.defaultLogos = Art<Sprite>(typeof(ClanLogoType)).Take(26).ToArray();
 			chooseClanLogo.logoPack01 = Art<Sprite>(typeof(ClanLogoType)).Skip(26).ToArray();
 		}
+		Box_CreateClan createClan = c as Box_CreateClan;
+		if (createClan != null)
+		{
+			// The logo the box shows until another is chosen.
+			Wire(createClan, 0);
+			createClan.imgIcon.sprite = Art<Sprite>(typeof(ClanLogoType))[0];
+		}
 		Box_BuyCodes buyCodes = c as Box_BuyCodes;
 		if (buyCodes != null)
 		{
@@ -305,6 +312,7 @@ public static class Scenes
 			mainMenuManager.objAvatersMenu = Root<Menu_Avaters>();
 			mainMenuManager.objAvaterDetailsMenu = Root<Menu_AvaterDetails>();
 			mainMenuManager.objPrivateRoomsMenu = Root<Menu_PrivateRooms>();
+			mainMenuManager.objMyProfileMenu = Root<ProfileMenu>();
 		}
 	}
 

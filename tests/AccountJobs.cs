@@ -12,7 +12,8 @@ using Xunit;
 public class AccountJobs : GameTest
 {
 	static readonly System.Type[] menus = { typeof(MainMenuManager), typeof(MyMainMenu), typeof(LoginMenu), typeof(Menu_LoginWithOthers),
-		typeof(RegistrationMenu), typeof(UI_MessageBox), typeof(BusyIndicatorBox), typeof(MyConfigurationsManager), typeof(PlayerInfoSetter), typeof(Localisation), typeof(SoundManager) };
+		typeof(RegistrationMenu), typeof(UI_MessageBox), typeof(BusyIndicatorBox), typeof(MyConfigurationsManager), typeof(PlayerInfoSetter), typeof(Localisation), typeof(SoundManager),
+		typeof(Box_DailyLoginBonus), typeof(Box_DailyBonus), typeof(Box_HourlyChest), typeof(Box_DailyChest), typeof(SpawnManager) };
 
 
 	// Taps OK on the message box and waits until it has faded out.
@@ -34,7 +35,9 @@ public class AccountJobs : GameTest
 		Assert.True(PR_User.LoggedIn);
 
 		// Sign out from the profile menu: confirm, POST /user/logout, the saved user and player cleared.
-		Tap(Scenes.Root<ProfileMenu>().btnLogout);
+		ProfileMenu profile = Assert.IsType<ProfileMenu>(MainMenuManager.instance.CreateBox(MenuType.MyProfileMenu));
+		Assert.Equal("Resumer", profile.txtName.Text);
+		Tap(profile.btnLogout);
 		Tap(UI_MessageBox.instance.btnEnter);
 		Until(() => !PR_User.LoggedIn);
 		Assert.Equal(string.Empty, PR_Profile.Player);
@@ -144,11 +147,11 @@ public class AccountJobs : GameTest
 	public void J4_VerifyAPhoneNumber()
 	{
 		SignIn();
-		Build<Box_PhoneNumVerification>(typeof(Box_PhoneNumber), typeof(FBAccountKit), typeof(ToastBox), typeof(UI_MessageBox),
+		Build<Box_PhoneNumVerification>(typeof(Box_PhoneNumber), typeof(FBAccountKit), typeof(AldaRexManager), typeof(ToastBox), typeof(UI_MessageBox),
 			typeof(BusyIndicatorBox), typeof(Localisation), typeof(SoundManager));
 		Engine.Step();
 
-		// The SMS code: request it for the typed number, then verify the typed code.
+		// The SMS code: request it for the typed number; the code then comes by SMS.
 		Box_PhoneNumVerification sms = Box_PhoneNumVerification.instance;
 		sms.Show(TelecomType.Ooredoo, false);
 		Engine.RunFor(0.3f);
@@ -158,8 +161,8 @@ public class AccountJobs : GameTest
 		Assert.Equal("09971234567", Sent("/sms/request_verification").Fields["ph_no"]);
 		CloseMessage();
 
-		sms.inputVerificationCode.text = "48213";
-		Tap(sms.btnVerify);
+		// The code comes by SMS: the device hands the message to AldaRexManager, which fills it in and verifies it.
+		Scenes.Root<AldaRexManager>().SendMessage("CheckVerification", "28011,NorlaTor verification is 48213," + PR_NativeWrapper.gcmProjectID);
 		Until(() => !sms.bActive);
 		Assert.Equal("48213", Sent("/sms/verify").Fields["code"]);
 		Assert.Equal("Tester", GlobalVariables.User.name);

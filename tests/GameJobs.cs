@@ -54,6 +54,11 @@ public class GameJobs : GameTest
 		Assert.Equal(500, PhotonNetwork.room.CustomProperties["minimum_bet"]);
 		Assert.Equal(new[] { "RestartGameRoundRPC", "GameStartedRPC" }, Rpcs().Where(n => n.EndsWith("RoundRPC") || n == "GameStartedRPC"));
 
+		// The bank holds the round's stakes; my avatar tells the connection speed.
+		Until(() => PhotonUtility.GetRoomProperties<int>(PhotonEnums.Room.BankMoney) == 500 && AvaterManager.instance.myAvater.txtSpeed.text == "0 ms");
+
+		// The player holds temporary coins on the server, which the balances it answers carry.
+		Server.StorePlayer(PR_Profile.AccessToken, new JObject { ["temporary_credits"] = 300 });
 		// A bet on every animal: each die then pays its animal's stake, twice, less the commission.
 		foreach (UI_Button animal in AnimalsBetManager.instance.btnAnimals)
 		{
@@ -66,6 +71,13 @@ public class GameJobs : GameTest
 		Assert.Equal("+2700", Box_DiceResult.instance.txtStatus.Text);
 		Until(() => Sent("/v2/player/credits").Fields["credits_to_add"] == "2700");
 		Until(() => Rpcs().Count(n => n == "RestartGameRoundRPC") == 2);
+
+		// Quitting from the pause box hands the temporary coins back.
+		Tap(InGameHUDMenu.instance.btnPause);
+		Until(() => Box_Pause.instance.bActive);
+		Tap(Box_Pause.instance.btnQuitGame);
+		Until(() => Sent("/player/exchange_from_temporary_credits") != null);
+		Assert.Equal("refund_temporary_credits", Sent("/player/exchange_from_temporary_credits").Fields["iap_id"]);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -108,6 +120,14 @@ public class GameJobs : GameTest
 		Tap(PrivateRooms().btnCreateRoom);
 		Box_CreateNewPrivateRoom box = Box_CreateNewPrivateRoom.instance;
 		Until(() => box.bActive);
+		// Too few gems for one step of the bank: the slider stays on its minimum, which the gems don't cover.
+		GlobalVariables.Player.gems = 40;
+		box.toggleGems.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+		Engine.RunFor(0.3f);
+		Tap(box.btnCreateRoom);
+		Assert.Equal("ID_NotEnoughCredits", UI_MessageBox.instance.txtDescription.Text);
+		Assert.Null(PhotonNetwork.room);
+		Tap(UI_MessageBox.instance.btnEnter);
 		box.toggleCoins.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
 		Engine.RunFor(0.3f);
 		box.sliderBankAmount.Value = 2;
@@ -191,7 +211,6 @@ public class GameJobs : GameTest
 	{
 		Engine.LoadScene("Game");
 		Engine.Step();
-		GameTapTap.instance.StartGame();
 		Assert.IsType<HUDMenu>(IngameMenuManager.instance.activeObject);
 		for (int i = 0; i < 3; i++)
 		{
@@ -201,8 +220,21 @@ public class GameJobs : GameTest
 			Engine.Step();
 		}
 		Assert.Equal("Score : 3", GameTapTap.instance.txtScore.text);
+		// The summary refreshes its race infos by name: the run's log tells of no method that couldn't be called.
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.IO.TextWriter output = Console.Out;
+		Console.SetOut(log);
 		Until(() => IngameMenuManager.instance.activeObject is SummaryMenu);
+		Engine.RunFor(0.5f);
+		Console.SetOut(output);
+		Assert.DoesNotContain("couldn't be called", log.ToString());
 		Assert.Equal("Time Left : 0", GameTapTap.instance.txtTimer.text);
+
+		// Disconnect, confirmed, fades out and goes back to the menu.
+		Tap(SummaryMenu.instance.btnDisconnect);
+		Until(() => Message() == "ID_DisconnectConfirm");
+		Tap(UI_MessageBox.instance.btnEnter);
+		Until(() => Application.loadedLevelName == "Menu");
 		Assert.Empty(Engine.Exceptions);
 	}
 
