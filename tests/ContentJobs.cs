@@ -30,7 +30,8 @@ public class ContentJobs : GameTest
 		Server.Store("/news", new JArray(Record("n1", new JObject {
 			["title"] = "Rain in Yangon", ["description"] = "Heavy rain all day.", ["original_link"] = "https://news.example/rain",
 			["author"] = new JObject { ["title"] = new JObject { ["mm"] = "Ko Aung" } },
-			["category_news"] = new JArray(new JObject { ["mm"] = "Weather" }), ["posted_at"] = "2020-01-02T00:00:00.000Z" })));
+			["category_news"] = new JArray(new JObject { ["mm"] = "Weather" }), ["posted_at"] = "2020-01-02T00:00:00.000Z", ["news_type"] = "international" }),
+			Record("n2", new JObject { ["title"] = "Pagoda festival", ["category_news"] = new JArray(), ["news_type"] = "local" })));
 		Server.Store("/news/categories", new JArray(Record("c1", new JObject { ["title"] = new JObject { ["mm"] = "Sport" } })));
 		Tab_News news = Build<Tab_News>(typeof(Box_AllNews), typeof(Box_LocalNews), typeof(Box_InternationalNews), typeof(Box_CustomiseNews),
 			typeof(Box_NewsDetails), typeof(Box_Dashboard), typeof(BusyIndicatorBox), typeof(SpawnManager), typeof(SoundManager));
@@ -38,23 +39,27 @@ public class ContentJobs : GameTest
 
 		news.Show();
 		Box_AllNews all = Scenes.Root<Box_AllNews>();
-		Until(() => all.scroller.GetComponentsInChildren<NewsItem>().Length == 1);
-		Assert.Equal("Rain in Yangon", all.scroller.GetComponentInChildren<NewsItem>(false).txtName.text);
-		Assert.Equal("Weather", all.scroller.GetComponentInChildren<NewsItem>(false).txtCategory.text);
+		Func<DashboardBox, string[]> titles = list => list.scroller.GetComponentsInChildren<NewsItem>().Select(n => n.txtName.text).OrderBy(t => t).ToArray();
+		Until(() => titles(all).Length == 2);
+		NewsItem rain = all.scroller.GetComponentsInChildren<NewsItem>().Single(n => n.txtName.text == "Rain in Yangon");
+		Assert.Equal("Weather", rain.txtCategory.text);
 		Assert.False(Sent("/news").Query.ContainsKey("news_type"));
 
+		// Each type lists its own news.
 		Toggle(news.toggleLocal);
-		Until(() => Sent("/news").Query.ContainsKey("news_type"));
+		Until(() => titles(Scenes.Root<Box_LocalNews>()).Length == 1);
 		Assert.Equal("local", Sent("/news").Query["news_type"]);
+		Assert.Equal(new[] { "Pagoda festival" }, titles(Scenes.Root<Box_LocalNews>()));
 		Toggle(news.toggleInternational);
-		Until(() => Sent("/news").Query["news_type"] == "international");
+		Until(() => titles(Scenes.Root<Box_InternationalNews>()).Length == 1);
+		Assert.Equal(new[] { "Rain in Yangon" }, titles(Scenes.Root<Box_InternationalNews>()));
 		Toggle(news.toggleCustomise);
 		Until(() => Scenes.Root<Box_CustomiseNews>().GetComponentsInChildren<NewsCategoryItem>().Length == 1);
 		Assert.Equal("Sport", Scenes.Root<Box_CustomiseNews>().GetComponentInChildren<NewsCategoryItem>(false).txtName.text);
 
 		Toggle(news.toggleAll);
-		Until(() => all.scroller.GetComponentsInChildren<NewsItem>().Length == 1);
-		Tap(all.scroller.GetComponentInChildren<NewsItem>(false).btnMore);
+		Until(() => titles(all).Length == 2);
+		Tap(all.scroller.GetComponentsInChildren<NewsItem>().Single(n => n.txtName.text == "Rain in Yangon").btnMore);
 		Box_NewsDetails details = Box_NewsDetails.instance;
 		Until(() => details.bActive);
 		Assert.Equal("Rain in Yangon", details.txtTitle.text);
