@@ -55,7 +55,7 @@ public static class Scenes
 	static readonly Dictionary<string, Type[]> shared = new Dictionary<string, Type[]>
 	{
 		{ "Game", new[] { typeof(IngameMenuManager), typeof(Box_Shop), typeof(UI_MessageBox), typeof(FadeManager), typeof(Localisation), typeof(SoundManager) } },
-		{ "Roulette", new[] { typeof(SpawnManager), typeof(MyConfigurationsManager), typeof(UI_MessageBox), typeof(BusyIndicatorBox), typeof(Localisation), typeof(SoundManager) } },
+		{ "Roulette", new[] { typeof(SpawnManager), typeof(MyConfigurationsManager), typeof(UI_MessageBox), typeof(Box_BottomBar), typeof(Box_Shop), typeof(BusyIndicatorBox), typeof(Localisation), typeof(SoundManager) } },
 		{ "NorroVan_Demo", new[] { typeof(BusyIndicatorBox) } },
 	};
 
@@ -239,6 +239,7 @@ public static class Scenes
 		RouletteHUDMenu roulette = c as RouletteHUDMenu;
 		if (roulette != null)
 		{
+			roulette.bHideAtStart = false;
 			// The table's betting spots: each number, then the outside bets, named by what they cover.
 			for (int n = 0; n <= 36; n++)
 			{

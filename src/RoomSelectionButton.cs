@@ -92,7 +92,7 @@ public class RoomSelectionButton : PoolObject
 		int max_bet = 3;
 		var cp = GlobalVariables.Player;
 		int need_credits = (int)GlobalVariables.MinBetAmount * max_bet;
-        int credits = PlayerUtility.GetPlayerCreditsLeft();
+        int credits = (int)(PhotonUtility.GetRoomProperties<string> (roomInfo, PhotonEnums.Room.BetType) == "gems" ? cp.gems : cp.credits);
 
 		if (credits < need_credits) {
 			ToastBox.instance.Show ("ID_NotEnoughCredits", true);

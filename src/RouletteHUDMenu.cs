@@ -333,7 +333,7 @@ public class RouletteHUDMenu : Menu
 			else
 			{
 				SoundManager.instance.PlaySFX (SFXType.SFX_PopupOpen, Vector3.zero, 1);
-				UI_MessageBox.instance.Show (gameObject, "ID_Warning", "ID_NotEnoughCredits", MessageBoxType.OK_CANCEL, 1, true);
+				UI_MessageBox.instance.Show (gameObject, "ID_Warning", "ID_NotEnoughCredits", MessageBoxType.OK_CANCEL, 3, true);
 			}
 		}
 	}

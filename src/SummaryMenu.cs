@@ -83,6 +83,7 @@ public class SummaryMenu : Menu
 	
 	void onVote()
 	{
+		RestartGame();
 	}
 	
 	void onDisconnect()

@@ -144,8 +144,9 @@ public class GameJobs : GameTest
 	[Fact]
 	public void J33_JoinAPasswordRoom()
 	{
-		MenuScene(10000);
-		ExitGames.Client.Photon.Hashtable properties = new ExitGames.Client.Photon.Hashtable { { "password", "1234" }, { "minimum_bet", 1000 }, { "bet_type", "coins" },
+		// A gem room that the player's gems cover and coins don't.
+		MenuScene(100);
+		ExitGames.Client.Photon.Hashtable properties = new ExitGames.Client.Photon.Hashtable { { "password", "1234" }, { "minimum_bet", 100 }, { "bet_type", "gems" },
 			{ "environment", "Private" } };
 		PhotonServer.CreateRoom("Friends", new RoomOptions { MaxPlayers = 6, CustomRoomProperties = properties,
 			CustomRoomPropertiesForLobby = new[] { "password", "minimum_bet", "bet_type", "environment" } }, "Friend", "friend");
@@ -165,7 +166,7 @@ public class GameJobs : GameTest
 		Tap(Box_Password.instance.btnSubmit);
 		Until(() => MainMenuManager.instance.activeObject is InGameHUDMenu && Box_WaitingPlayers.instance.bActive);
 		Assert.Equal("Friends", PhotonNetwork.room.Name);
-		Assert.Equal(1000, (int)GlobalVariables.MinBetAmount);
+		Assert.Equal(100, (int)GlobalVariables.MinBetAmount);
 	}
 
 	// A betting spot of the roulette table.
@@ -177,7 +178,8 @@ public class GameJobs : GameTest
 	[Fact]
 	public void J34_PlayRoulette()
 	{
-		SignedInWithConfig(10000);
+		SignedInWithConfig(150);
+		PR_Profile.ConfigIAP = "{\"coins\":[{\"sku\":\"coins_1000\",\"iap_type\":\"coin\",\"credits\":1000}]}";
 		Engine.LoadScene("Roulette");
 		Engine.Step();
 		RouletteHUDMenu menu = RouletteHUDMenu.instance;
@@ -185,9 +187,18 @@ public class GameJobs : GameTest
 		Engine.Step();
 		menu.btnChip50.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
 		Engine.RunFor(0.3f);
+		// The table stays open for bets (nothing in the scene calls its SetupMenu).
+		Assert.True(seventeen.gameObject.activeInHierarchy && menu.btnSpin.gameObject.activeInHierarchy);
 		Tap(seventeen.btnBet);
 		Tap(black.btnBet);
-		Assert.Equal(9900, GlobalVariables.Player.credits);
+		Assert.Equal(50, GlobalVariables.Player.credits);
+		// Too few coins for a 200 chip: OK on the warning opens the coin store.
+		menu.btnChip200.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+		Engine.RunFor(0.3f);
+		Tap(BetSpot("Red").btnBet);
+		Tap(UI_MessageBox.instance.btnEnter);
+		Until(() => Box_Shop.instance.bActive);
+		Assert.Single(Box_Shop.instance.parentItems.GetComponentsInChildren<ShopItem>());
 		Tap(menu.btnSpin);
 		Until(() => Sent("/v2/player/credits")?.Fields["iap_id"] == "roulette_bet");
 		// The ball comes to rest in pocket 17 (the physics the stand-in leaves out): 50 x 36 on 17, 50 x 2 on black.
@@ -229,6 +240,11 @@ public class GameJobs : GameTest
 		Console.SetOut(output);
 		Assert.DoesNotContain("couldn't be called", log.ToString());
 		Assert.Equal("Time Left : 0", GameTapTap.instance.txtTimer.text);
+		// Vote starts the next game.
+		GameTapTap first = GameTapTap.instance;
+		Tap(SummaryMenu.instance.btnVote);
+		Until(() => GameTapTap.instance != first && IngameMenuManager.instance.activeObject is HUDMenu);
+		Until(() => IngameMenuManager.instance.activeObject is SummaryMenu);
 
 		// Disconnect, confirmed, fades out and goes back to the menu.
 		Tap(SummaryMenu.instance.btnDisconnect);
