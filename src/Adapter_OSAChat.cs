@@ -57,6 +57,21 @@ public class Adapter_OSAChat : MonoBehaviour
 		items.Add(item);
 	}
 
+	// ChatItem.PreInitialise leaves a row added while the box is hidden unbuilt; once the box opens and its rows
+	// are active, each row is built again.
+	private void OnEnable()
+	{
+		Invoke("InitialiseItems", 0f);
+	}
+
+	private void InitialiseItems()
+	{
+		for (int i = 0; i < items.Count; i++)
+		{
+			items[i].PreInitialise(messages[i], i > 0 ? messages[i - 1] : new PR_ChatMessage());
+		}
+	}
+
 	public void ScrollToLast()
 	{
 		scrollRect.normalizedPosition = new Vector2(0f, 0f);

@@ -52,6 +52,7 @@ public class Box_BossFight : HUDBox
     public override void Show()
     {
         base.Show();
+        CancelInvoke("ReduceTime");
         objCoins.SetActive(false);
         objGems.SetActive(false);
         txtTitle.SetText("------");

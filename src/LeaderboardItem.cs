@@ -31,6 +31,7 @@ public class LeaderboardItem : PoolObject
 	{
 		this.player = player;
 		tournamentScore = null;
+		clanWarScore = null;
 
 		// rankIndex is zero-based, so index 0 shows "#1". Only this overload adds the "#".
 		txtRank.text = "#" + (rankIndex + 1).ToString();
@@ -45,6 +46,8 @@ public class LeaderboardItem : PoolObject
 	public void Initialise(int rankIndex, PR_TournamentScore tournamentScore)
 	{
 		this.tournamentScore = tournamentScore;
+		player = null;
+		clanWarScore = null;
 
 		txtRank.text = (rankIndex + 1).ToString();
 		txtName.text = tournamentScore.player_name;
@@ -57,6 +60,8 @@ public class LeaderboardItem : PoolObject
 	public void Initialise(int rankIndex, PR_ClanWarScore clanWarScore)
 	{
 		this.clanWarScore = clanWarScore;
+		player = null;
+		tournamentScore = null;
 		
 		txtRank.text = (rankIndex + 1).ToString();
 		txtName.text = PR_Utility.ParseString(clanWarScore.clan, "name");

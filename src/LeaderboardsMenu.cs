@@ -187,7 +187,7 @@ public class LeaderboardsMenu : Menu
 				}
 				itemsList.Clear();
 				
-				int index = 0;
+				int index = curPageIndex * 10;
 				JArray arr = PR_Resource.LoadJDataArray(www.text, out code);
 				
 				UpdatePageInfo();
@@ -199,7 +199,7 @@ public class LeaderboardsMenu : Menu
 					
 					if(curLeaderboardPageIndex == 0)
 					{
-						// Index is the row position within this page, starting at 0 on every page.
+						// Index counts from the page's first row, so page 2 starts at #11.
 						item.Initialise(index, data, "gift_points");
 					}
 					else

@@ -85,6 +85,7 @@ public class TournamentMenu : Menu
 	
 	void onPrevious()
 	{
+		curPageIndex = 0;
 		curLeaderboardPageIndex --;
 		if (curLeaderboardPageIndex < 0)
 		{
@@ -96,6 +97,7 @@ public class TournamentMenu : Menu
 	
 	void onNext()
 	{
+		curPageIndex = 0;
 		curLeaderboardPageIndex ++;
 		if (curLeaderboardPageIndex >= GlobalVariables.leaderboardsList.Count)
 		{
@@ -298,11 +300,11 @@ public class TournamentMenu : Menu
 				}
 				itemsList.Clear ();
 								
-				int index									= 0;
+				int index									= curPageIndex * 10;
 				
 				Newtonsoft.Json.Linq.JArray dataArray 	= PR_Utility.ParseArray (root, "message");
 				int count 								= PR_Utility.ParseInt (root, "count");
-				maxPage									= count/10;
+				maxPage									= (count + 9)/10;
 				UpdatePageInfo();
 				
 				foreach(Newtonsoft.Json.Linq.JObject item in dataArray)

@@ -48,7 +48,7 @@ public class ChatJobs : GameTest
 	static Box_Chat OpenLobbyChat(int shown, params JObject[] history)
 	{
 		Server.Store("/chat/messages", new JArray(history));
-		Box_Chat box = Build<Box_Chat>(typeof(Box_BottomBar), typeof(MenuChatManager), typeof(Box_ChatMessages), typeof(Box_Stickers), typeof(UI_MessageBox),
+		Box_Chat box = Build<Box_Chat>(typeof(Box_BottomBar), typeof(MenuChatManager), typeof(Box_ChatMessages), typeof(Box_ChatList), typeof(Box_Stickers), typeof(UI_MessageBox),
 			typeof(ToastBox), typeof(BusyIndicatorBox), typeof(SpawnManager), typeof(Localisation), typeof(SoundManager));
 		// The boxes hide themselves as the scene starts.
 		Engine.RunFor(1f);
@@ -82,6 +82,15 @@ public class ChatJobs : GameTest
 		Assert.Equal("public", stored.Fields["type"]);
 		Assert.Equal(string.Empty, box.inputField.text);
 		Assert.Equal("Hello all", Box_ChatMessages.instance.parentChat.GetComponentsInChildren<ChatItem_Text>(true).Last().txtMessage.Text);
+		// A message that comes while the box is hidden shows once it opens again.
+		Tap(box.btnBack);
+		Engine.RunFor(1f);
+		ChatServer.Publish(PublicChannel, "u-friend", FromFriend("chat", "See you"));
+		Engine.RunFor(1f);
+		Tap(Box_ChatList.instance.btnBack);
+		Until(() => Items(box.adapterChat).Length == 3);
+		Assert.Equal("Friend", Items(box.adapterChat)[2].txtName.text);
+		Assert.Equal("See you", Items(box.adapterChat)[2].txtMessage.text);
 		Assert.Empty(Engine.Exceptions);
 	}
 

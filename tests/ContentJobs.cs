@@ -27,6 +27,7 @@ public class ContentJobs : GameTest
 	[Fact]
 	public void J38_ReadNews()
 	{
+		SignIn();
 		Server.Store("/news", new JArray(Record("n1", new JObject {
 			["title"] = "Rain in Yangon", ["description"] = "Heavy rain all day.", ["original_link"] = "https://news.example/rain",
 			["author"] = new JObject { ["title"] = new JObject { ["mm"] = "Ko Aung" } },
@@ -56,6 +57,9 @@ public class ContentJobs : GameTest
 		Toggle(news.toggleCustomise);
 		Until(() => Scenes.Root<Box_CustomiseNews>().GetComponentsInChildren<NewsCategoryItem>().Length == 1);
 		Assert.Equal("Sport", Scenes.Root<Box_CustomiseNews>().GetComponentInChildren<NewsCategoryItem>(false).txtName.text);
+		Tap(Scenes.Root<Box_CustomiseNews>().GetComponentInChildren<NewsCategoryItem>(false).btnCheck);
+		Until(() => Sent("/user/key_value_data") != null);
+		Assert.Equal("subscribed_news_channels", Sent("/user/key_value_data").Fields["key_value_data_field"]);
 
 		Toggle(news.toggleAll);
 		Until(() => titles(all).Length == 2);
@@ -67,6 +71,9 @@ public class ContentJobs : GameTest
 		Assert.Equal("posted by :Ko Aung", details.txtAuthor.text);
 		Tap(details.btnReadOnOriginalSite);
 		Assert.Equal("https://news.example/rain", Engine.OpenedURLs.Last());
+		// The subscribed category shows checked when listed again.
+		Toggle(news.toggleCustomise);
+		Until(() => Scenes.Root<Box_CustomiseNews>().GetComponentInChildren<NewsCategoryItem>(false).iconRemove.activeSelf);
 		Assert.Empty(Engine.Exceptions);
 	}
 

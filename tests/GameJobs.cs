@@ -251,6 +251,8 @@ public class GameJobs : GameTest
 		LeaderboardItem row = menu.parentItems.GetComponentInChildren<LeaderboardItem>(false);
 		Assert.Equal("gift_points", Sent("/leaderboard/custom_data").Query["custom_data_field"]);
 		Assert.Equal(new[] { "#1", "Aye", "120" }, new[] { row.txtRank.text, row.txtName.text, row.txtScore.text });
+		Tap(menu.btnNextPage);
+		Until(() => row.txtRank.text == "#11");
 
 		menu.toggleWinRates.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
 		Until(() => Sent("/leaderboard/custom_data").Query["custom_data_field"] == "rank_points" && row.txtScore.text == "7");
@@ -285,7 +287,7 @@ public class GameJobs : GameTest
 		Server.SetReply("/combinations/leaderboards", "{\"code\":200,\"tournaments\":[{\"_id\":{\"$oid\":\"t1\"},\"category\":\"tournament\",\"name\":{\"mm\":\"Thingyan Cup\"}}],"
 			+ "\"clan_wars\":[{\"_id\":{\"$oid\":\"c1\"},\"category\":\"clan_war\",\"name\":{\"mm\":\"Clan War\"}}],"
 			+ "\"boss_fights\":[{\"_id\":{\"$oid\":\"b1\"},\"category\":\"boss_fight\",\"name\":{\"mm\":\"Dragon\"}}]}");
-		Server.SetReply("/tournament/scores", "{\"code\":200,\"count\":20,\"message\":[{\"category\":\"tournament\",\"player_name\":\"Aye\",\"score\":300}]}");
+		Server.SetReply("/tournament/scores", "{\"code\":200,\"count\":25,\"message\":[{\"category\":\"tournament\",\"player_name\":\"Aye\",\"score\":300}]}");
 		Server.SetReply("/clan_war/scores", "{\"code\":200,\"count\":10,\"message\":[{\"category\":\"clan_war\",\"clan\":{\"name\":\"Lions\"},\"score\":90}]}");
 		Server.SetReply("/boss_fight/scores", "{\"code\":200,\"count\":10,\"message\":[{\"category\":\"boss_fight\",\"player_name\":\"Mya\",\"score\":40}]}");
 		TournamentMenu menu = (TournamentMenu)MainMenuManager.instance.CreateBox(MenuType.TournamentMenu);
@@ -293,14 +295,20 @@ public class GameJobs : GameTest
 		LeaderboardItem row = menu.parentItems.GetComponentInChildren<LeaderboardItem>(false);
 		Assert.Equal("t1", Sent("/tournament/scores").Query["tournament_id"]);
 		Assert.Equal("Thingyan Cup", menu.txtTitle.Text);
-		Assert.Equal("Page 1/2", menu.txtPageInfo.Text);
+		Assert.Equal("Page 1/3", menu.txtPageInfo.Text);
 		Assert.Equal(new[] { "1", "Aye", "300" }, new[] { row.txtRank.text, row.txtName.text, row.txtScore.text });
+		Tap(menu.btnNextPage);
+		Until(() => row.txtRank.text == "11");
 
 		Engine.Step();
 		Tap(menu.btnNext);
 		Until(() => row.txtName.text == "Lions");
 		Assert.Equal("c1", Sent("/clan_war/scores").Query["clan_war_id"]);
 		Assert.Equal("Clan War", menu.txtTitle.Text);
+		Assert.Equal(new[] { "Page 1/1", "1" }, new[] { menu.txtPageInfo.Text, row.txtRank.text });
+		// A clan-war row opens no earlier row's player.
+		Tap(row.btnItem);
+		Assert.Null(Sent("/player/info"));
 		Tap(menu.btnNext);
 		Until(() => row.txtName.text == "Mya");
 		Assert.Equal("b1", Sent("/boss_fight/scores").Query["boss_fight_id"]);
@@ -327,5 +335,12 @@ public class GameJobs : GameTest
 		Until(() => Sent("/boss_fight/participate") != null);
 		Assert.Equal("b1", Sent("/boss_fight/participate").Fields["boss_fight_id"]);
 		Assert.IsType<GameSelectionMenu>(MainMenuManager.instance.activeObject);
+
+		// Opened again with no boss fight on, it runs no countdown of the last one.
+		Server.SetReply("/boss_fight/first", "{\"code\":404}");
+		MainMenuManager.instance.CreateBox(MenuType.MoreRoomsMenu);
+		Tap(UnityEngine.Object.FindObjectOfType<Menu_MoreRooms>().btnBossFight);
+		Engine.RunFor(2f);
+		Assert.Equal("ID_NotStartedYet", box.txtTimeLeft.Text);
 	}
 }

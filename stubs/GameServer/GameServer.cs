@@ -5,8 +5,9 @@
 // stored records that match its query, and signs users in with tokens it issues. Where the game
 // stores the answer as its player or user, a POST answers the sender's own: the player with each sent
 // <name>_to_add added to its <name> and item_to_add to its items, the user with the sent fields
-// merged in. It charges no payment: a top-up card or a direct phone-bill charge is answered
-// "not charged". It computes no other game rule.
+// merged in (for /user/key_value_data, the sent data under key_value_data_field of its key_value_data).
+// It charges no payment: a top-up card or a direct phone-bill charge is answered "not charged". It
+// computes no other game rule.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -274,9 +275,12 @@ namespace GameServerStandIn
 					return Ok(Answer(200, record));
 				if (userPaths.Contains(path)) {
 					JObject signedIn = users.Find(u => Id(u) == (string)player["user_id"]);
-					foreach (JProperty field in Record(data).Properties())
-						if (field.Name != "created_at")
-							signedIn[field.Name] = field.Value;
+					if (path == "/user/key_value_data")
+						((JObject)(signedIn["key_value_data"] ?? (signedIn["key_value_data"] = new JObject())))[Field(request, "key_value_data_field")] = Field(request, "data");
+					else
+						foreach (JProperty field in Record(data).Properties())
+							if (field.Name != "created_at")
+								signedIn[field.Name] = field.Value;
 					return Ok(Answer(200, signedIn.DeepClone()));
 				}
 				long amount;
