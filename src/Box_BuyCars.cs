@@ -69,7 +69,7 @@ public class Box_BuyCars : HUDBox
     void onBuy()
     {
         Hide();
-        Box_Shop.instance.Show(ShopItemType.Cars);
+        Box_BottomBar.instance.GoToStore(ShopItemType.Cars);
     }
 
     /// <summary>

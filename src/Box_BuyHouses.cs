@@ -69,7 +69,7 @@ public class Box_BuyHouses : HUDBox
     void onBuy()
     {
         Hide();
-        Box_Shop.instance.Show(ShopItemType.Houses);
+        Box_BottomBar.instance.GoToStore(ShopItemType.Houses);
     }
 
     /// <summary>

@@ -154,18 +154,18 @@ public class Box_ConfirmClaimGifts : HUDBox
                 {
                     case "mpt":
 
-                        Box_PhoneNumVerification.instance.Show(TelecomType.MPT);
+                        Box_PhoneNumVerification.instance.Show(TelecomType.MPT, false);
 
                         break;
 
                     case "ooredoo":
 
-                        Box_PhoneNumVerification.instance.Show(TelecomType.Ooredoo);
+                        Box_PhoneNumVerification.instance.Show(TelecomType.Ooredoo, false);
                         break;
 
                     case "belverex":
 
-                        Box_PhoneNumVerification.instance.Show(TelecomType.Belverex);
+                        Box_PhoneNumVerification.instance.Show(TelecomType.Belverex, false);
                         break;
                 }
 

@@ -53,8 +53,7 @@ public class Box_ExchangePhoneBills : HUDBox {
     {
         // The points are read from custom_data although the variable is named experience.
         int experience = PR_Utility.ParseInt (GlobalVariables.Player.custom_data, "bill_points");
-        // The check requires 200 points, while the warning text shows 500.
-        if(experience < 200)
+        if(experience < 500)
         {
             string msgTitle = Localisation.instance.GetText("ID_Warning");
             string msgBody = string.Format(Localisation.instance.GetText("ID_NotEnoughBillPoints"),500);

@@ -138,12 +138,7 @@ public class Box_PaymentProviders : HUDBox
         InitiliseTelecomPayments();
         if(string.IsNullOrEmpty(www.error))
         {
-            foreach (ProviderItem item in providerList) 
-            {
-                item.DeSpawn ();
-            }
-            providerList.Clear();
-
+            int price = MyPlay_Payment.curPayment.price;
             Hashtable response = (Hashtable)MiniJSONL.jsonDecode(www.text);
 
             int payid =  PR_Utility.ParseInt(response, "payid");             
@@ -158,23 +153,23 @@ public class Box_PaymentProviders : HUDBox
                 switch (payment.type)
                 {
                     case "sms":     
-                        isValidProvider = (iapItem.localised_price >= 1000);
+                        isValidProvider = (price >= 1000);
                         break;
                     case "reddot":  
-                        isValidProvider = (iapItem.localised_price >= 1000);
+                        isValidProvider = (price >= 1000);
                         break;
                     case "scratchcard":  
                         isValidProvider = (
-                            iapItem.localised_price == 3000 ||
-                            iapItem.localised_price == 5000 ||
-                            iapItem.localised_price == 10000);
+                            price == 3000 ||
+                            price == 5000 ||
+                            price == 10000);
                         break;
                     case "topup":  
                         isValidProvider = (
-                            iapItem.localised_price == 1000 ||
-                            iapItem.localised_price == 3000 ||
-                            iapItem.localised_price == 5000 ||
-                            iapItem.localised_price == 10000);
+                            price == 1000 ||
+                            price == 3000 ||
+                            price == 5000 ||
+                            price == 10000);
                         break;
                     default:
                         isValidProvider = false;

@@ -154,9 +154,7 @@ public class Menu_AvaterDetails : Menu
 
     void onBuy()
     {
-        // Only a gems price is checked; an avatar priced only in credits always gets the
-        // not-enough message.
-        if (avater.gems > 0 && GlobalVariables.Player.gems >= avater.gems)
+        if ((avater.gems > 0 && GlobalVariables.Player.gems >= avater.gems) || (avater.credits > 0 && GlobalVariables.Player.credits >= avater.credits))
         {
             BusyIndicatorBox.instance.ShowWithoutBackground();
             PR_Avater.Buy(avater.my_id, callbackBuyAvater);

@@ -276,15 +276,19 @@ public class ContentJobs : GameTest
 		Assert.Equal("ID_UpgradedMessage", UI_MessageBox.instance.txtDescription.Text);
 		Tap(UI_MessageBox.instance.btnEnter);
 
-		// Activating with a code goes to the payment providers, which leave it unpaid.
+		// Activating with a code goes to the payment providers (MyPlay's methods for the price given), which leave
+		// it unpaid.
 		PlayerProfile.UnlockCodeActivated = false;
 		SignIn(2000, 0, "Payer");
+		PR_Config.myplayHost = Server.Url + "/";
+		Server.SetReply("/payments.php", "{\"methods\":[{\"type\":\"sms\"}]}");
 		Box_ActivateCode activate = Box_ActivateCode.instance;
 		activate.Show();
 		Engine.RunFor(0.5f);
 		Tap(activate.btnActivate);
 		Until(() => Box_PaymentProviders.instance.bActive);
 		Assert.NotNull(Sent("/check_connection"));
+		Until(() => Box_PaymentProviders.instance.parentItems.GetComponentInChildren<ProviderItem>(false)?.txtTitle.Text == "ID_MyPlay_MPTBill_Title");
 		Engine.RunFor(2f);
 		Assert.False(PlayerProfile.UnlockCodeActivated);
 		Assert.Equal(1, Server.Requests.Count(r => r.Path == "/v2/player/credits"));

@@ -209,7 +209,7 @@ public class RewardJobs : GameTest
 		Configs(new JObject(), new JObject { ["gifts"] = new JArray(Gift("MPT 1000", "ph_bill_mpt", 1000, 3000),
 			Gift("Ooredoo 1000", "ph_bill_ooredoo", 1000, 2500), Gift("MPT 10000", "ph_bill_mpt", 10000, 8000), Gift("Mug", "prize", 1, 2000)) });
 		Tab_MyProfile profile = BuildWith<Tab_MyProfile>(typeof(MyConfigurationsManager), typeof(IconManager), typeof(Box_ClaimGifts),
-			typeof(Box_ConfirmClaimGifts), typeof(Box_GiftPointsNeeded), typeof(Box_PhoneNumVerification), typeof(Box_Gifts));
+			typeof(Box_ConfirmClaimGifts), typeof(Box_GiftPointsNeeded), typeof(Box_PhoneNumVerification), typeof(Box_Gifts), typeof(Box_ExchangePhoneBills));
 		Until(() => MyConfigurationsManager.instance.GetGifts().Count == 4);
 		Box_ClaimGifts gifts = Box_ClaimGifts.instance;
 		Func<string, GiftItem> gift = price => gifts.parentItem.GetComponentsInChildren<GiftItem>().Single(g => g.txtPrice.Text == price);
@@ -256,6 +256,20 @@ public class RewardJobs : GameTest
 		Until(() => Sent("/gift/bill_points") != null);
 		Assert.Equal(new[] { "prize", "1", "2000" }, new[] { "type", "amount", "required_points" }.Select(f => Sent("/gift/bill_points").Fields[f]));
 
+		// An Ooredoo number not verified yet: confirming asks to verify it, and verifying it claims no bill payment.
+		CloseMessage();
+		Player(new JObject { ["custom_data"] = new JObject { ["gift_points"] = 5000 } });
+		User(new JObject { ["ph_ooredoo"] = "09970000002" });
+		Tap(gift("2500").btnItem);
+		Until(() => confirm.bActive);
+		Tap(confirm.btnConfirm);
+		Box_PhoneNumVerification verification = Box_PhoneNumVerification.instance;
+		Until(() => verification.bActive);
+		verification.inputPhoneNum.text = "09970000002";
+		verification.inputVerificationCode.text = "48213";
+		Tap(verification.btnVerify);
+		Until(() => !verification.bActive);
+
 		// The gifts already claimed, with their codes.
 		claimed["gift_code"] = "MPT-CODE-1";
 		Server.Store("/player/gifts", new JArray(new JObject { ["gift"] = claimed }));
@@ -263,6 +277,14 @@ public class RewardJobs : GameTest
 		Until(() => Box_Gifts.instance.spawnPoint.GetComponentsInChildren<ClaimedGiftItem>().Length == 1);
 		Assert.Equal("MPT-CODE-1", Box_Gifts.instance.spawnPoint.GetComponentInChildren<ClaimedGiftItem>(false).txtCode.Text);
 		Assert.Equal("20", Sent("/player/gifts").Query["count_per_page"]);
+
+		// 300 bill points are too few for a phone bill (500).
+		Player(new JObject { ["custom_data"] = new JObject { ["bill_points"] = 300 } });
+		Box_ExchangePhoneBills.instance.Show();
+		Engine.RunFor(0.5f);
+		Tap(Box_ExchangePhoneBills.instance.btnMPT);
+		Until(() => Message() != null);
+		Assert.Equal("ID_NotEnoughBillPoints", Message());
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -234,8 +234,10 @@ public class ShopJobs : GameTest
 		Engine.RunFor(1f);
 		PR_Config.myplayHost = Server.Url + "/";
 		Server.SetReply("/payments.php", "{\"payid\":7,\"methods\":[{\"type\":\"topup\"}]}");
+		Assert.Equal(4, Providers().Length);
 		Tap(row("ID_MyPlay_BelverexTopup_Title").btnItem);
-		Assert.Equal(new[] { "UID001", "gems_100", "1000" }, new[] { "id", "sku", "price" }.Select(f => Sent("/payments.php").Query[f]));
+		Assert.Equal(new[] { "UID001", "gems_100", "1000", PR_Config.instance.GetCallbackURL("gems_100", "my_play", "consumable", 1000) },
+			new[] { "id", "sku", "price", "callback" }.Select(f => Sent("/payments.php").Query[f]));
 		Box_PaymentDetails details = Box_PaymentDetails.instance;
 		Until(() => details.bActive);
 		details.inputCodes.text = "5551234";
@@ -328,6 +330,12 @@ public class ShopJobs : GameTest
 		// The promotions panel lists the package.
 		Until(() => Box_Promotions.instance.scroller.GetComponentsInChildren<PromotionItem>().Length == 1);
 		Assert.Equal("2.99 USD", Box_Promotions.instance.scroller.GetComponentInChildren<PromotionItem>(false).txtPrice.text);
+		// Its Buy, before any shop was opened, reaches the store; the test's own call pays.
+		StandInStore.PayNextPurchase("play.starter");
+		Tap(Box_Promotions.instance.scroller.GetComponentInChildren<PromotionItem>(false).btnBuyOffer);
+		Until(() => Message() != null);
+		Assert.Equal("ID_TransactionSuccessful", Message());
+		CloseMessage();
 
 		// The package shows at every third interstitial; the test's own call pays for it.
 		StandInStore.PayNextPurchase("play.starter");
@@ -342,7 +350,7 @@ public class ShopJobs : GameTest
 		Assert.Equal("Starter", Sent("/attempted_sales").Fields["source_type"]);
 		Assert.Equal("5000", Sent("/v2/player/credits").Fields["credits_to_add"]);
 		Assert.Equal("200", Sent("/v2/player/gems").Fields["gems_to_add"]);
-		Assert.Equal(700, GlobalVariables.Player.gems);
+		Assert.Equal(900, GlobalVariables.Player.gems);
 		CloseMessage();
 
 		// The first-purchase bonus doubles the gems of the gem store; that purchase is not paid.
@@ -358,7 +366,7 @@ public class ShopJobs : GameTest
 		Tap(Rows(shop)[0].btnBuy);
 		Until(() => Message() != null);
 		Assert.Equal("PaymentDeclined", Message());
-		Assert.Single(Server.Requests.Where(r => r.Path == "/v2/player/gems"));
+		Assert.Equal(2, Server.Requests.Count(r => r.Path == "/v2/player/gems"));
 		Assert.Empty(Engine.Exceptions);
 	}
 

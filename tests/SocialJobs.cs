@@ -57,10 +57,11 @@ public class SocialJobs : GameTest
 	[Fact]
 	public void J7_ChooseAndBuyAnAvatar()
 	{
-		SignIn(0, 150, "Tester");
+		SignIn(300, 150, "Tester");
 		Server.Store("/avaters", new JArray(
 			Record("av1", new { type = "Avater_001", gems = 100, title = new { mm = "Cat" } }),
-			Record("av2", new { type = "Avater_002", gems = 100, title = new { mm = "Dog" } })));
+			Record("av2", new { type = "Avater_002", gems = 100, title = new { mm = "Dog" } }),
+			Record("av3", new { type = "Avater_003", credits = 200, title = new { mm = "Fox" } })));
 		JObject bought = Me();
 		bought["gems"] = 50;
 		bought["avater_ids"] = new JArray("av1");
@@ -71,7 +72,7 @@ public class SocialJobs : GameTest
 
 		MainMenuManager.instance.CreateBox(MenuType.AvatersMenu);
 		Menu_Avaters avaters = Scenes.Root<Menu_Avaters>();
-		Until(() => avaters.parentItems.childCount == 2);
+		Until(() => avaters.parentItems.childCount == 3);
 		Engine.Step();
 		AvaterItem cat = avaters.parentItems.GetChild(0).GetComponent<AvaterItem>();
 		Assert.Equal("Cat", cat.txtTitle.Text);
@@ -98,6 +99,13 @@ public class SocialJobs : GameTest
 		Tap(details.btnBuy);
 		Assert.Equal("ID_NotEnoughCredits", Shown());
 		Assert.Single(Server.Requests.Where(r => r.Path.EndsWith("/avater/buy")));
+		// The third is priced in coins, which the player holds.
+		CloseMessage();
+		Tap(details.btnBack);
+		Engine.Step();
+		Tap(avaters.parentItems.GetChild(2).GetComponent<AvaterItem>().btnItem);
+		Tap(details.btnBuy);
+		Until(() => Sent("/avater/buy").Fields["avater_id"] == "av3");
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -131,21 +139,20 @@ public class SocialJobs : GameTest
 		Assert.Equal(badge, used.Fields["data"]);
 		Assert.NotNull(Sent("/art/badge1.png"));
 
-		// After a visit to the shop from the bottom bar's Store (the bar stays on Store), Buy at home opens the shop
-		// on its houses, and again on its cars.
-		Toggle(Box_BottomBar.instance.btnStore);
-		Until(() => Box_Shop.instance.bActive);
-		Tap(Box_Shop.instance.btnBack);
-		Until(() => !Box_Shop.instance.bActive);
+		// From the bottom bar's Others, Buy at home opens the store (the bar stands on Store) on its houses, and
+		// again, from Others, on its cars.
+		Toggle(Box_BottomBar.instance.btnOthers);
 		Box_MyHome home = Box_MyHome.instance;
 		home.Show(0);
 		Tap(home.btnHouses);
 		Tap(Box_BuyHouses.instance.btnBuy);
 		Until(() => Sent("/sellable_items")?.Query["type"] == "house");
+		Assert.True(Box_BottomBar.instance.btnStore.IsOn());
 		Assert.True(Box_Shop.instance.GetComponent<CanvasGroup>().interactable);
 		Assert.False(Box_BuyHouses.instance.GetComponent<CanvasGroup>().interactable);
 		Tap(Box_Shop.instance.btnBack);
 		Until(() => !Box_Shop.instance.bActive);
+		Toggle(Box_BottomBar.instance.btnOthers);
 		Tap(home.btnCars);
 		Tap(Box_BuyCars.instance.btnBuy);
 		Until(() => Sent("/sellable_items").Query["type"] == "car" && Box_Shop.instance.bActive);

@@ -41,7 +41,7 @@ namespace AldaRex
 		#endregion
 
 		/// <summary>
-		/// GET url with data as the query string.
+		/// GET url with data as the query string; the values go in as given (callers escape what needs it).
 		/// </summary>
 		public void HttpGetDirect(string url, Hashtable data, Func<WWW, int> callbackFunction = null)
 		{
@@ -53,7 +53,7 @@ namespace AldaRex
 					query.Append(query.Length == 0 ? "" : "&");
 					query.Append(WWW.EscapeURL(entry.Key.ToString()));
 					query.Append("=");
-					query.Append(WWW.EscapeURL(entry.Value == null ? string.Empty : entry.Value.ToString()));
+					query.Append(entry.Value == null ? string.Empty : entry.Value.ToString());
 				}
 			}
 

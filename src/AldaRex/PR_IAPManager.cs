@@ -109,9 +109,10 @@ namespace AldaRex
 			if (!PR_Config.bReleaseVersion)
 				Debug.Log("Purchasing " + productID + " (request " + requestCode + ")");
 
+			InitialiseIAP();
 			if (storeController == null)
 			{
-				// The store never started, so nothing is bought.
+				// The store could not start, so nothing is bought.
 				BusyIndicatorBox.instance.Hide();
 				UI_MessageBox.instance.Show(null, "Warning!", initializationFailureReason.ToString(), MessageBoxType.OK, -1, false);
 				return;
