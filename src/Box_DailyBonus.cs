@@ -49,6 +49,11 @@ public class Box_DailyBonus : Box_FacebookWrapper
         AldaRex.PR_Player.CheckDailyBonus(callbackDailyBonus);
     }
 
+    void onBuyCars()
+    {
+        Box_BuyCars.instance.Show();
+    }
+
     public override void Show()
     {
         base.Show();

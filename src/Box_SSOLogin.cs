@@ -162,6 +162,7 @@ public class Box_SSOLogin : HUDBox {
 		// back to main menu
 		if(MainMenuManager.instance != null)
 		{
+			MainMenuManager.instance.DestroyBox();
 			MainMenuManager.instance.CreateBox( MenuType.MainMenu );
 		}
 	}

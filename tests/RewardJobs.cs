@@ -54,21 +54,22 @@ public class RewardJobs : GameTest
 	public void J26_ClaimTimeBasedBonuses()
 	{
 		SignIn(1000, 50);
-		Box_DailyLoginBonus calendar = BuildWith<Box_DailyLoginBonus>(typeof(Box_HourlyChest), typeof(Box_DailyChest), typeof(Box_HourlyBonus), typeof(Box_BonusClaimed),
-			typeof(Box_DailyBonus), typeof(MainMenuManager), typeof(MyMainMenu), typeof(Menu_Bank));
 		Server.SetReply("/player/check_daily_bonus", Reply(200, "OK"));
 		Server.SetReply("/player/check_hourly_bonus", Reply(200, "OK"));
 		Server.SetReply("/player/claim_hourly_bonus", Reply(200, "OK"));
+		Box_DailyLoginBonus calendar = BuildWith<Box_DailyLoginBonus>(typeof(Box_HourlyChest), typeof(Box_DailyChest), typeof(Box_HourlyBonus), typeof(Box_BonusClaimed),
+			typeof(Box_DailyBonus), typeof(Box_BuyCars), typeof(MainMenuManager), typeof(MyMainMenu), typeof(Box_SSOLogin), typeof(PR_OfflineCacheManager), typeof(MyConfigurationsManager));
 
-		// The main menu opens for the signed-in player (back from the bank): the daily bonus box opens as the server
+		// The main menu opens for the player whose saved session resumes: the daily bonus box opens as the server
 		// says the bonus is due (the date is recorded), the monthly calendar for a player who never claimed, and the
-		// chests tell their time.
-		MainMenuManager.instance.CreateBox(MenuType.BankMenu);
-		Tap(Scenes.Root<Menu_Bank>().btnBack);
+		// chests tell their time. The bonus box's buy-cars button opens the cars.
 		Box_HourlyChest chest = Box_HourlyChest.instance;
 		Until(() => Box_DailyBonus.instance.bActive && Sent("/player/last_bonus_date") != null && calendar.bActive
 			&& chest.txtTime.Text == "ID_Ready" && Box_DailyChest.instance.txtTime.Text == "ID_Ready");
+		Assert.NotNull(Sent("/user/authorize"));
 		Assert.Equal("23", Sent("/player/check_daily_bonus").Query["hours_difference"]);
+		Tap(Box_DailyBonus.instance.btnBuyCars);
+		Until(() => Box_BuyCars.instance.bActive);
 
 		// Day 1 of the calendar gives 1000 coins.
 		DailyLoginItem[] days = calendar.parentItems.GetComponentsInChildren<DailyLoginItem>();
