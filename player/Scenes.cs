@@ -285,6 +285,8 @@ public static class Scenes
 		{
 			mainMenu.bHideAtStart = false;
 			mainMenu.bActive = true;
+			// The header (name, coins, gems) is the main menu's: it refreshes as the menu shows again.
+			Root<PlayerInfoSetter>()?.transform.SetParent(mainMenu.transform, false);
 		}
 		IngameMenuManager ingameMenuManager = c as IngameMenuManager;
 		if (ingameMenuManager != null)

@@ -81,7 +81,7 @@ public class AIGameController : MonoBehaviour {
 		if(controllerType != ControllerType.Bot)
 			yield break;
 		
-		string strPath = Application.dataPath + "/config.json";
+		string strPath = "file://" + Application.dataPath + "/config.json";
 		WWW data = new WWW (strPath);
 		yield return data;
 

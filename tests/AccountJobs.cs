@@ -105,6 +105,7 @@ public class AccountJobs : GameTest
 		Build<MainMenuManager>(menus);
 		Engine.RunFor(0.5f);
 		MainMenuManager.instance.CreateBox(MenuType.RegisterMenu);
+		Engine.RunFor(1f);
 		RegistrationMenu register = Scenes.Root<RegistrationMenu>();
 		register.inputFullName.text = "Reg Gie";
 		register.inputUsername.text = "reggie";
@@ -115,6 +116,7 @@ public class AccountJobs : GameTest
 		Assert.Equal("reggie@example.com", Sent("/user/register").Fields["email"]);
 		Assert.Equal("secret1", Sent("/user/register").Fields["password"]);
 		Assert.IsType<MyMainMenu>(MainMenuManager.instance.activeObject);
+		Assert.Equal("Reg Gie", PlayerInfoSetter.instance.txtName.Text);
 		CloseMessage();
 
 		// Log in again from the login menu: an empty password is refused before anything is sent, a
@@ -141,6 +143,17 @@ public class AccountJobs : GameTest
 		Assert.Equal("secret1", Sent("/user/authenticate").Fields["password"]);
 		Assert.Equal("Reg Gie", PR_User.User.name);
 		Assert.True(PR_User.LoggedIn);
+		Assert.Equal("Reg Gie", PlayerInfoSetter.instance.txtName.Text);
+
+		// The bot build (its controller set to Bot) starts signed out and logs in with the account its config.json
+		// beside the game's data names.
+		PR_Profile.User = PR_Profile.Player = PR_Profile.AccessToken = string.Empty;
+		Engine.DataPath = Application.persistentDataPath;
+		System.IO.File.WriteAllText(Application.dataPath + "/config.json", "{\"username\":\"reggie\",\"password\":\"secret1\"}");
+		Scenes.Inspect = c => { if (c is AIGameController) ((AIGameController)c).controllerType = ControllerType.Bot; };
+		Engine.LoadScene("Menu");
+		Until(() => PR_User.LoggedIn);
+		Assert.Equal("reggie", Sent("/user/authenticate").Fields["email"]);
 	}
 
 	[Fact]
