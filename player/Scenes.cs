@@ -46,7 +46,7 @@ public static class Scenes
 		{ typeof(Box_AllGames), typeof(AllGameItem) }, { typeof(Box_PromotedGames), typeof(PromotedGameItem) }, { typeof(Box_Promotions), typeof(PromotionItem) },
 		{ typeof(Box_Timeline), typeof(PR_TimelineItem) }, { typeof(Box_FriendsTimeline), typeof(PR_TimelineItem) }, { typeof(Box_Notifications), typeof(NotificationItem) },
 		{ typeof(Box_Friends), typeof(FriendItem) }, { typeof(Box_BlockedPlayers), typeof(FriendItem) }, { typeof(Box_SearchPlayers), typeof(FriendItem) },
-		{ typeof(Box_FriendRequests), typeof(FriendRequestItem) }, { typeof(Box_Members), typeof(PlayerItem) },
+		{ typeof(Box_FriendRequests), typeof(FriendRequestItem) }, { typeof(Box_Members), typeof(PlayerItem) }, { typeof(Box_FacebookFriends), typeof(FriendItem) },
 		{ typeof(Box_CheckClanRequests), typeof(ClanRequestItem) }, { typeof(Box_ClanSearch), typeof(ClanItem) },
 		{ typeof(Box_Referral_Players), typeof(ReferralPlayerItem) }, { typeof(Box_Referral_Sales), typeof(ReferralSaleItem) },
 	};
@@ -228,6 +228,7 @@ public static class Scenes
 		{
 			social.objFriends = Panel<Box_Friends>();
 			social.objRequests = Panel<Box_FriendRequests>();
+			social.objFacebook = Panel<Box_FacebookFriends>();
 		}
 		Box_Referrals referrals = c as Box_Referrals;
 		if (referrals != null)

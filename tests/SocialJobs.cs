@@ -159,7 +159,9 @@ public class SocialJobs : GameTest
 		Server.Store("/user/friends", new JArray(Record("u-alice", new { name = "Alice" })));
 		Server.Store("/user/friend_requests", new JArray(Record("r1", new { sender_user_id = "u-bob", sender_name = "Bob" })));
 		Server.Store("/user/find", new JArray(Record("u-carol", new { name = "Carol" })));
-		Box_Social box = Build<Box_Social>(typeof(Box_Friends), typeof(Box_FriendRequests), typeof(Box_SearchPlayers), typeof(Box_MoreUserInfo), typeof(MyConfigurationsManager),
+		Facebook.Unity.FB.StandInUser = new Facebook.Unity.FBStandInUser { Id = "10001", Friends = new JArray(new JObject { ["id"] = "10002", ["name"] = "Faye" }) };
+		Facebook.Unity.FB.LogInWithReadPermissions();
+		Box_Social box = Build<Box_Social>(typeof(Box_Friends), typeof(Box_FriendRequests), typeof(Box_FacebookFriends), typeof(Box_SearchPlayers), typeof(Box_MoreUserInfo), typeof(MyConfigurationsManager),
 			typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager), typeof(Localisation));
 		Engine.RunFor(1f);
 
@@ -174,6 +176,12 @@ public class SocialJobs : GameTest
 		Until(() => !request.gameObject.activeSelf);
 		Assert.Equal("u-bob", Sent("/user/friend/respond_request").Fields["sender_user_id"]);
 		Assert.Equal("true", Sent("/user/friend/respond_request").Fields["respond_status"]);
+
+		// The Facebook panel, hidden until its toggle, lists the Facebook friends.
+		Box_FacebookFriends facebook = Scenes.Root<Box_FacebookFriends>();
+		Assert.False(facebook.gameObject.activeSelf);
+		Tap(box.toggleFacebook.GetComponent<Toggle>());
+		Until(() => facebook.scroller.GetComponentInChildren<FriendItem>(false)?.txtName.text == "Faye");
 
 		// Search: an empty text is refused; a name finds the player, who is then asked to be a friend.
 		Box_SearchPlayers search = Box_SearchPlayers.instance;

@@ -1,11 +1,11 @@
 // Plain stand-in of the Facebook SDK for Unity (Facebook.Unity): no Facebook service is reached.
-// A host or a test sets the signed-in user with FB.StandInUser = new FBStandInUser { Id, Name, Email, Permissions }.
+// A host or a test sets the signed-in user with FB.StandInUser = new FBStandInUser { Id, Name, Email, Permissions, Friends }.
 // FB.Init makes the SDK initialised; a log-in signs that user in with the asked permissions that the user grants
 // (all of them when Permissions is null) and is cancelled when no user is set; FB.API("/me...") answers the
-// user's id, name and e-mail, "/me/friends" an empty data list; ShareLink, FeedShare, AppRequest and
-// Mobile.AppInvite succeed and hand the given data back in the result. Every callback fires on the next frame
-// (the engine stand-in's frame hook), as the SDK's dialogs answer later. Engine.Reset signs out, forgets the user
-// and drops callbacks not yet fired.
+// user's id, name and e-mail, "/me/friends" the user's Friends (an empty data list when none); ShareLink, FeedShare,
+// AppRequest and Mobile.AppInvite succeed and hand the given data back in the result. Every callback fires on the
+// next frame (the engine stand-in's frame hook), as the SDK's dialogs answer later. Engine.Reset signs out, forgets
+// the user and drops callbacks not yet fired.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -56,6 +56,7 @@ namespace Facebook.Unity
 		public string Name;
 		public string Email;
 		public List<string> Permissions;
+		public JArray Friends;
 	}
 
 	public class AccessToken
@@ -181,7 +182,7 @@ namespace Facebook.Unity
 				result = Succeeded(me);
 			}
 			else if (path == "/me/friends")
-				result = Succeeded(new JObject { ["data"] = new JArray() });
+				result = Succeeded(new JObject { ["data"] = user.Friends ?? new JArray() });
 			else
 				result = new StandInResult { Error = "Unknown path components: " + path };
 			if (result.Error != null)
