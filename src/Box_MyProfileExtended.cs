@@ -1,4 +1,5 @@
 using UnityEngine;
+using Newtonsoft.Json.Linq;
 using AldaRex;
 
 /// <summary>
@@ -28,10 +29,41 @@ public class Box_MyProfileExtended : Box_MyProfile
 		s_Instance = null;
 	}
 
+	/// <summary>
+	/// The badge slots, each holding the player's badge of its index, or empty.
+	/// </summary>
+	public MySortableItem[] badgeSlots;
+
 	protected override void InitialiseData()
 	{
 		base.InitialiseData();
 		UpdateBadge(PR_Utility.ParseString(GlobalVariables.Player.key_value_data, "badge_url", false));
+		PR_MySellableItem.GetItems("badge", "index", 1, 0, badgeSlots.Length, callbackBadges);
+	}
+
+	int callbackBadges(WWW www)
+	{
+		int code = -1;
+		JArray badges = PR_Resource.LoadJDataArray(www.text, out code);
+		for (int i = 0; i < badgeSlots.Length; i++)
+		{
+			badgeSlots[i].ResetItem(i);
+		}
+		foreach (JObject data in badges)
+		{
+			PR_MySellableItem badge = new PR_MySellableItem(data);
+			badgeSlots[badge.index].Initialise(badge.index, gameObject, badge);
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// A badge was removed from its slot (Box_MoreMySellableItem): the slots are filled again.
+	/// </summary>
+	void OnSellableItemDeleted()
+	{
+		BusyIndicatorBox.instance.Hide();
+		InitialiseData();
 	}
 
 	/// <summary>

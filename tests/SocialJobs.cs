@@ -119,10 +119,13 @@ public class SocialJobs : GameTest
 		Until(() => things.parentItems.childCount == 2);
 		Assert.Equal("GET", Sent("/player/sellable_items").Method);
 
-		// A badge slot of my profile holding an item: Use puts it on as the badge.
-		Box_MyProfileExtended.instance.Show();
-		MySortableItem slot = Scenes.Root<MySortableItem>();
-		slot.Initialise(0, slot.gameObject, new PR_MySellableItem(Record("m1", new { sellable_item_id = "b1", sellable_item = new { images = new { icon_url_300 = badge } } })));
+		// My profile's badge slots, filled from my badges by index: Use puts slot 0's on as the badge.
+		Server.Store("/my_sellable_items", new JArray(Record("m1", new { index = 0, sellable_item_id = "b1", sellable_item = new { images = new { icon_url_300 = badge } } })));
+		Box_MyProfileExtended profile = Box_MyProfileExtended.instance;
+		profile.Show();
+		Engine.RunFor(0.1f);
+		Assert.Equal("badge", Sent("/my_sellable_items").Query["type"]);
+		MySortableItem slot = profile.badgeSlots[0];
 		Tap(slot.btnItem);
 		Tap(Box_MoreMySellableItem.instance.btnUse);
 		Until(() => GlobalVariables.Player.key_value_data.ParseString("badge_url") == badge);
@@ -130,6 +133,17 @@ public class SocialJobs : GameTest
 		Assert.Equal("badge_url", used.Fields["key_value_data_field"]);
 		Assert.Equal(badge, used.Fields["data"]);
 		Assert.NotNull(Sent("/art/badge1.png"));
+
+		// Remove takes slot 0's badge out, and the box hears of it; Put fills the free slot 1 from my things.
+		Tap(slot.btnItem);
+		Tap(Box_MoreMySellableItem.instance.btnRemove);
+		Until(() => Sent("/my_sellable_item/delete") != null && BusyIndicatorBox.instance.GetComponent<CanvasGroup>().alpha == 0, 5f);
+		Assert.Equal("b1", Sent("/my_sellable_item/delete").Fields["sellable_item_id"]);
+		Tap(profile.badgeSlots[1].btnItem);
+		Until(() => things.parentItems.GetComponentInChildren<MyThingItem>(false) != null);
+		Tap(things.parentItems.GetComponentInChildren<MyThingItem>(false).btnUse);
+		Until(() => profile.bActive);
+		Assert.Equal("1", Server.Requests.Last(r => r.Method == "POST" && r.Path.EndsWith("/my_sellable_items")).Fields["index"]);
 
 		// After a visit to the shop from the bottom bar's Store (the bar stays on Store), Buy at home opens the shop
 		// on its houses, and again on its cars.
