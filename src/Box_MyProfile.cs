@@ -156,6 +156,8 @@ using Lordatec.MMText;
 			txtName.SetText(playername,false,ELanguage.None,false);
 		txtTitle.SetText(playername,false,ELanguage.None,false);
 		txtStatus.SetText(GlobalVariables.User.updated_at.ToShortDateString(),false,ELanguage.None,false);
+		txtCoins.SetText(GlobalVariables.Player.credits.ToString(),false,ELanguage.None,false);
+		txtGems.SetText(GlobalVariables.Player.gems.ToString(),false,ELanguage.None,false);
 		// The default avatar is set first so something shows while the image loads or if loading
 		// fails.
 		imgIcon.AssignDefault(iconAvater);

@@ -114,7 +114,7 @@ public class Tab_MyProfile : Tab
 			
 		BusyIndicatorBox.instance.Hide();
 		
-		GlobalVariables.Player = PR_Player.Player;
+		GlobalVariables.User = PR_User.User;
 		
 		InitialiseData();
 	}

@@ -34,11 +34,11 @@ public class SocialJobs : GameTest
 		SignIn(1200, 30, "Tester");
 		Server.StorePlayer(PR_Profile.AccessToken, new JObject { ["name"] = "Tester Renamed" });
 		Server.SetReply("/player/info", Record("p2", new { name = "Other", credits = 777, gems = 8, country_code = "mm" }));
-		Box_MyProfile profile = Build<Box_MyProfile>(typeof(Box_OtherPlayerProfile), typeof(PlayerItem), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager), typeof(IconManager));
+		Box_MyProfile profile = Build<Box_MyProfile>(typeof(Box_OtherPlayerProfile), typeof(PlayerItem), typeof(Tab_MyProfile), typeof(MyConfigurationsManager), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager), typeof(IconManager));
 		Engine.RunFor(1f);
 
 		profile.Show();
-		Assert.Equal("Tester", profile.txtTitle.Text);
+		Assert.Equal(new[] { "Tester", "1200", "30" }, new[] { profile.txtTitle.Text, profile.txtCoins.Text, profile.txtGems.Text });
 		Tap(profile.btnRefresh);
 		Until(() => profile.txtTitle.Text == "Tester Renamed");
 		Assert.Equal("GET", Sent("/player").Method);
@@ -51,6 +51,16 @@ public class SocialJobs : GameTest
 		Assert.Equal("p2", Sent("/player/info").Query["player_id"]);
 		Assert.True(other.GetComponent<CanvasGroup>().interactable);
 		Assert.Equal("Other", other.txtName.Text);
+
+		// The profile tab shows the user's phone numbers as a refresh of the user brings them.
+		JObject user = JObject.Parse(PR_Profile.User);
+		user.Remove("player_id");
+		user["ph_mpt"] = "09420000001";
+		Server.SetReply("/user", new JObject { ["code"] = 200, ["user"] = user, ["player"] = Me(), ["token"] = new JObject { ["token"] = PR_Profile.AccessToken } }.ToString());
+		Tab_MyProfile tab = Scenes.Root<Tab_MyProfile>();
+		tab.Show();
+		tab.onRefresh();
+		Until(() => tab.txtPhoneMPT.Text == "09420000001");
 		Assert.Empty(Engine.Exceptions);
 	}
 
