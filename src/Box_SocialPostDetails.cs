@@ -80,7 +80,7 @@ public class Box_SocialPostDetails : HUDBox {
 	{
 		this.post = post;
 
-		isUserLiked = post.likes.Contains( PR_User.User.my_id );
+		isUserLiked = post.likes.toList().Contains( PR_User.User.my_id );
 		txtDate.SetText("posted on : " + post.created_at, false);
 
 		if(isUserLiked == true)
@@ -92,7 +92,7 @@ public class Box_SocialPostDetails : HUDBox {
 			btnLike.SetText("Like", false);
 		}
 
-		isUserShared = post.shares.Contains( PR_User.User.my_id );
+		isUserShared = post.shares.toList().Contains( PR_User.User.my_id );
 		if(isUserShared == true)
 		{
 			btnShare.SetText("Shared", false);

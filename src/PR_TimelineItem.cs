@@ -43,7 +43,7 @@ public class PR_TimelineItem : EnhancedScrollerCellViewItem
 	{
 		this.post = post;
 		
-		isUserLiked = post.likes.Contains (PR_User.User.my_id);
+		isUserLiked = post.likes.toList().Contains (PR_User.User.my_id);
 		if (isUserLiked)
 		{
 			btnLike.SetText("Liked", false, ELanguage.None, false);
@@ -55,7 +55,7 @@ public class PR_TimelineItem : EnhancedScrollerCellViewItem
 			btnLike.ResetIconColor();
 		}
 		
-		isUserShared = post.shares.Contains (PR_User.User.my_id);
+		isUserShared = post.shares.toList().Contains (PR_User.User.my_id);
 		if (isUserShared)
 		{
 			btnShare.SetText("Shared", false, ELanguage.None, false);

@@ -314,9 +314,12 @@ public class SocialJobs : GameTest
 	public void J12_UseTheSocialTimeline()
 	{
 		SignIn(500, 20, "Tester");
-		Server.Store("/social/posts", new JArray(Record("s1", new { title = "Hello", description = "World", user_id = "u-other", likes = new JArray(), shares = new JArray(), comments = new JArray() })));
+		// A post I like (my id among its likes), and that I have shared by the time its details come.
+		string me = PR_User.User.my_id;
+		Server.Store("/social/posts", new JArray(Record("s1", new { title = "Hello", description = "World", user_id = "u-other", likes = new JArray(me), shares = new JArray(), comments = new JArray() })));
+		Server.SetReply("/social/post/details", Record("s1", new { title = "Hello", user_id = "u-other", likes = new JArray(me), shares = new JArray(me), comments = new JArray() }));
 		Server.Store("/social/post/comments", new JArray(Record("c1", new { title = "Nice one" })));
-		Tab_Timelines tab = Build<Tab_Timelines>(typeof(Box_Timeline), typeof(Box_FriendsTimeline), typeof(Box_Notifications), typeof(Box_Comments), typeof(Box_NewPost),
+		Tab_Timelines tab = Build<Tab_Timelines>(typeof(Box_Timeline), typeof(Box_FriendsTimeline), typeof(Box_Notifications), typeof(Box_Comments), typeof(Box_NewPost), typeof(Box_SocialPostDetails),
 			typeof(SpawnManager), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager));
 		Engine.RunFor(1f);
 		Assert.Null(Sent("/social/posts"));
@@ -329,12 +332,17 @@ public class SocialJobs : GameTest
 		Assert.Equal("Hello\nWorld", post.txtTitle.Text);
 		Assert.Equal("activity,post", Sent("/social/posts").Query["type"]);
 
+		Assert.Equal("Liked", post.btnLike.txtTitle.Text);
 		Tap(post.btnLike);
-		Assert.Equal("1 likes 0 shares 0 comments", post.txtStatus.Text);
+		Assert.Equal("0 likes 0 shares 0 comments", post.txtStatus.Text);
 		Tap(post.btnShare);
 		Until(() => Sent("/social/post/like") != null && Sent("/social/post/share") != null);
-		Assert.Equal("true", Sent("/social/post/like").Fields["status"]);
+		Assert.Equal("false", Sent("/social/post/like").Fields["status"]);
 		Assert.Equal("s1", Sent("/social/post/share").Fields["social_post_id"]);
+		Tap(post.btnItem);
+		Box_SocialPostDetails details = Box_SocialPostDetails.instance;
+		Until(() => details.btnShare.txtTitle.Text == "Shared");
+		Assert.Equal("Liked", details.btnLike.txtTitle.Text);
 
 		Tap(post.btnComment);
 		Box_Comments comments = Box_Comments.instance;
