@@ -103,20 +103,20 @@ public class ClanJobs : GameTest
 	{
 		SignIn();
 		Box_MoreProfile more = Build<Box_MoreProfile>(typeof(Box_ClanSearch), typeof(UI_MessageBox), typeof(BusyIndicatorBox), typeof(IconManager), typeof(SoundManager));
-		Server.Store("/player/clans", new JArray(Clan("clan1", "Dragons", "p0", 3), Clan("clan2", "Tigers", "p1", 2)));
-		Server.Store("/player/clan/find", new JArray(Clan("clan2", "Tigers", "p1", 2)));
+		Server.Store("/player/clans", new JArray(Clan("clan1", "Dragons", "p0", 3), Clan("clan2", "Tigers & Co", "p1", 2)));
+		Server.Store("/player/clan/find", new JArray(Clan("clan2", "Tigers & Co", "p1", 2)));
 		Engine.RunFor(1f);
 		more.Show();
 		Tap(more.btnClans);
 		Box_ClanSearch box = Box_ClanSearch.instance;
 		Until(() => box.scroller.GetComponentsInChildren<ClanItem>().Length == 2);
 
-		box.inputFieldSearch.text = "Tigers";
+		box.inputFieldSearch.text = "Tigers & Co";
 		Tap(box.btnSearch);
 		Until(() => box.scroller.GetComponentsInChildren<ClanItem>().Length == 1);
-		Assert.Equal("Tigers", Sent("/player/clan/find").Query["name"]);
+		Assert.Equal("Tigers & Co", Sent("/player/clan/find").Query["name"]);
 		ClanItem item = box.scroller.GetComponentInChildren<ClanItem>(false);
-		Assert.Equal("Tigers", item.txtName.Text);
+		Assert.Equal("Tigers & Co", item.txtName.Text);
 		Assert.Equal("2", item.txtMembers.Text);
 
 		Tap(item.btnJoin);

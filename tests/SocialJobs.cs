@@ -34,11 +34,11 @@ public class SocialJobs : GameTest
 		SignIn(1200, 30, "Tester");
 		Server.StorePlayer(PR_Profile.AccessToken, new JObject { ["name"] = "Tester Renamed" });
 		Server.SetReply("/player/info", Record("p2", new { name = "Other", credits = 777, gems = 8, country_code = "mm" }));
-		Box_MyProfile profile = Build<Box_MyProfile>(typeof(Box_OtherPlayerProfile), typeof(PlayerItem), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager), typeof(IconManager));
+		Box_MyProfile profile = Build<Box_MyProfile>(typeof(Box_OtherPlayerProfile), typeof(PlayerItem), typeof(Tab_MyProfile), typeof(MyConfigurationsManager), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager), typeof(IconManager));
 		Engine.RunFor(1f);
 
 		profile.Show();
-		Assert.Equal("Tester", profile.txtTitle.Text);
+		Assert.Equal(new[] { "Tester", "1200", "30" }, new[] { profile.txtTitle.Text, profile.txtCoins.Text, profile.txtGems.Text });
 		Tap(profile.btnRefresh);
 		Until(() => profile.txtTitle.Text == "Tester Renamed");
 		Assert.Equal("GET", Sent("/player").Method);
@@ -51,6 +51,16 @@ public class SocialJobs : GameTest
 		Assert.Equal("p2", Sent("/player/info").Query["player_id"]);
 		Assert.True(other.GetComponent<CanvasGroup>().interactable);
 		Assert.Equal("Other", other.txtName.Text);
+
+		// The profile tab shows the user's phone numbers as a refresh of the user brings them.
+		JObject user = JObject.Parse(PR_Profile.User);
+		user.Remove("player_id");
+		user["ph_mpt"] = "09420000001";
+		Server.SetReply("/user", new JObject { ["code"] = 200, ["user"] = user, ["player"] = Me(), ["token"] = new JObject { ["token"] = PR_Profile.AccessToken } }.ToString());
+		Tab_MyProfile tab = Scenes.Root<Tab_MyProfile>();
+		tab.Show();
+		tab.onRefresh();
+		Until(() => tab.txtPhoneMPT.Text == "09420000001");
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -127,10 +137,13 @@ public class SocialJobs : GameTest
 		Until(() => things.parentItems.childCount == 2);
 		Assert.Equal("GET", Sent("/player/sellable_items").Method);
 
-		// A badge slot of my profile holding an item: Use puts it on as the badge.
-		Box_MyProfileExtended.instance.Show();
-		MySortableItem slot = Scenes.Root<MySortableItem>();
-		slot.Initialise(0, slot.gameObject, new PR_MySellableItem(Record("m1", new { sellable_item_id = "b1", sellable_item = new { images = new { icon_url_300 = badge } } })));
+		// My profile's badge slots, filled from my badges by index: Use puts slot 0's on as the badge.
+		Server.Store("/my_sellable_items", new JArray(Record("m1", new { index = 0, sellable_item_id = "b1", sellable_item = new { images = new { icon_url_300 = badge } } })));
+		Box_MyProfileExtended profile = Box_MyProfileExtended.instance;
+		profile.Show();
+		Engine.RunFor(0.1f);
+		Assert.Equal("badge", Sent("/my_sellable_items").Query["type"]);
+		MySortableItem slot = profile.badgeSlots[0];
 		Tap(slot.btnItem);
 		Tap(Box_MoreMySellableItem.instance.btnUse);
 		Until(() => GlobalVariables.Player.key_value_data.ParseString("badge_url") == badge);
@@ -138,6 +151,17 @@ public class SocialJobs : GameTest
 		Assert.Equal("badge_url", used.Fields["key_value_data_field"]);
 		Assert.Equal(badge, used.Fields["data"]);
 		Assert.NotNull(Sent("/art/badge1.png"));
+
+		// Remove takes slot 0's badge out, and the box hears of it; Put fills the free slot 1 from my things.
+		Tap(slot.btnItem);
+		Tap(Box_MoreMySellableItem.instance.btnRemove);
+		Until(() => Sent("/my_sellable_item/delete") != null && BusyIndicatorBox.instance.GetComponent<CanvasGroup>().alpha == 0, 5f);
+		Assert.Equal("b1", Sent("/my_sellable_item/delete").Fields["sellable_item_id"]);
+		Tap(profile.badgeSlots[1].btnItem);
+		Until(() => things.parentItems.GetComponentInChildren<MyThingItem>(false) != null);
+		Tap(things.parentItems.GetComponentInChildren<MyThingItem>(false).btnUse);
+		Until(() => profile.bActive);
+		Assert.Equal("1", Server.Requests.Last(r => r.Method == "POST" && r.Path.EndsWith("/my_sellable_items")).Fields["index"]);
 
 		// From the bottom bar's Others, Buy at home opens the store (the bar stands on Store) on its houses, and
 		// again, from Others, on its cars.
@@ -166,7 +190,9 @@ public class SocialJobs : GameTest
 		Server.Store("/user/friends", new JArray(Record("u-alice", new { name = "Alice" })));
 		Server.Store("/user/friend_requests", new JArray(Record("r1", new { sender_user_id = "u-bob", sender_name = "Bob" })));
 		Server.Store("/user/find", new JArray(Record("u-carol", new { name = "Carol" })));
-		Box_Social box = Build<Box_Social>(typeof(Box_Friends), typeof(Box_FriendRequests), typeof(Box_SearchPlayers), typeof(Box_MoreUserInfo), typeof(MyConfigurationsManager),
+		Facebook.Unity.FB.StandInUser = new Facebook.Unity.FBStandInUser { Id = "10001", Friends = new JArray(new JObject { ["id"] = "10002", ["name"] = "Faye" }) };
+		Facebook.Unity.FB.LogInWithReadPermissions();
+		Box_Social box = Build<Box_Social>(typeof(Box_Friends), typeof(Box_FriendRequests), typeof(Box_FacebookFriends), typeof(Box_SearchPlayers), typeof(Box_MoreUserInfo), typeof(MyConfigurationsManager),
 			typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager), typeof(Localisation));
 		Engine.RunFor(1f);
 
@@ -181,6 +207,12 @@ public class SocialJobs : GameTest
 		Until(() => !request.gameObject.activeSelf);
 		Assert.Equal("u-bob", Sent("/user/friend/respond_request").Fields["sender_user_id"]);
 		Assert.Equal("true", Sent("/user/friend/respond_request").Fields["respond_status"]);
+
+		// The Facebook panel, hidden until its toggle, lists the Facebook friends.
+		Box_FacebookFriends facebook = Scenes.Root<Box_FacebookFriends>();
+		Assert.False(facebook.gameObject.activeSelf);
+		Tap(box.toggleFacebook.GetComponent<Toggle>());
+		Until(() => facebook.scroller.GetComponentInChildren<FriendItem>(false)?.txtName.text == "Faye");
 
 		// Search: an empty text is refused; a name finds the player, who is then asked to be a friend.
 		Box_SearchPlayers search = Box_SearchPlayers.instance;
@@ -289,9 +321,12 @@ public class SocialJobs : GameTest
 	public void J12_UseTheSocialTimeline()
 	{
 		SignIn(500, 20, "Tester");
-		Server.Store("/social/posts", new JArray(Record("s1", new { title = "Hello", description = "World", user_id = "u-other", likes = new JArray(), shares = new JArray(), comments = new JArray() })));
+		// A post I like (my id among its likes), and that I have shared by the time its details come.
+		string me = PR_User.User.my_id;
+		Server.Store("/social/posts", new JArray(Record("s1", new { title = "Hello", description = "World", user_id = "u-other", likes = new JArray(me), shares = new JArray(), comments = new JArray() })));
+		Server.SetReply("/social/post/details", Record("s1", new { title = "Hello", user_id = "u-other", likes = new JArray(me), shares = new JArray(me), comments = new JArray() }));
 		Server.Store("/social/post/comments", new JArray(Record("c1", new { title = "Nice one" })));
-		Tab_Timelines tab = Build<Tab_Timelines>(typeof(Box_Timeline), typeof(Box_FriendsTimeline), typeof(Box_Notifications), typeof(Box_Comments), typeof(Box_NewPost),
+		Tab_Timelines tab = Build<Tab_Timelines>(typeof(Box_Timeline), typeof(Box_FriendsTimeline), typeof(Box_Notifications), typeof(Box_Comments), typeof(Box_NewPost), typeof(Box_SocialPostDetails),
 			typeof(SpawnManager), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager));
 		Engine.RunFor(1f);
 		Assert.Null(Sent("/social/posts"));
@@ -304,12 +339,17 @@ public class SocialJobs : GameTest
 		Assert.Equal("Hello\nWorld", post.txtTitle.Text);
 		Assert.Equal("activity,post", Sent("/social/posts").Query["type"]);
 
+		Assert.Equal("Liked", post.btnLike.txtTitle.Text);
 		Tap(post.btnLike);
-		Assert.Equal("1 likes 0 shares 0 comments", post.txtStatus.Text);
+		Assert.Equal("0 likes 0 shares 0 comments", post.txtStatus.Text);
 		Tap(post.btnShare);
 		Until(() => Sent("/social/post/like") != null && Sent("/social/post/share") != null);
-		Assert.Equal("true", Sent("/social/post/like").Fields["status"]);
+		Assert.Equal("false", Sent("/social/post/like").Fields["status"]);
 		Assert.Equal("s1", Sent("/social/post/share").Fields["social_post_id"]);
+		Tap(post.btnItem);
+		Box_SocialPostDetails details = Box_SocialPostDetails.instance;
+		Until(() => details.btnShare.txtTitle.Text == "Shared");
+		Assert.Equal("Liked", details.btnLike.txtTitle.Text);
 
 		Tap(post.btnComment);
 		Box_Comments comments = Box_Comments.instance;

@@ -41,7 +41,7 @@ namespace AldaRex
 		#endregion
 
 		/// <summary>
-		/// GET url with data as the query string; the values go in as given (callers escape what needs it).
+		/// GET url with data as the query string; a value is escaped unless its caller has escaped it already.
 		/// </summary>
 		public void HttpGetDirect(string url, Hashtable data, Func<WWW, int> callbackFunction = null)
 		{
@@ -53,7 +53,8 @@ namespace AldaRex
 					query.Append(query.Length == 0 ? "" : "&");
 					query.Append(WWW.EscapeURL(entry.Key.ToString()));
 					query.Append("=");
-					query.Append(entry.Value == null ? string.Empty : entry.Value.ToString());
+					string value = entry.Value == null ? string.Empty : entry.Value.ToString();
+					query.Append(Uri.UnescapeDataString(value) == value ? WWW.EscapeURL(value) : value);
 				}
 			}
 
