@@ -45,13 +45,10 @@ public class Adapter_OSAChat : MonoBehaviour
 
 	public void AddItem(PR_ChatMessage message)
 	{
-		// The first message is compared with an empty one, so it always shows its sender.
-		PR_ChatMessage previous = messages.Count > 0 ? messages[messages.Count - 1] : new PR_ChatMessage();
-
 		GameObject obj = Instantiate(itemPrefab.gameObject);
 		obj.transform.SetParent(content, false);
 		ChatItem item = obj.GetComponent<ChatItem>();
-		item.PreInitialise(message, previous);
+		item.PreInitialise(message, Previous(messages.Count));
 
 		messages.Add(message);
 		items.Add(item);
@@ -68,8 +65,14 @@ public class Adapter_OSAChat : MonoBehaviour
 	{
 		for (int i = 0; i < items.Count; i++)
 		{
-			items[i].PreInitialise(messages[i], i > 0 ? messages[i - 1] : new PR_ChatMessage());
+			items[i].PreInitialise(messages[i], Previous(i));
 		}
+	}
+
+	// The message before the one at index; the first is compared with an empty one, so it always shows its sender.
+	private PR_ChatMessage Previous(int index)
+	{
+		return index > 0 ? messages[index - 1] : new PR_ChatMessage();
 	}
 
 	public void ScrollToLast()
