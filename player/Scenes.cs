@@ -254,6 +254,17 @@ public static class Scenes
 				}
 			}
 		}
+		Box_BottomBar bottomBar = c as Box_BottomBar;
+		if (bottomBar != null)
+		{
+			// The five tabs are one toggle group, as a tab bar is: switching one on switches the others off.
+			Wire(bottomBar, 0);
+			UnityEngine.UI.ToggleGroup tabs = bottomBar.gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
+			foreach (UI_ToggleButton tab in new[] { bottomBar.btnDailyQuests, bottomBar.btnChat, bottomBar.btnGame, bottomBar.btnStore, bottomBar.btnOthers })
+			{
+				tab.SetToggleGroup(tabs);
+			}
+		}
 		IAPItemVelbetix iapItem = c as IAPItemVelbetix;
 		if (iapItem != null)
 		{

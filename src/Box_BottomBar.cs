@@ -101,9 +101,10 @@ public class Box_BottomBar : MonoBehaviour
         if (bottomBarType == BottomBarType.Store)
             return;
 
+        // Set before the toggle, so that its own handler (onStore) does not open the store a second time.
+        bottomBarType = BottomBarType.Store;
         btnStore.ToggleOnOff(true);
 
-        bottomBarType = BottomBarType.Store;
         Messenger<bool>.Invoke("TabButtonChanged", true);
 
         Box_Shop.instance.Show(itemType);

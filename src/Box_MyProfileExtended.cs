@@ -30,7 +30,8 @@ public class Box_MyProfileExtended : Box_MyProfile
 	}
 
 	/// <summary>
-	/// The badge slots, each holding the player's badge of its index, or empty.
+	/// The badge slots, each holding the player's badge of its index, or empty; the placed badges' ids
+	/// are kept in GlobalVariables.mySellableItemIDs.
 	/// </summary>
 	public MySortableItem[] badgeSlots;
 
@@ -49,10 +50,12 @@ public class Box_MyProfileExtended : Box_MyProfile
 		{
 			badgeSlots[i].ResetItem(i);
 		}
+		GlobalVariables.mySellableItemIDs.Clear();
 		foreach (JObject data in badges)
 		{
 			PR_MySellableItem badge = new PR_MySellableItem(data);
 			badgeSlots[badge.index].Initialise(badge.index, gameObject, badge);
+			GlobalVariables.mySellableItemIDs.Add(badge.sellable_item_id);
 		}
 		return 0;
 	}

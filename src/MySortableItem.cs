@@ -39,7 +39,7 @@ public class MySortableItem : PoolObject
 		this.listener = listener;
 
 		imgIcon.AssignDefault(defaultSprite);
-		imgIcon.LoadImage ( AldaRex.PR_Utility.ParseString (sellableItem.images, "icon_url_300"));
+		imgIcon.LoadImage ( AldaRex.PR_Utility.ParseString (sellableItem.images, "icon_url_300"), false);
 	}
 
 	void onItemClicked ()

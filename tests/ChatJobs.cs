@@ -220,6 +220,12 @@ public class ChatJobs : GameTest
 		Until(() => Sent("/chat/messages").Method == "POST" && !chat.bActive);
 		Assert.Equal("table1", Sent("/chat/messages").Fields["room_name"]);
 		Assert.Equal("Good luck", Sent("/chat/messages").Fields["message"]);
+
+		// The bar's tabs are one group: Game switches Chat off, so one tap on Chat opens the chat again.
+		Switch(Box_BottomBar.instance.btnGame);
+		Assert.False(Box_BottomBar.instance.btnChat.IsOn());
+		Switch(Box_BottomBar.instance.btnChat);
+		Until(() => chat.bActive);
 		Assert.Empty(Engine.Exceptions);
 	}
 

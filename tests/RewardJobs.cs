@@ -210,7 +210,7 @@ public class RewardJobs : GameTest
 		Configs(new JObject(), new JObject { ["gifts"] = new JArray(Gift("MPT 1000", "ph_bill_mpt", 1000, 3000),
 			Gift("Ooredoo 1000", "ph_bill_ooredoo", 1000, 2500), Gift("MPT 10000", "ph_bill_mpt", 10000, 8000), Gift("Mug", "prize", 1, 2000)) });
 		Tab_MyProfile profile = BuildWith<Tab_MyProfile>(typeof(MyConfigurationsManager), typeof(IconManager), typeof(Box_ClaimGifts),
-			typeof(Box_ConfirmClaimGifts), typeof(Box_GiftPointsNeeded), typeof(Box_PhoneNumVerification), typeof(Box_Gifts), typeof(Box_ExchangePhoneBills));
+			typeof(Box_ConfirmClaimGifts), typeof(Box_GiftPointsNeeded), typeof(Box_PhoneNumVerification), typeof(Box_Gifts), typeof(Box_ExchangePhoneBills), typeof(Box_GiftDetails));
 		Until(() => MyConfigurationsManager.instance.GetGifts().Count == 4);
 		Box_ClaimGifts gifts = Box_ClaimGifts.instance;
 		Func<string, GiftItem> gift = price => gifts.parentItem.GetComponentsInChildren<GiftItem>().Single(g => g.txtPrice.Text == price);
@@ -230,11 +230,7 @@ public class RewardJobs : GameTest
 		Until(() => Box_PhoneNumVerification.instance.bActive);
 		Assert.False(Box_ConfirmClaimGifts.instance.bActive);
 
-		// The MPT gift, with the verified MPT number, is asked for by hand.
-		JObject player = JObject.Parse(PR_Profile.Player);
-		player["custom_data"]["gift_points"] = 2000;
-		JObject claimed = Gift("MPT 1000", "ph_bill_mpt", 1000, 3000);
-		Server.SetReply("/gift/request_manual", new JObject { ["code"] = 200, ["message"] = "OK", ["gift"] = claimed, ["player"] = player }.ToString());
+		// The MPT gift, with the verified MPT number, is asked for by hand, and its points are taken off.
 		Tap(gift("3000").btnItem);
 		Box_ConfirmClaimGifts confirm = Box_ConfirmClaimGifts.instance;
 		Until(() => confirm.bActive);
@@ -254,11 +250,12 @@ public class RewardJobs : GameTest
 		confirm.Show(new PR_Gift(Gift("Mug", "prize", 1, 2000)), string.Empty);
 		Engine.RunFor(0.5f);
 		Tap(confirm.btnConfirm);
-		Until(() => Sent("/gift/bill_points") != null);
+		Until(() => Box_GiftDetails.instance.bActive);
 		Assert.Equal(new[] { "prize", "1", "2000" }, new[] { "type", "amount", "required_points" }.Select(f => Sent("/gift/bill_points").Fields[f]));
+		Assert.Equal("1Ks", Box_GiftDetails.instance.txtPrice.Text);
 
 		// An Ooredoo number not verified yet: confirming asks to verify it, and verifying it claims no bill payment.
-		CloseMessage();
+		Box_GiftDetails.instance.Hide();
 		Player(new JObject { ["custom_data"] = new JObject { ["gift_points"] = 5000 } });
 		User(new JObject { ["ph_ooredoo"] = "09970000002" });
 		Tap(gift("2500").btnItem);
@@ -271,12 +268,10 @@ public class RewardJobs : GameTest
 		Tap(verification.btnVerify);
 		Until(() => !verification.bActive);
 
-		// The gifts already claimed, with their codes.
-		claimed["gift_code"] = "MPT-CODE-1";
-		Server.Store("/player/gifts", new JArray(new JObject { ["gift"] = claimed }));
+		// The gifts already claimed.
 		Tap(profile.btnViewGifts);
-		Until(() => Box_Gifts.instance.spawnPoint.GetComponentsInChildren<ClaimedGiftItem>().Length == 1);
-		Assert.Equal("MPT-CODE-1", Box_Gifts.instance.spawnPoint.GetComponentInChildren<ClaimedGiftItem>(false).txtCode.Text);
+		Until(() => Box_Gifts.instance.spawnPoint.GetComponentsInChildren<ClaimedGiftItem>().Length == 2);
+		Assert.Equal(new[] { "1000Ks", "1Ks" }, Box_Gifts.instance.spawnPoint.GetComponentsInChildren<ClaimedGiftItem>().Select(g => g.txtPrice.Text));
 		Assert.Equal("20", Sent("/player/gifts").Query["count_per_page"]);
 
 		// 300 bill points are too few for a phone bill (500).

@@ -124,7 +124,7 @@ public class SocialJobs : GameTest
 	{
 		SignIn(500, 20, "Tester");
 		string badge = Server.Url + "/art/badge1.png";
-		Server.Store("/player/sellable_items", new JArray(Record("b1", new { type = "badge" }), Record("h1", new { type = "house" })));
+		Server.Store("/player/sellable_items", new JArray(Record("b1", new { type = "badge", images = new { icon_url_300 = badge } }), Record("h1", new { type = "house" })));
 		JObject badged = Me();
 		badged["key_value_data"] = new JObject { ["badge_url"] = badge };
 		Server.SetReply("/v2.1/player/key_value_data", badged);
@@ -137,11 +137,12 @@ public class SocialJobs : GameTest
 		Until(() => things.parentItems.childCount == 2);
 		Assert.Equal("GET", Sent("/player/sellable_items").Method);
 
-		// My profile's badge slots, filled from my badges by index: Use puts slot 0's on as the badge.
-		Server.Store("/my_sellable_items", new JArray(Record("m1", new { index = 0, sellable_item_id = "b1", sellable_item = new { images = new { icon_url_300 = badge } } })));
+		// My profile's badge slots, filled from my badges by index, each with its picture: Use puts slot 0's on as the badge.
+		Server.Store("/my_sellable_items", new JArray(Record("m1", new { index = 0, sellable_item_id = "b1" })));
 		Box_MyProfileExtended profile = Box_MyProfileExtended.instance;
+		int pictures = Server.Requests.Count(r => r.Path == "/art/badge1.png");
 		profile.Show();
-		Engine.RunFor(0.1f);
+		Until(() => Server.Requests.Count(r => r.Path == "/art/badge1.png") > pictures);
 		Assert.Equal("badge", Sent("/my_sellable_items").Query["type"]);
 		MySortableItem slot = profile.badgeSlots[0];
 		Tap(slot.btnItem);
@@ -150,18 +151,28 @@ public class SocialJobs : GameTest
 		Request used = Sent("/v2.1/player/key_value_data");
 		Assert.Equal("badge_url", used.Fields["key_value_data_field"]);
 		Assert.Equal(badge, used.Fields["data"]);
-		Assert.NotNull(Sent("/art/badge1.png"));
 
-		// Remove takes slot 0's badge out, and the box hears of it; Put fills the free slot 1 from my things.
+		// Remove takes slot 0's badge out, and the box hears of it; Put fills the free slot 1 from my things, where
+		// the removed badge may be put again.
 		Tap(slot.btnItem);
 		Tap(Box_MoreMySellableItem.instance.btnRemove);
 		Until(() => Sent("/my_sellable_item/delete") != null && BusyIndicatorBox.instance.GetComponent<CanvasGroup>().alpha == 0, 5f);
 		Assert.Equal("b1", Sent("/my_sellable_item/delete").Fields["sellable_item_id"]);
+		Engine.RunFor(0.5f);
 		Tap(profile.badgeSlots[1].btnItem);
 		Until(() => things.parentItems.GetComponentInChildren<MyThingItem>(false) != null);
-		Tap(things.parentItems.GetComponentInChildren<MyThingItem>(false).btnUse);
+		MyThingItem[] mine = things.parentItems.GetComponentsInChildren<MyThingItem>(false);
+		Assert.All(mine, item => Assert.True(item.btnUse.gameObject.activeSelf));
+		Tap(mine[0].btnUse);
 		Until(() => profile.bActive);
 		Assert.Equal("1", Server.Requests.Last(r => r.Method == "POST" && r.Path.EndsWith("/my_sellable_items")).Fields["index"]);
+
+		// A badge in a slot shows "using" and can't be put into another.
+		Engine.RunFor(0.5f);
+		Tap(profile.badgeSlots[2].btnItem);
+		Until(() => things.bActive);
+		Assert.Single(things.parentItems.GetComponentsInChildren<MyThingItem>(false), item => item.objUsing.activeSelf && !item.btnUse.gameObject.activeSelf);
+		Tap(things.btnBack);
 
 		// From the bottom bar's Others, Buy at home opens the store (the bar stands on Store) on its houses, and
 		// again, from Others, on its cars.
@@ -172,14 +183,17 @@ public class SocialJobs : GameTest
 		Tap(Box_BuyHouses.instance.btnBuy);
 		Until(() => Sent("/sellable_items")?.Query["type"] == "house");
 		Assert.True(Box_BottomBar.instance.btnStore.IsOn());
+		Assert.False(Box_BottomBar.instance.btnOthers.IsOn());
 		Assert.True(Box_Shop.instance.GetComponent<CanvasGroup>().interactable);
 		Assert.False(Box_BuyHouses.instance.GetComponent<CanvasGroup>().interactable);
 		Tap(Box_Shop.instance.btnBack);
 		Until(() => !Box_Shop.instance.bActive);
 		Toggle(Box_BottomBar.instance.btnOthers);
 		Tap(home.btnCars);
+		int asked = Server.Requests.Count(r => r.Path == "/sellable_items");
 		Tap(Box_BuyCars.instance.btnBuy);
 		Until(() => Sent("/sellable_items").Query["type"] == "car" && Box_Shop.instance.bActive);
+		Assert.Equal(asked + 1, Server.Requests.Count(r => r.Path == "/sellable_items"));
 		Assert.Empty(Engine.Exceptions);
 	}
 

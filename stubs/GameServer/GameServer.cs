@@ -6,6 +6,9 @@
 // stores the answer as its player or user, a POST answers the sender's own: the player with each sent
 // <name>_to_add added to its <name> and item_to_add to its items, the user with the sent fields
 // merged in (for /user/key_value_data, the sent data under key_value_data_field of its key_value_data).
+// A gift claim answers the gift and the player with the claimed points taken off, and is kept for the
+// player's /player/gifts, which, like /my_sellable_items, answers that player's records only;
+// a placed item (/my_sellable_items) comes with its sellable item, and /my_sellable_item/delete removes it.
 // It charges no payment: a top-up card or a direct phone-bill charge is answered "not charged". It
 // computes no other game rule.
 using System;
@@ -57,6 +60,8 @@ namespace GameServerStandIn
 			"/daily_quest/claim", "/sticker_group/buy", "/sellable_item/buy", "/sellable_item/gift", "/reward/claim",
 			"/reward/ph_bill/claim", "/claimable_item/claim"
 		};
+		// Gift claims (PR_Gift), answered with the gift and the sender's player.
+		static readonly HashSet<string> giftPaths = new HashSet<string> { "/gift/request", "/gift/request/money_points", "/gift/request_manual", "/gift/bill_points" };
 		// POSTs whose answer the game stores as its user (PR_User).
 		static readonly HashSet<string> userPaths = new HashSet<string> {
 			"/user/credits", "/user/upgrade_game", "/user/key_value_data", "/sms/verify", "/user/ph_no", "/user/blocks", "/user/block/remove"
@@ -267,10 +272,21 @@ namespace GameServerStandIn
 				record["_id"] = new JObject { ["$oid"] = NewId() };
 				if (player != null && record["player_id"] == null)
 					record["player_id"] = Id(player);
-				JToken old;
-				JArray list = stored.TryGetValue(path, out old) ? old as JArray ?? new JArray(old) : new JArray();
-				list.Add(record);
-				stored[path] = list;
+				Keep(path, record);
+				if (path == "/my_sellable_item/delete")
+					foreach (JToken placed in Mine("/my_sellable_items", player).Where(r => Text(r["sellable_item_id"]) == Field(request, "sellable_item_id")).ToList())
+						placed.Remove();
+				if (giftPaths.Contains(path) && player != null) {
+					// A gift claim: the points that the game checked are taken off, and the gift is kept for /player/gifts.
+					bool billPoints = path == "/gift/bill_points" || Field(request, "is_bill_point") == "true";
+					if (!(player["custom_data"] is JObject))
+						player["custom_data"] = new JObject();
+					JObject custom = (JObject)player["custom_data"];
+					string points = billPoints ? "bill_points" : "gift_points";
+					custom[points] = ((long?)custom[points] ?? 0) - ((long?)record[path == "/gift/bill_points" ? "required_points" : "required_credits"] ?? 0);
+					Keep("/player/gifts", new JObject { ["player_id"] = Id(player), ["gift"] = record.DeepClone() });
+					return Ok(new JObject { ["code"] = 200, ["message"] = "OK", ["gift"] = record, ["player"] = player.DeepClone() }.ToString(Formatting.None));
+				}
 				if (!own)
 					return Ok(Answer(200, record));
 				if (userPaths.Contains(path)) {
@@ -301,8 +317,36 @@ namespace GameServerStandIn
 				return Ok(Answer(200, new JArray()));
 			if (!(found is JArray))
 				return Ok(Answer(200, found.DeepClone()));
-			return Ok(Answer(200, new JArray(found.Where(r => !(r is JObject) || request.Query.All(q => r[q.Key] == null || q.Value.Length == 0 || Text(r[q.Key]) == q.Value))
-				.Select(r => r.DeepClone()))));
+			JArray answer = new JArray(Mine(path, player).Where(r => !(r is JObject) || request.Query.All(q => r[q.Key] == null || q.Value.Length == 0 || Text(r[q.Key]) == q.Value))
+				.Select(r => r.DeepClone()));
+			// A placed item comes with the sellable item it names.
+			if (path == "/my_sellable_items")
+				foreach (JObject placed in answer.OfType<JObject>()) {
+					JToken item = new[] { "/player/sellable_items", "/sellable_items" }.Where(stored.ContainsKey).SelectMany(p => stored[p] as JArray ?? new JArray(stored[p]))
+						.FirstOrDefault(r => r["_id"] != null && Text(r["_id"]) == Text(placed["sellable_item_id"]));
+					if (item != null)
+						placed["sellable_item"] = item.DeepClone();
+				}
+			return Ok(Answer(200, answer));
+		}
+
+		// The records kept for a path: for the player's own gifts and placed items, those of the signed-in player.
+		IEnumerable<JToken> Mine(string path, JObject player)
+		{
+			JToken found;
+			if (!stored.TryGetValue(path, out found) || !(found is JArray))
+				return Enumerable.Empty<JToken>();
+			bool own = path == "/player/gifts" || path == "/my_sellable_items";
+			return found.Where(r => !own || player == null || !(r is JObject) || r["player_id"] == null || Text(r["player_id"]) == Id(player));
+		}
+
+		// Adds a record to what GET on the path answers.
+		void Keep(string path, JObject record)
+		{
+			JToken old;
+			JArray list = stored.TryGetValue(path, out old) ? old as JArray ?? new JArray(old) : new JArray();
+			list.Add(record);
+			stored[path] = list;
 		}
 
 		// Creates a user and its player from the sign-up fields.
