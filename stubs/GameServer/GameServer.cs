@@ -322,7 +322,7 @@ namespace GameServerStandIn
 			// A placed item comes with the sellable item it names.
 			if (path == "/my_sellable_items")
 				foreach (JObject placed in answer.OfType<JObject>()) {
-					JToken item = new[] { "/player/sellable_items", "/sellable_items" }.Where(stored.ContainsKey).SelectMany(p => stored[p] as JArray ?? new JArray(stored[p]))
+					JToken item = new[] { "/player/sellable_items", "/sellable_items" }.SelectMany(p => Mine(p, player))
 						.FirstOrDefault(r => r["_id"] != null && Text(r["_id"]) == Text(placed["sellable_item_id"]));
 					if (item != null)
 						placed["sellable_item"] = item.DeepClone();
