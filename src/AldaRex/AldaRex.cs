@@ -279,7 +279,7 @@ namespace AldaRex
                 if (DateTime.TryParse(strBirthday, out dtBirth))
                 {
                     //No leap year this time
-                    iAge = (int)Mathf.CeilToInt((float)new TimeSpan(DateTime.UtcNow.Ticks - dtBirth.Ticks).TotalDays / 365);
+                    iAge = (int)Mathf.FloorToInt((float)new TimeSpan(DateTime.UtcNow.Ticks - dtBirth.Ticks).TotalDays / 365);
                     Debug.Log("Age : " + iAge);
                 }
 
@@ -434,7 +434,7 @@ namespace AldaRex
         public static IEnumerator RetrieveInvitableFriendsList()
         {
             ArrayList friendsList = new ArrayList();
-            strFriendsList = string.Empty;
+            string strInvitableList = string.Empty;
 
             if (!PR_Config.bReleaseVersion)
             {
@@ -475,9 +475,9 @@ namespace AldaRex
                     PR_FacebookFriend fbFriend = new PR_FacebookFriend(keyData);
 
                     friendsList.Add(fbFriend.id);
-                    strFriendsList = strFriendsList + fbFriend.id + ",";
+                    strInvitableList = strInvitableList + fbFriend.id + ",";
                 }
-                PR_Profile.InvitableFriendIDs = AldaRex.strFriendsList;
+                PR_Profile.InvitableFriendIDs = strInvitableList;
             }
             else
             {
