@@ -38,16 +38,21 @@ namespace AldaRex
 		private void FillData(PR_FacebookFriend facebookFriend)
 		{
 			this.facebookFriend = facebookFriend;
+			this.user = null;
 			this.txtName.text = facebookFriend.name;
 			// For a Facebook friend, its id is what gets loaded as the picture.
 			this.imgIcon.LoadImage(facebookFriend.id, true, null);
 		}
 
 		/// <summary>
-		/// Needs a PR_User; a cell filled from a PR_FacebookFriend has user null or stale here.
+		/// Needs a PR_User; does nothing for a cell filled from a PR_FacebookFriend.
 		/// </summary>
 		private void onMore()
 		{
+			if (this.user == null)
+			{
+				return;
+			}
 			// This shifted position is computed but never used.
 			Vector3 anchoredPosition3D = base.transform.GetComponent<RectTransform>().anchoredPosition3D;
 			anchoredPosition3D.y -= 250f;
