@@ -69,10 +69,10 @@ namespace AldaRex
 
         public static void Reset()
         {
-            prefAccessToken = String.Empty;
-            prefUsername = String.Empty;
-            prefPassword = String.Empty;
-            preMelriviaUser = String.Empty;
+            AccessToken = String.Empty;
+            Username = String.Empty;
+            Password = String.Empty;
+            User = String.Empty;
         }
 
     }
