@@ -148,15 +148,14 @@ namespace AldaRex
 		}
 
         /// <summary>
-        /// The country_code argument is ignored here. PR_User.Locale is sent instead, unlike
-        /// GetRankingInternal, which sends the argument.
+        /// Sends the caller's country_code as given, like GetRankingInternal.
         /// </summary>
         public void GetLeaderboardInternal(string challenge_id, string country_code, int count_per_page, int page_index, Func<WWW, int> callbackFunction = null)
         {
             Hashtable ht = new Hashtable ();
             PR_Resource.AddAppDetails(ref ht);
             ht.Add ("challenge_id", challenge_id);
-            ht.Add ("country_code", PR_User.Locale);
+            ht.Add ("country_code", country_code);
             // count_per_page comes before page_index in this signature, the reverse of the boss
             // fight methods, so check the argument order when calling.
             ht.Add ("count_per_page", count_per_page);
