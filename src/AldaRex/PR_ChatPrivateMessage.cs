@@ -93,10 +93,13 @@ namespace AldaRex
 			hashtable.Add("sticker_id", sticker_id);
 			hashtable.Add("sticker_url", sticker_url);
 
-			// Stored for the response handler; the POST itself uses callBackDefault.
+			// The POST runs callBackDefault, then the caller's callback, if any.
 			callbackMiddleware = callbackFunction;
 		
-			Post("/chat/private_messages", hashtable, callBackDefault);
+			Post("/chat/private_messages", hashtable, (WWW www) => {
+				int result = callBackDefault(www);
+				return callbackFunction != null ? callbackFunction(www) : result;
+			});
 		}
 
 		public void GetMessagesInternal(string player_id_to, int page_index, int count_per_page, System.Func<WWW, int> callbackFunction = null)
