@@ -46,7 +46,7 @@ namespace AldaRex
 
 			slug = PR_Utility.ParseString(data, "slug", false);
 			type = PR_Utility.ParseString(data, "type", false);
-			// keys is never parsed here, so it stays 0 unless set elsewhere.
+			keys = PR_Utility.ParseInt(data, "keys");
 			index = PR_Utility.ParseInt(data, "index");
 			gems = PR_Utility.ParseInt(data, "gems");
 			tickets = PR_Utility.ParseInt(data, "tickets");
