@@ -258,10 +258,10 @@ namespace AldaRex {
       } else {
         data.Add("completed", "false");
       }
-      // An empty player_ids string sends nothing. A non-empty one is added with the value itself
-      // as the key.
+      // An empty player_ids string sends nothing. A non-empty one is added under the
+      // "player_ids" key.
       if (!string.Equals(player_ids, string.Empty))
-        data.Add(player_ids, player_ids);
+        data.Add("player_ids", player_ids);
       data.Add("count_per_page", count_per_page);
       data.Add("page_index", page_index);
       if (callbackFunction == null)
