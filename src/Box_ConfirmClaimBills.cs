@@ -181,12 +181,12 @@ public class Box_ConfirmClaimBills : HUDBox
 
         if (string.IsNullOrEmpty(www.error))
         {
-            Hashtable data = (Hashtable)MiniJSONL.jsonDecode(www.text);
+            Hashtable data = MiniJSONL.jsonDecode(www.text) as Hashtable;
             int code = -1;
 
             // On a complete response with a code other than 200 no message is shown and the box
             // stays open.
-            if (data.ContainsKey("gift") && data.ContainsKey("player") && data.ContainsKey("code"))
+            if (data != null && data.ContainsKey("gift") && data.ContainsKey("player") && data.ContainsKey("code"))
             {
                 code = PR_Utility.ParseInt(data, "code");
                 if (code == 200)

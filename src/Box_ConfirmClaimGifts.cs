@@ -222,11 +222,11 @@ public class Box_ConfirmClaimGifts : HUDBox
         BusyIndicatorBox.instance.Hide();
         if (string.IsNullOrEmpty(www.error))
         {
-            // The cast assumes the body decodes to an object; a top-level array or invalid text
-            // would not give a Hashtable.
-            Hashtable jData = (Hashtable)MiniJSONL.jsonDecode(www.text);
+            // A body that does not decode to an object is shown as an error like any other
+            // incomplete reply.
+            Hashtable jData = MiniJSONL.jsonDecode(www.text) as Hashtable;
             int code = -1;
-            if (jData.ContainsKey("gift") && jData.ContainsKey("player") && jData.ContainsKey("code"))
+            if (jData != null && jData.ContainsKey("gift") && jData.ContainsKey("player") && jData.ContainsKey("code"))
             {
                 code = AldaRex.PR_Utility.ParseInt(jData,"code");
                 // A well-formed reply whose code is not 200 shows no message and leaves the box

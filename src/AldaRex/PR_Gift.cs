@@ -179,10 +179,10 @@ namespace AldaRex {
     /// </summary>
     int callbackUpdateGifts(WWW www) {
       if (string.IsNullOrEmpty(www.error)) {
-        // Direct cast: a body that does not decode to an object throws before the callback runs.
-        Hashtable allData = (Hashtable)MiniJSONL.jsonDecode(www.text);
+        // A body that does not decode to an object skips the refresh; the callback still runs.
+        Hashtable allData = MiniJSONL.jsonDecode(www.text) as Hashtable;
         int code = -1;
-        if (allData.ContainsKey("gift") && allData.ContainsKey("player") && allData.ContainsKey("code")) {
+        if (allData != null && allData.ContainsKey("gift") && allData.ContainsKey("player") && allData.ContainsKey("code")) {
           code = PR_Utility.ParseInt(allData, "code");
           if (code == 200) { // update credits
             Hashtable data = PR_Utility.ParseHashtable(allData, "player");
