@@ -64,6 +64,7 @@ namespace AldaRex {
 
         // Methods for calls - Callbacks
         private Func<WWW, int> callbackMiddleware;
+        private Hashtable offlineQueue;
         /// <summary>
         /// levelIndex of -1 is the default and is sent to the server unchanged.
         /// </summary>
@@ -104,9 +105,9 @@ namespace AldaRex {
             data.Add("fb_id", PR_Player.Player.fb_id);
             data.Add("level_index", levelIndex);
             data.Add("country_code", PR_User.Locale);
-            // Type and payload go into shared globals because the failure callback reads them to
-            // build the offline cache entry; a second upload started before the first fails
-            // overwrites them.
+            // Type and payload also go into shared globals; the failure callback builds the
+            // offline cache entry from this instance's own copy, so a second upload cannot
+            // overwrite it.
             GlobalVariables.type = "level_scores";
 
             // The cached copy leaves out the app details and the overwrite flag, keeping only
@@ -117,6 +118,7 @@ namespace AldaRex {
             jsonQueue.Add("level_index", levelIndex);
             jsonQueue.Add("country_code", PR_User.Locale);
             GlobalVariables.custom_data = jsonQueue;
+            offlineQueue = jsonQueue;
 
             if (overwrite) {
                 data.Add("overwrite", "true");
@@ -225,8 +227,8 @@ namespace AldaRex {
                 {
                     PlayerProfile.NeedSync = true;
                     Hashtable data = new Hashtable();
-                    data.Add("cache_type", GlobalVariables.type);
-                    data.Add("data", GlobalVariables.custom_data);
+                    data.Add("cache_type", "level_scores");
+                    data.Add("data", offlineQueue);
                     // The entry is tagged with cache_type so the cache file can hold other kinds
                     // of data besides level scores.
                     PR_OfflineCacheManager.AddToOfflineCache("level-caches.data", data.toJson());
