@@ -85,16 +85,16 @@ namespace AldaRex
 
         public static string ReturnInstanceString()
         {
-            AndroidJavaClass jc = new AndroidJavaClass("com.NorlaTor.JoyMartSocial.TestPlugins");
-            // Call on an AndroidJavaClass invokes a method on the class object itself, not on an
-            // instance of TestPlugins.
-            return jc.Call<string>("ReturnInstanceString");
+            // Instance methods are called on a new TestPlugins object; Call on an AndroidJavaClass
+            // would look them up on the class object itself.
+            AndroidJavaObject jo = new AndroidJavaObject("com.NorlaTor.JoyMartSocial.TestPlugins");
+            return jo.Call<string>("ReturnInstanceString");
         }
 
         public static int ReturnInstanceInt()
         {
-            AndroidJavaClass jc = new AndroidJavaClass("com.NorlaTor.JoyMartSocial.TestPlugins");
-            return jc.Call<int>("ReturnInstanceInt");
+            AndroidJavaObject jo = new AndroidJavaObject("com.NorlaTor.JoyMartSocial.TestPlugins");
+            return jo.Call<int>("ReturnInstanceInt");
         }
 
         //--------------------------------------------------------------//
@@ -125,8 +125,8 @@ namespace AldaRex
 
         public static void Share(string body, string subject, string url, string[] filePaths, string mimeType, bool chooser, string chooserText)
         {
-            // Builds an ACTION_SEND intent. Every returned Java reference is disposed straight
-            // away to release its JNI local reference.
+            // Builds an ACTION_SEND intent, or ACTION_SEND_MULTIPLE for a list of files. Every
+            // returned Java reference is disposed straight away to release its JNI local reference.
             using (AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent"))
             {
                 using (AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent"))
@@ -164,6 +164,7 @@ namespace AldaRex
                                 // The list of URIs is attached under EXTRA_STREAM. This branch
                                 // runs only for a non-null array, and an empty array attaches an
                                 // empty list.
+                                using (intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND_MULTIPLE"))) { }
                                 using (intentObject.Call<AndroidJavaObject>("putParcelableArrayListExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), fileArray)) { }
                             }
                         }
