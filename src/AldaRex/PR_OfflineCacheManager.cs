@@ -11,8 +11,8 @@ namespace AldaRex{
 	{
 		private static PR_OfflineCacheManager s_Instance;
 		/// <summary>
-		/// Shared static path that each method overwrites before use; the async writer captures it
-		/// at call time through the lambda closure.
+		/// Shared static path that each method overwrites before use; the async writer uses its own
+		/// copy of the path instead.
 		/// </summary>
 		private static string filePath = string.Empty;
 		private Hashtable profileCacheMap;
@@ -49,25 +49,31 @@ namespace AldaRex{
 
 		public static void ClearData()
 		{
-			filePath = GetApplicationPath() + "/";
+			if (instance == null)
+				return;
 
-			// The path ends in a slash and so names the data directory rather than a file.
-			File.WriteAllText(filePath, string.Empty);
+			// Each known cache file in the data directory is emptied.
+			foreach (string strName in instance.fileNames)
+			{
+				filePath = GetApplicationPath() + "/" + strName;
+				File.WriteAllText(filePath, string.Empty);
+			}
 		}
 
 		public static void AddToOfflineCache( string fileName, string strData )
 		{
 			// The path is built before RunAsync, so a later call that changes filePath does not
 			// redirect this write.
-			filePath = GetApplicationPath() + "/" + fileName;
+			string cachePath = GetApplicationPath() + "/" + fileName;
+			filePath = cachePath;
 			Loom.RunAsync (()=>{
 				if(!PR_Config.bReleaseVersion)
-					Debug.Log("Caching data to file : "+filePath);
+					Debug.Log("Caching data to file : "+cachePath);
 
-				if(IsFileExist(filePath))
+				if(IsFileExist(cachePath))
 				{
-					Debug.Log("File Already exist "+filePath);
-					StreamReader reader = new StreamReader(filePath);
+					Debug.Log("File Already exist "+cachePath);
+					StreamReader reader = new StreamReader(cachePath);
 					string line = string.Empty;
 					while ((line = reader.ReadLine()) != null)
 					{
@@ -90,7 +96,7 @@ namespace AldaRex{
 				}
 
 				Debug.Log("Writing new field! "+strData);
-				using (FileStream fs = new FileStream(filePath, FileMode.Append, FileAccess.Write)) {
+				using (FileStream fs = new FileStream(cachePath, FileMode.Append, FileAccess.Write)) {
 						using (StreamWriter writer = new StreamWriter(fs))
 					{
 						// One JSON object per line with a trailing comma; the sync reader expects
