@@ -5,6 +5,7 @@ namespace AldaRex
     using Newtonsoft.Json.Linq;
     using System.Collections;
     using System.Collections.Generic;
+    using System.Globalization;
     using UnityEngine;
 
     public partial class PR_Player : PR_PlayerBase
@@ -192,7 +193,7 @@ namespace AldaRex
             data.Add("fb_id", this.fb_id);
             data.Add("name", this.name);
             data.Add("avater_id", this.avater_id);
-            data.Add("avater", this.avater);
+            data.Add("avater", this.avater.toHashtable());
             data.Add("key_value_data", this.key_value_data.toHashtable());
 
             var postData = Json.Serialize(data);
@@ -295,7 +296,7 @@ namespace AldaRex
 
             this.vip_expiry_date = PR_Utility.ParseDate(data, "vip_expiry_date");
 
-            if (data["last_bonus_date"] != null)
+            if (data["last_bonus_date"] == null)
             {
                 this.last_bonus_date = DateTime.UtcNow.AddDays(-2);
             }
@@ -657,9 +658,9 @@ namespace AldaRex
             Debug.Log("UpdateDailyLoginSyncedTimeInternal");
             Hashtable data = new Hashtable();
             PR_Resource.AddAppDetails(ref data);
-            // DateTime.ToString() with no format uses the device's current culture, so the text
-            // sent varies with locale settings.
-            data.Add("last_bonus_date", DateTime.UtcNow.ToString());
+            // The date is formatted with the invariant culture, so the text sent does not vary
+            // with locale settings.
+            data.Add("last_bonus_date", DateTime.UtcNow.ToString(CultureInfo.InvariantCulture));
             PR_Resource.Post("/player/last_bonus_date", data, callbackFunction);
         }
 
@@ -668,8 +669,8 @@ namespace AldaRex
             Debug.Log("UpdateHourlyLoginSyncedTimeInternal");
             Hashtable data = new Hashtable();
             PR_Resource.AddAppDetails(ref data);
-            // Formatted with the device culture, as for the daily date.
-            data.Add("last_hourly_bonus_date", DateTime.UtcNow.ToString());
+            // Formatted with the invariant culture, as for the daily date.
+            data.Add("last_hourly_bonus_date", DateTime.UtcNow.ToString(CultureInfo.InvariantCulture));
             PR_Resource.Post("/player/last_hourly_bonus_date", data, callbackFunction);
         }
 
