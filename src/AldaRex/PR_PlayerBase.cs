@@ -513,7 +513,7 @@ namespace AldaRex
 			if (callbackFunction != null)
 				this.callbackCredits = callbackFunction;
 
-			PR_Resource.Post("/v2.1/player/key_value_data/increase", hashtable, jwt_app_info, new Func<WWW, int>(callbackUpdateKeyValueField));
+			PR_Resource.Post("/v2.1/player/key_value_data/increase", hashtable, jwt_app_info, new Func<WWW, int>(callBackUpdateCredits));
 		}
 
 		protected void AddKeyValueFieldForPlayerInternal(string player_id, string key_value_data_field, int amount, System.Func<WWW, int> callbackFunction = null)
