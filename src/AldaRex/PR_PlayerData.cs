@@ -42,13 +42,13 @@ namespace AldaRex
 		}
 
 		/// <summary>
-		/// The type argument is ignored; the request always sends PR_Player.ID as "type".
+		/// The type argument names the record that the request sends as "type".
 		/// </summary>
 		public void AddOrUpdateData(string type, Hashtable new_data, Func<UnityEngine.WWW, int> callbackFunction = null)
 		{
 			Hashtable ht = new Hashtable();
 			AddAppDetails(ref ht);
-			ht.Add("type", PR_Player.ID);
+			ht.Add("type", type);
 			ht.Add("data", new_data.toJson());
 			// With no callback given, the response goes to callBackDefault.
 			if (callbackFunction == null) {
@@ -131,8 +131,7 @@ namespace AldaRex
 		}
 
 		/// <summary>
-		/// Only ScoreType.Global issues a request; other score types build parameters and then send
-		/// nothing.
+		/// Every score type issues a request with the parameters built for it.
 		/// </summary>
 		public void LoadLeaderboard(ScoreType type, string strFBIDs, int pageNo = 1, int numPerPage = 10, Func<UnityEngine.WWW, int> callbackFunction = null)
 		{
@@ -151,12 +150,10 @@ namespace AldaRex
 				ht["country_code"] = "all";
 				ht.Add("fb_ids", strFBIDs);
 			}
-			if (type == ScoreType.Global) {
-				if (callbackFunction == null) {
-					Get("/leaderboard/datas", ht, callBackDefault);
-				} else {
-					Get("/leaderboard/datas", ht, callbackFunction);
-				}
+			if (callbackFunction == null) {
+				Get("/leaderboard/datas", ht, callBackDefault);
+			} else {
+				Get("/leaderboard/datas", ht, callbackFunction);
 			}
 		}
 	}
