@@ -96,8 +96,7 @@ namespace AldaRex
 		/// <param name="data">Data.</param>
 		public virtual void SetData(Hashtable data)
 		{
-			// Only my_id, the localised texts and the dates are set here; title and description
-			// are not read from the table, so they keep whatever they held before.
+			// my_id, title, description, the localised texts and the dates are set here.
 			my_id = PR_Utility.ParseString(PR_Utility.ParseHashtable(data,"_id"),"$oid");
 			// Unknown language names fall to the default branch and become "my", not this initial
 			// "mm".
@@ -119,6 +118,8 @@ namespace AldaRex
 				languageCode = "my";
 				break;
 			}
+			title = JObject.FromObject (PR_Utility.ParseHashtable (data, "title") ?? new Hashtable ());
+			description = JObject.FromObject (PR_Utility.ParseHashtable (data, "description") ?? new Hashtable ());
 			localised_title = PR_Utility.ParseString (title, languageCode,false);
 			localised_description = PR_Utility.ParseString (description, languageCode,false);
 			// Only Myanmar text goes through MMText.processText; other languages are used as the
