@@ -149,8 +149,8 @@ namespace AldaRex
         }
 
 		/// <summary>
-		/// Only application_id is passed on to the request; order_by, order, page_index and
-		/// count_per_page are accepted but not sent.
+		/// application_id, order_by, order, page_index and count_per_page are all passed on to
+		/// the request.
 		/// </summary>
 		public static void GetMyPosts (string application_id,
 		                               string order_by = "updated_at",
@@ -345,6 +345,10 @@ namespace AldaRex
             // called.
             param.Add("user_ids",PR_User.User.my_id);
 			param.Add("application_id",application_id);
+			param.Add("order_by",order_by);
+			param.Add("order",order);
+			param.Add("page_index",page_index);
+			param.Add("count_per_page",count_per_page);
 			
 			if (callbackFunction == null) 
 			{
