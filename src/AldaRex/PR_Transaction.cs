@@ -53,7 +53,8 @@ namespace AldaRex
 		{
        		base.SetData(data);
 			
-			// game_type is never read here, so it stays empty after parsing.
+			// game_type is set only for tournament participation.
+			game_type    = PR_Utility.ParseString(data, "game_type");
 			iap_id       = PR_Utility.ParseString(data, "iap_id");
 			amount       = PR_Utility.ParseInt(data, "amount");
 			balance      = PR_Utility.ParseInt(data, "balance");
