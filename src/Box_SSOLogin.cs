@@ -76,9 +76,9 @@ public class Box_SSOLogin : HUDBox {
 	{
 		BusyIndicatorBox.instance.Hide();
 
-		if( string.IsNullOrEmpty(www.error) )
+		Hashtable json = MiniJSONL.jsonDecode(www.text) as Hashtable;
+		if( string.IsNullOrEmpty(www.error) && json != null )
 		{
-			Hashtable json = (Hashtable)MiniJSONL.jsonDecode(www.text);
 			int code = PR_Utility.ParseInt(json, "code");
 			if(code == 200)
 			{
@@ -140,7 +140,8 @@ public class Box_SSOLogin : HUDBox {
 		}
 		else
 		{
-			// A network error shows a box with code 4, whose OK button calls Authorize again.
+			// A network error, or a reply that is not a JSON object, shows a box with code 4, whose
+			// OK button calls Authorize again.
 			Invoke("ShowReconnectionBox", 1);
 		}
 

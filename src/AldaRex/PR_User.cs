@@ -940,9 +940,14 @@ namespace AldaRex
 		{
 			Debug.Log ("Callback Authenticate");
 			if (string.IsNullOrEmpty (www.error)) {
-				// A response body that is not a JSON object makes the cast yield null or throw,
-				// and the ContainsKey calls below then fail.
-				Hashtable data_table = (Hashtable)MiniJSONL.jsonDecode (www.text);
+				// A response body that is not a JSON object yields null and is reported as a
+				// failure.
+				Hashtable data_table = MiniJSONL.jsonDecode (www.text) as Hashtable;
+				if (data_table == null) {
+					if (callbackUserAuthenticate != null)
+						callbackUserAuthenticate (-1);
+					return 0;
+				}
 
 				int code = -1;
 
@@ -1002,14 +1007,14 @@ namespace AldaRex
 		private int callbackAuthorize (WWW www)
 		{
 			if (string.IsNullOrEmpty (www.error)) {
-				Hashtable data_table = (Hashtable)MiniJSONL.jsonDecode (www.text);
+				Hashtable data_table = MiniJSONL.jsonDecode (www.text) as Hashtable;
 
 				int code = -1;
 
 				// Unlike callbackAuthenticate, this handler always invokes callbackMiddleware with
 				// the raw response, whatever the outcome, so callers must inspect the body
 				// themselves.
-				if (data_table.ContainsKey ("user") && data_table.ContainsKey ("player") &&
+				if (data_table != null && data_table.ContainsKey ("user") && data_table.ContainsKey ("player") &&
 					data_table.ContainsKey ("code")) {
 
 					code = PR_Utility.ParseInt (data_table, "code");
