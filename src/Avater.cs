@@ -520,7 +520,7 @@ public class Avater3D: MonoBehaviour {
 
         if(texHead != null) {
             matHead.mainTexture = texHead;
-            matBody.mainTexture = texHead;
+            matBody.mainTexture = texBody != null ? texBody : texHead;
         }
     }
 }
