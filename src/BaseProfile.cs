@@ -7,7 +7,7 @@ public class BaseProfile : MonoBehaviour {
 	public static void SetIntArrayValueWithIndex(string key, int index, int val)
 	{
 		int[] arr = PlayerPrefsX.GetIntArray(key);
-		arr[index] += val;
+		arr[index] = val;
 		PlayerPrefsX.SetIntArray(key, arr);
 		PlayerPrefs.Save();
 		
