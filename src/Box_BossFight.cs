@@ -86,6 +86,7 @@ public class Box_BossFight : HUDBox
         txtAmount.SetText(amount.ToString());
         remainingTime = bossFight.end_date;
         txtTimeLeft.SetText(remainingTime.toHumanReadableTimeLeft(), true);
+        CancelInvoke("ReduceTime");
         InvokeRepeating("ReduceTime", 1, 1);
     }
     
