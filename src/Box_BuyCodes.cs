@@ -53,6 +53,10 @@ public class Box_BuyCodes : HUDBox
 
 			// Only code 200 is parsed; any other code shows the raw response text as the message.
 			if (_code == 200) {
+				foreach (GameObject _oldObj in providerList) {
+					Destroy (_oldObj);
+				}
+				providerList.Clear ();
 				ArrayList arList = PR_Utility.ParseArrayList (dic, "data");
 				foreach (Hashtable _ht in arList) {
 					PR_Telecom _telecom = new PR_Telecom (_ht.toJson ().toJObject ());
