@@ -64,7 +64,7 @@ public class Box_ChatPack : HUDBox {
 
   protected override void OnScriptDisable()
   {
-    base.OnScriptEnable();
+    base.OnScriptDisable();
     Messenger<string>.RemoveListener("onChatItemClicked", onChatItemClicked);
   }
 
