@@ -192,7 +192,7 @@ public class Box_ClanMy : DashboardBox
 		}
 		else
 		{
-			UI_MessageBox.instance.Show(base.gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, 1, true);
+			UI_MessageBox.instance.Show(base.gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, -1, true);
 		}
 		return 0;
 	}
@@ -221,7 +221,7 @@ public class Box_ClanMy : DashboardBox
 				UI_MessageBox.instance.Show(base.gameObject, "Error", www.text, MessageBoxType.OK, -1, false);
 			}
 		} else {
-			UI_MessageBox.instance.Show(base.gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, 1, true);
+			UI_MessageBox.instance.Show(base.gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, -1, true);
 		}
 		return 0;
 	}
@@ -276,7 +276,7 @@ public class Box_ClanMy : DashboardBox
 				UI_MessageBox.instance.Show(base.gameObject, "Error", www.text, MessageBoxType.OK, -1, false);
 			}
 		} else {
-			UI_MessageBox.instance.Show(base.gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, 1, true);
+			UI_MessageBox.instance.Show(base.gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, -1, true);
 		}
 		return 0;
 	}
@@ -315,7 +315,7 @@ public class Box_ClanMy : DashboardBox
 				UI_MessageBox.instance.Show(base.gameObject, "Error", www.text, MessageBoxType.OK, -1, false);
 			}
 		} else {
-			UI_MessageBox.instance.Show(base.gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, 1, true);
+			UI_MessageBox.instance.Show(base.gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, -1, true);
 		}
 		return 0;
 	}

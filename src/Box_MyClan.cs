@@ -226,7 +226,7 @@ public class Box_MyClan : HUDBox
         }
         else
         {
-            UI_MessageBox.instance.Show(gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, 1, true);
+            UI_MessageBox.instance.Show(gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, -1, true);
         }
 
         return 0;
@@ -256,7 +256,7 @@ public class Box_MyClan : HUDBox
         }
         else
         {
-            UI_MessageBox.instance.Show(gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, 1, true);
+            UI_MessageBox.instance.Show(gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, -1, true);
         }
 
         return 0;
@@ -315,7 +315,7 @@ public class Box_MyClan : HUDBox
         }
         else
         {
-            UI_MessageBox.instance.Show(gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, 1, true);
+            UI_MessageBox.instance.Show(gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, -1, true);
         }
 
         return 0;
