@@ -195,12 +195,11 @@ public class Box_DailyChest : MonoBehaviour
                 int coin = PR_Utility.ParseInt(GlobalVariables.Player.key_value_data, "cur_house_bonus_credits");
                 int gem = PR_Utility.ParseInt(GlobalVariables.Player.key_value_data, "cur_house_bonus_gems");
 
-                // The clamped values are computed here, but the reward box is shown with a random
-                // 200–299 coin amount and 2 gems.
+                // The clamped values are computed here, and the reward box is shown with them.
                 coin = Mathf.Clamp(coin, 400, 3000);
                 gem = Mathf.Clamp(gem, 1, 100);
 
-                Box_BonusClaimed.instance.Show(gameObject, UnityEngine.Random.Range(200, 300), 2, true);
+                Box_BonusClaimed.instance.Show(gameObject, coin, gem, true);
             }
             else
             {
