@@ -73,9 +73,8 @@ public class Box_DailyLoginBonus : Box_FacebookWrapper
     {
         base.Show();
 
-        // The items are spawned only once; later calls only show the box again.
-        if (bInitialised)
-            return;
+        // The items are spawned only once; later calls mark them and select the claimable day again.
+        this.dailyLogin = null;
 
         Newtonsoft.Json.Linq.JArray jArray = new Newtonsoft.Json.Linq.JArray();
         // If the config is not valid JSON, the array stays empty and no day items are spawned.
@@ -89,14 +88,24 @@ public class Box_DailyLoginBonus : Box_FacebookWrapper
         }
 
         int bonus_day_index = AldaRex.PR_Utility.ParseInt(GlobalVariables.Player.custom_data,"bonus_day_index");
+        DailyLoginItem[] items = parentItems.GetComponentsInChildren<DailyLoginItem>(true);
+        int i = 0;
 
         foreach (Newtonsoft.Json.Linq.JObject jItem in jArray)
         {
             PR_DailyLogin dailyLogin = new PR_DailyLogin(jItem);
-            DailyLoginItem item = SpawnManager.instance.SpawnDailyLoginItem();
-            item.transform.SetParent(parentItems, false);
-            item.transform.localPosition = new Vector3(0, 0, 0);
-            item.transform.localScale = new Vector3(1, 1, 1);
+            DailyLoginItem item;
+            if (bInitialised)
+            {
+                item = items[i++];
+            }
+            else
+            {
+                item = SpawnManager.instance.SpawnDailyLoginItem();
+                item.transform.SetParent(parentItems, false);
+                item.transform.localPosition = new Vector3(0, 0, 0);
+                item.transform.localScale = new Vector3(1, 1, 1);
+            }
             item.Initialise(gameObject, dailyLogin);
             // Only the item whose day_index matches the stored index becomes claimable. If none
             // matches, dailyLogin stays null.
@@ -113,6 +122,9 @@ public class Box_DailyLoginBonus : Box_FacebookWrapper
 
     void onClaimBonus()
     {
+        if (dailyLogin == null)
+            return;
+
         BusyIndicatorBox.instance.ShowWithoutBackground();
 
         // bonus coin / gem
