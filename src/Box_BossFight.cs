@@ -92,7 +92,6 @@ public class Box_BossFight : HUDBox
     
     void ReduceTime()
     {
-        remainingTime = remainingTime.AddSeconds(-1);
         txtTimeLeft.SetText(remainingTime.toHumanReadableTimeLeft(), true);
     }
     

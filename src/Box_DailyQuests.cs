@@ -69,7 +69,6 @@ public class Box_DailyQuests : BottomTabBox
 
 	void ReduceTime()
 	{
-		remainingTime = remainingTime.AddSeconds (-1);
 		string addText = Localisation.instance.GetText ("ID_NewQuestsAvailableIn");
 		txtNextQuest.SetText(string.Format("{0}\n{1}", addText, PR_Extensions.toHumanReadableTimeLeft(remainingTime)), true, ELanguage.None, false);
 	}

@@ -82,12 +82,10 @@ public class Menu_DailyQuests : Menu
     #region PRIVATE_METHODS 
 
     /// <summary>
-    /// Moves the target back one second each tick. The countdown shown is the target time, read as
-    /// time left.
+    /// Shows the time left until the target each tick.
     /// </summary>
     void ReduceTime()
     {
-        remainingTime = remainingTime.AddSeconds(-1);
         txtNextQuest.SetText(string.Format("New Quests available in\n{0}", remainingTime.toHumanReadableTimeLeft()), true);
     }
 
