@@ -44,7 +44,7 @@ public class Box_DepositToBank : HUDBox
 	{
 		base.Show ();
 		this.isCoin = isCoin;
-		slider.slider.minValue = 1;
+		slider.slider.minValue = 0;
 		objCoins.SetActive (false);
 		objGems.SetActive (false);
 		maxAmount = (int)PR_Player.Player.credits;
@@ -61,6 +61,7 @@ public class Box_DepositToBank : HUDBox
 			slider.slider.maxValue = maxAmount / 50;
 		}
 		slider.slider.value = 0;
+		amountToExchange = 0;
 		txtAmountToExchange.SetText ("0");
 	}
 
