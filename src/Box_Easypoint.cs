@@ -84,6 +84,10 @@ public class Box_Easypoint : HUDBox
                 }
             }
         }
+        else
+        {
+            UI_MessageBox.instance.Show(gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, 1, true);
+        }
 
         return 0;
     }
