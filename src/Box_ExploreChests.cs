@@ -127,6 +127,7 @@ public class Box_ExploreChests : HUDBox {
       PR_Reward reward = new PR_Reward(data);
       dataRewards[reward.type] = reward;
     }
+    bInitialised = true;
   }
 
   private void onBuy() {
@@ -135,6 +136,9 @@ public class Box_ExploreChests : HUDBox {
       PR_Reward.GetRewards("index", 1, 0, 20, callbackRewards);
     }
     else {
+      if (!bInitialised) {
+        InitialiseRewards();
+      }
       requiredKeys = keysRequired[curKeyStep];
       if (GlobalVariables.Player.keys >= requiredKeys) {
         coinRewards.Clear();
