@@ -103,7 +103,7 @@ public class Box_FacebookWrapper:HUDBox {
         {
             AnalyticsManager.instance.AddFacebookFriendsInvited();
             BusyIndicatorBox.instance.Show();
-            int friendsInvited = result.To.Count();
+            friendsInvited = result.To.Count();
             PR_PlayerBase.AddCredits(friendsInvited * 30, "facebook_invite", "facebook_invite", callbackUpdateCreditsFBInvite);
         }
     }
@@ -114,7 +114,7 @@ public class Box_FacebookWrapper:HUDBox {
         if (string.IsNullOrEmpty(www.error))
         {
             UI_MessageBox.instance.Show(gameObject, Localisation.instance.GetText("ID_Congratulations"),
-                                         string.Format(Localisation.instance.GetText("ID_Reward_ShareFacebook"), 200),
+                                         string.Format(Localisation.instance.GetText("ID_Reward_ShareFacebook"), friendsInvited * 30),
                                          MessageBoxType.OK, -1);
         }
         else
