@@ -67,9 +67,9 @@ public class Box_ItemReceived : HUDBox
 		this.claimableItem = claimableItem;
 
 		imgIcon.AssignDefault(defaultIcon);
-		imgIcon.LoadImage(PR_Utility.ParseString(reward.images, "icon_url_300"), false, gameObject);
+		imgIcon.LoadImage(PR_Utility.ParseString(claimableItem.images, "icon_url_300"), false, gameObject);
 
-		txtTitle.SetText(PR_Utility.ParseString(reward.title, "mm"));
+		txtTitle.SetText(PR_Utility.ParseString(claimableItem.title, "mm"));
 	}
 
 	public override void Hide ()
