@@ -82,11 +82,13 @@ public class Box_Keyboard : HUDBox
     public void Show(UI_InputField inputField)
     {
         targetInputText = inputField;
+        txtInput = null;
         base.Show();
     }
     public void Show(UI_Text txtInput)
     {
         this.txtInput = txtInput;
+        targetInputText = null;
         base.Show();
     }
     /// <summary>
