@@ -128,8 +128,13 @@ public class Box_MelriviaRegistration : HUDBox
         int birthMonth = dropDownMonth.Value;
         // The year comes from the option text while day and month use the index, so those
         // dropdowns' index must equal the calendar number. An impossible date such as 31 February
-        // makes the DateTime constructor throw.
+        // is rejected with the date warning.
         int birthYear = int.Parse(dropDownYear.Option.text);
+        if (birthDay > System.DateTime.DaysInMonth(birthYear, birthMonth))
+        {
+            UI_MessageBox.instance.Show(null, "ID_Warning", "ID_DOBValidation", MessageBoxType.OK, 0, true);
+            return;
+        }
         System.DateTime dob = new System.DateTime(birthYear, birthMonth, birthDay);
         // Formatted with the current culture's default DateTime format.
         melriviaUser.dob = dob.ToString();
