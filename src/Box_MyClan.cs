@@ -77,16 +77,16 @@ public class Box_MyClan : HUDBox
     {
         base.Show();
 
-        // Role-specific buttons start hidden and are revealed only by a successful
-        // callbackRequests, so a failed fetch leaves no leave or destroy action visible.
-        btnRequests.gameObject.SetActive(false);
-        btnLeave.gameObject.SetActive(false);
-        btnDestroyClan.gameObject.SetActive(false);
-
         // Fetches only once per instance; after the first success, reopening shows the previously
         // filled fields without a new request.
         if (GlobalVariables.Player != null && GlobalVariables.Player.clan_id != string.Empty && !bInitialised)
         {
+            // Role-specific buttons start hidden and are revealed only by a successful
+            // callbackRequests, so a failed fetch leaves no leave or destroy action visible.
+            btnRequests.gameObject.SetActive(false);
+            btnLeave.gameObject.SetActive(false);
+            btnDestroyClan.gameObject.SetActive(false);
+
             BusyIndicatorBox.instance.ShowWithoutBackground();
             PR_Clan.GetClanInfo(callbackRequests);
         }
@@ -243,6 +243,7 @@ public class Box_MyClan : HUDBox
 
             if (code == 200)
             {
+                bInitialised = false;
                 Hide();
                 Box_CreateClan.instance.Show();
                 // Dialog is attached to this box just after it is hidden; code -1 matches no
@@ -274,6 +275,7 @@ public class Box_MyClan : HUDBox
             if (code == 200)
             {
                 // Unlike destroy, this box is not hidden before the create-clan box opens.
+                bInitialised = false;
                 Box_CreateClan.instance.Show();
                 UI_MessageBox.instance.Show(gameObject, "ID_Successful", "ID_ClanLeftMessage", MessageBoxType.OK, -1, true);
             }
