@@ -64,7 +64,10 @@ public class Box_MyGames : MonoBehaviour
     private void onDashboardRefresh(bool val)
     {
         if (gameObject.activeSelf)
+        {
+            bInitialised = false;
             onRefresh();
+        }
     }
 
     #endregion
@@ -82,8 +85,8 @@ public class Box_MyGames : MonoBehaviour
 
     private void InitialiseGames()
     {
-        // Built once only; bInitialised is never cleared here, so later refreshes do not rebuild
-        // the list.
+        // Built once only; bInitialised is never cleared here, only by a dashboard refresh, which
+        // rebuilds the list.
         if (!bInitialised)
         {
             // Items from any earlier build are despawned before new ones are made.
