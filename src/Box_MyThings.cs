@@ -20,6 +20,8 @@ public class Box_MyThings : HUDBox
 
     List<MyThingItem> itemsList = new List<MyThingItem>();
 
+    private static bool s_CachedBadgeMode = false;
+
     public static Box_MyThings instance
     {
         get
@@ -80,9 +82,9 @@ public class Box_MyThings : HUDBox
 
     void onMyItems()
     {
-        // A non-empty cache skips the request, so items changed on the server show only after the
+        // A non-empty cache filled in the same mode skips the request, so items changed on the server show only after the
         // cache is emptied; an empty result is requested again each time.
-        if (GlobalVariables.dataArrayMyItems.Count > 0)
+        if (GlobalVariables.dataArrayMyItems.Count > 0 && s_CachedBadgeMode == GlobalVariables.bChoosingBadges)
         {
             LoadFromCache(GlobalVariables.dataArrayMyItems);
         }
@@ -132,6 +134,7 @@ public class Box_MyThings : HUDBox
                 // unchanged.
                 LoadFromCache(dataList);
                 GlobalVariables.dataArrayMyItems = dataList;
+                s_CachedBadgeMode = GlobalVariables.bChoosingBadges;
             }
             else
             {
