@@ -196,6 +196,7 @@ public class Box_PaymentDetails : HUDBox
                 }
                 break;
             default:
+                BusyIndicatorBox.instance.Hide();
                 break;
         }
     }
@@ -257,6 +258,7 @@ public class Box_PaymentDetails : HUDBox
         }
         else
         {
+            BusyIndicatorBox.instance.Hide();
             UI_MessageBox.instance.Show(this.gameObject, "ID_Error" , "ID_ConnectionError", MessageBoxType.OK, 1, true);
         }
 
@@ -273,6 +275,7 @@ public class Box_PaymentDetails : HUDBox
         }
         else
         {
+            BusyIndicatorBox.instance.Hide();
             UI_MessageBox.instance.Show(this.gameObject, "ID_Error" , "ID_ConnectionError", MessageBoxType.OK, 1, true);
         }
 
@@ -289,6 +292,7 @@ public class Box_PaymentDetails : HUDBox
         }
         else
         {
+            BusyIndicatorBox.instance.Hide();
             UI_MessageBox.instance.Show(this.gameObject, "ID_Error" , "ID_ConnectionError", MessageBoxType.OK, 1, true);
         }
 
@@ -305,6 +309,7 @@ public class Box_PaymentDetails : HUDBox
         }
         else
         {
+            BusyIndicatorBox.instance.Hide();
             UI_MessageBox.instance.Show(this.gameObject, "ID_Error" , "ID_ConnectionError", MessageBoxType.OK, 1, true);
         }
 
@@ -377,6 +382,7 @@ public class Box_PaymentDetails : HUDBox
         }   
         else
         {
+            BusyIndicatorBox.instance.Hide();
             UI_MessageBox.instance.Show(this.gameObject, "ID_Error" , "ID_ConnectionError", MessageBoxType.OK, 1, true);
         }
     }
