@@ -163,7 +163,7 @@ public class Box_ProfileDetails : HUDBox
 		if (string.IsNullOrEmpty (www.error)) {
 			int returnedCode = -1;
 			JObject returnedData = PR_Resource.LoadJData(www.text, out returnedCode);
-			// The busy indicator is hidden only in this branch; a request error leaves it showing.
+			// The busy indicator is hidden here and in the request error branch.
 			BusyIndicatorBox.instance.Hide ();			
 
 			if (returnedCode == 200) 
@@ -178,6 +178,7 @@ public class Box_ProfileDetails : HUDBox
 				UI_MessageBox.instance.Show (null, "Warning!", www.text, MessageBoxType.OK, -1, false);
 			}
 		} else {
+			BusyIndicatorBox.instance.Hide ();
 			Hide();
 			UI_MessageBox.instance.Show (null, "Error!", www.error, MessageBoxType.OK, -1, false);
 		}
