@@ -57,7 +57,8 @@ public class Box_RequestJoin : HUDBox {
         SendChatMessage("reply_join", "true", string.Format("{0} accepted your invite.", GlobalVariables.Player.name));
 
 		// The sender is copied before base.onBack closes the box.
-		GlobalVariables.sender = chatMessage.sender;
+		if (chatMessage != null)
+			GlobalVariables.sender = chatMessage.sender;
 
 		base.onBack ();
 
@@ -80,6 +81,10 @@ public class Box_RequestJoin : HUDBox {
 
     void SendChatMessage(string type, string status, string message)
     {
+        // Without a stored chat message there is no one to reply to.
+        if (chatMessage == null)
+            return;
+
         Dictionary<string, string> newMessage = new Dictionary<string, string>();
         newMessage["application"] = PR_Config.instance.appSKU;
         newMessage["type"] = type;
