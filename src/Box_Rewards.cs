@@ -108,7 +108,8 @@ public class Box_Rewards : HUDBox
 			{
 				// The cache is written only on code 200, so a failed request leaves it empty and
 				// the next toggle retries.
-				LoadFromCache(arr);
+				if(!bMyRewards)
+					LoadFromCache(arr);
 				GlobalVariables.dataArrayRewards = arr; 
 			}
 			else
@@ -135,7 +136,8 @@ public class Box_Rewards : HUDBox
 			
 			if(code == 200)
 			{
-				LoadFromCache(arr);
+				if(bMyRewards)
+					LoadFromCache(arr);
 				GlobalVariables.dataArrayMyRewards = arr; 
 			}
 			else
