@@ -212,7 +212,11 @@ public class Box_SSOLogin : HUDBox {
 
 	void onMessageBoxCancelledClicked(int returnedCode)
 	{
-		if(returnedCode == 5)
+		if(returnedCode == 4)
+		{
+			CreateLoginMenu();
+		}
+		else if(returnedCode == 5)
 		{
 			Application.Quit();
 		}
