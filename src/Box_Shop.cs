@@ -54,6 +54,10 @@ public class Box_Shop : BottomTabBox {
 
 	ArrayList itemsList = new ArrayList();
 	/// <summary>
+	/// Increases on every load so that replies to earlier loads can be recognised and ignored.
+	/// </summary>
+	int loadRequestId = 0;
+	/// <summary>
 	/// Remembers the last tab so reopening the shop shows the same category.
 	/// </summary>
 	ShopItemType shopItemType;
@@ -189,6 +193,7 @@ public class Box_Shop : BottomTabBox {
 		foreach(ShopItem item in itemsList)
 			item.DeSpawn();
 		itemsList.Clear();
+		int requestId = ++loadRequestId;
 
 		Debug.Log("Loading type : " + type);
 
@@ -223,7 +228,7 @@ public class Box_Shop : BottomTabBox {
 			BusyIndicatorBox.instance.ShowWithoutBackground();
 			// Both server queries ask for the first 20 items sorted by updated_at. Here -1 is
 			// passed as the sort argument.
-			PR_StickerGroup.GetItems("updated_at", -1, 0, 20, callbackItems);
+			PR_StickerGroup.GetItems("updated_at", -1, 0, 20, w => callbackItemsIfCurrent(w, requestId));
 		}
 		else
 		{
@@ -232,9 +237,9 @@ public class Box_Shop : BottomTabBox {
 			// every type reaching it needs a matching request.
 			switch(type)
 			{
-			case ShopItemType.Badges: PR_SellableItem.GetItems("badge", true, "updated_at", -1, 0, 20, callbackItems); break;
-			case ShopItemType.Houses: PR_SellableItem.GetItems("house", true, "updated_at", -1, 0, 20, callbackItems); break;
-			case ShopItemType.Cars: PR_SellableItem.GetItems("car", true, "updated_at", -1, 0, 20, callbackItems); break;
+			case ShopItemType.Badges: PR_SellableItem.GetItems("badge", true, "updated_at", -1, 0, 20, w => callbackItemsIfCurrent(w, requestId)); break;
+			case ShopItemType.Houses: PR_SellableItem.GetItems("house", true, "updated_at", -1, 0, 20, w => callbackItemsIfCurrent(w, requestId)); break;
+			case ShopItemType.Cars: PR_SellableItem.GetItems("car", true, "updated_at", -1, 0, 20, w => callbackItemsIfCurrent(w, requestId)); break;
 			}
 		}
 	}
@@ -275,8 +280,22 @@ public class Box_Shop : BottomTabBox {
 
 	#region WWW Callbacks
 	/// <summary>
-	/// If the tab changed while a request was pending, rows are built using the current
-	/// shopItemType rather than the one that was requested.
+	/// Passes the reply on only if no newer load has started since the request was made.
+	/// </summary>
+	private int callbackItemsIfCurrent(WWW www, int requestId)
+	{
+		if(requestId != loadRequestId)
+		{
+			if(shopItemType == ShopItemType.Coins || shopItemType == ShopItemType.Gems)
+				BusyIndicatorBox.instance.Hide();
+			return 0;
+		}
+		return callbackItems(www);
+	}
+
+	/// <summary>
+	/// Replies to earlier loads are filtered out before reaching here, so rows are built using
+	/// the shopItemType that was requested.
 	/// </summary>
 	protected virtual int callbackItems(WWW www)
 	{
@@ -295,13 +314,16 @@ public class Box_Shop : BottomTabBox {
 						PR_StickerGroup stickerItem = new PR_StickerGroup(json);
 
 						shopItem = SpawnManager.instance.SpawnShopItem(Vector3.zero);
-						shopItem.Initialise(stickerItem, stickerItem.toIAPItem());
+						if(shopItem != null)
+						{
+							shopItem.Initialise(stickerItem, stickerItem.toIAPItem());
 
-						shopItem.transform.SetParent(parentItems, false);
-						shopItem.transform.localPosition = Vector3.zero;
-						shopItem.transform.localScale = new Vector3(1,1,1);
-						
-						itemsList.Add(shopItem);
+							shopItem.transform.SetParent(parentItems, false);
+							shopItem.transform.localPosition = Vector3.zero;
+							shopItem.transform.localScale = new Vector3(1,1,1);
+							
+							itemsList.Add(shopItem);
+						}
 					}
 					else
 					{
