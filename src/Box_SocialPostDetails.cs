@@ -132,7 +132,7 @@ public class Box_SocialPostDetails : HUDBox {
 		// isUserLiked is not changed here, so repeated taps keep taking the same branch.
 		if(isUserLiked == true)
 		{
-			PR_SocialPost.LikePost(post.my_id, true, callbackSocial);
+			PR_SocialPost.LikePost(post.my_id, false, callbackSocial);
 			btnLike.SetText("Like", false);
 			
 			string status = string.Format("{0} likes {1} shares {2} comments", post.likes.Count - 1, post.shares.Count, post.comments.Count);
