@@ -71,16 +71,16 @@ public class Box_TournamentInfo : HUDBox
 		// nonzero one is shown.
 		if( tournament.tickets_required > 0)
 		{
-			// This displays the player's own balance, not the tournament's required amount.
-			txtEntryFees.SetText(GlobalVariables.Player.tickets + " ticket(s)", false);
+			// This displays the tournament's required amount.
+			txtEntryFees.SetText(tournament.tickets_required + " ticket(s)", false);
 		}
 		else if( tournament.coins_required >0)
 		{
-			txtEntryFees.SetText( GlobalVariables.Player.credits + " coins", false);
+			txtEntryFees.SetText( tournament.coins_required + " coins", false);
 		}
 		else if( tournament.gems_required >0)
 		{
-			txtEntryFees.SetText( GlobalVariables.Player.gems + " gems", false);
+			txtEntryFees.SetText( tournament.gems_required + " gems", false);
 		}
 		else
 		{
@@ -101,20 +101,20 @@ public class Box_TournamentInfo : HUDBox
 		TimeSpan timeSpan = tournament.end_date - DateTime.UtcNow;
 		
 		string strDate = string.Empty;
-		if( timeSpan.TotalDays > 0)
+		if( timeSpan.TotalDays >= 1)
 		{
 			// TotalDays 2.5 displays as "2 days 12 hours".
 			strDate = string.Format("{0} days {1} hours", Mathf.FloorToInt( (float)timeSpan.TotalDays), timeSpan.Hours);
 		}
-		else if( timeSpan.TotalHours > 0)
+		else if( timeSpan.TotalHours >= 1)
 		{
 			strDate = string.Format("{0} hours {1} min", Mathf.FloorToInt( (float)timeSpan.TotalHours), timeSpan.Minutes);
 		}
 		else
 		{
-			// This branch is also reached when the end date has passed, giving a negative,
-			// unrounded minute value.
-			strDate = string.Format("{0} minutes",timeSpan.TotalMinutes);
+			// This branch is also reached when the end date has passed; the minute value
+			// is then shown as 0.
+			strDate = string.Format("{0} minutes", Mathf.Max(0, Mathf.FloorToInt( (float)timeSpan.TotalMinutes)));
 		}
 		
 		if( tournament.started)

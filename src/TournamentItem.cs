@@ -93,12 +93,12 @@ public class TournamentItem : PoolObject
 		if(total_days>0)
 		{
 			time=string.Format("{0} days",total_days);
-		}else if(end.TotalHours>0)
+		}else if(end.TotalHours>=1)
 		{
 			time=string.Format("{0} hours {1} min", Mathf.FloorToInt((float)end.TotalHours),end.Minutes);
 		}else
 		{
-			time=string.Format("{0} minutes",end.TotalMinutes);
+			time=string.Format("{0} minutes",Mathf.Max(0, Mathf.FloorToInt((float)end.TotalMinutes)));
 		}
 
 		if(leaderboard.started)
