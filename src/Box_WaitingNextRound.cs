@@ -45,6 +45,8 @@ public class Box_WaitingNextRound : HUDBox
 
     bool bSharing = false;
 
+    int iInviteCredits = 0;
+
 
     protected override void Started()
     {
@@ -112,6 +114,8 @@ public class Box_WaitingNextRound : HUDBox
             // credits.
             int count = itemsList.Count();
 
+            iInviteCredits = 50 * count;
+
             PR_PlayerBase.AddCredits((50 * count), "facebook_invite", "facebook_invite", callbackUpdateCreditsFBInvite);
         }
         else
@@ -130,7 +134,7 @@ public class Box_WaitingNextRound : HUDBox
 
         if (string.IsNullOrEmpty(www.error))
         {
-            UI_MessageBox.instance.Show(this.gameObject, Localisation.instance.GetText("ID_Congratulations"), string.Format(Localisation.instance.GetText("ID_Reward_ShareFacebook"), 200),
+            UI_MessageBox.instance.Show(this.gameObject, Localisation.instance.GetText("ID_Congratulations"), string.Format(Localisation.instance.GetText("ID_Reward_ShareFacebook"), iInviteCredits),
                 MessageBoxType.OK, -1, false);
         }
         else
