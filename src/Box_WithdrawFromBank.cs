@@ -63,7 +63,7 @@ public class Box_WithdrawFromBank : HUDBox
 
         this.isCoin = isCoin;
 
-        slider.slider.minValue = 1;
+        slider.slider.minValue = 0;
 
         objCoins.SetActive(false);
         objGems.SetActive(false);
@@ -88,6 +88,8 @@ public class Box_WithdrawFromBank : HUDBox
         slider.slider.maxValue = (maxAmount / 50);
 
         slider.slider.value = 0;
+
+        amountToExchange = 0;
 
         txtAmountToExchange.SetText("0", false);
     }
