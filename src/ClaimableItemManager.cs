@@ -44,6 +44,7 @@ public class ClaimableItemManager : MonoBehaviour {
                 UI_MessageBox.instance.Show(null, "Error", www.text);
             }
         } else {
+            BusyIndicatorBox.instance.Hide();
             UI_MessageBox.instance.Show(null, "Error", www.error);
         }
 
