@@ -111,8 +111,10 @@ public class FacebookManager : MonoBehaviour
 
 
 		} else{
+			strTitle = title;
+			strDescription = description;
+			bInviting = true;
 			AldaRex.AldaRex.LoginWithFacebook();
-			bSharing = true;
 		}
 	}
     #endregion
@@ -151,6 +153,10 @@ public class FacebookManager : MonoBehaviour
 		if (bSharing) {
 			ShareOnFacebook (strTitle, strDescription);
 		}
+		if (bInviting) {
+			bInviting = false;
+			InviteFriends (strTitle, strDescription);
+		}
 	}
 
 	void onCoinsRewarded(bool val)
@@ -169,6 +175,7 @@ public class FacebookManager : MonoBehaviour
 	void onShareResult(IShareResult result)
 	{
 		bSharing = false;
+		BusyIndicatorBox.instance.Hide();
 
 		// Some platforms return the empty string instead of null.
 		if (result.Cancelled || !string.IsNullOrEmpty(result.Error))
@@ -197,6 +204,7 @@ public class FacebookManager : MonoBehaviour
     void onShareScoresResult(IShareResult result)
     {
         bSharing = false;
+        BusyIndicatorBox.instance.Hide();
 
         // Some platforms return the empty string instead of null.
         if (result.Cancelled || !string.IsNullOrEmpty(result.Error))
@@ -262,6 +270,7 @@ public class FacebookManager : MonoBehaviour
 
 		}else{
 
+            BusyIndicatorBox.instance.Hide();
             UI_MessageBox.instance.Show(gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, 1, true);
         }
 
@@ -289,6 +298,7 @@ public class FacebookManager : MonoBehaviour
 			}
 		}
 		else{
+			BusyIndicatorBox.instance.Hide();
 			UI_MessageBox.instance.Show(gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, 1, true);
 		}
 		
@@ -322,6 +332,7 @@ public class FacebookManager : MonoBehaviour
 	string strDescription;
     int numFriends;
     bool bSharing;
+    bool bInviting;
 	#endregion
 
 }
