@@ -37,6 +37,7 @@ public class FriendRequestItem : EnhancedScrollerCellViewItem
 	private void FillData(PR_FacebookFriend fbFriend)
 	{
 		this.fbFriend = fbFriend;
+		this.friend = null;
 		this.txtName.text = fbFriend.name;
 		this.imgIcon.LoadImage(fbFriend.id, true, null);
 	}
@@ -46,12 +47,20 @@ public class FriendRequestItem : EnhancedScrollerCellViewItem
 	/// </summary>
 	private void onDelete()
 	{
+		if (this.friend == null)
+		{
+			return;
+		}
 		PR_Friend.RespondFriendRequest(this.friend.sender_user_id, false, new Func<WWW, int>(this.callbackDeleteRequest));
 	}
 
 	private void onAccept()
 	{
 		// Responds by the sender's user id, with true meaning accept.
+		if (this.friend == null)
+		{
+			return;
+		}
 		PR_Friend.RespondFriendRequest(this.friend.sender_user_id, true, new Func<WWW, int>(this.callbackConfirmRequest));
 	}
 
