@@ -132,11 +132,11 @@ public class HUDBox : MonoBehaviour, IEnhancedScrollerDelegate
         if (bDisableBackButton)
             return;
 
-        // Every active box with the back button enabled reacts to the same Escape press. The
+        // Only a shown box with the back button enabled reacts to the Escape press. The
         // global flag only checks that some popup is open.
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            if (GlobalVariables.bShowingPopupBox)
+            if (GlobalVariables.bShowingPopupBox && bActive)
             {
                 Debug.Log("Pressed Back Button from : " + gameObject.name);
 
@@ -270,10 +270,11 @@ public class HUDBox : MonoBehaviour, IEnhancedScrollerDelegate
         LeanTween.cancel(gameObject);
 
         // The instant path does not call onHided, so DeactivatePopupBox never runs and the global
-        // popup flag stays set.
+        // popup flag is cleared here instead.
         if ( bInstant)
         {
             canvasGroup.alpha = 0f;
+            GlobalVariables.bShowingPopupBox = false;
 
             foreach (ItemAnimator ia in itemAnimators)
             {
