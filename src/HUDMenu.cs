@@ -28,6 +28,7 @@ public class HUDMenu : Menu
     public FontSelector		txtMultiplier;
 
     public Image			megamodeSky;
+    [SerializeField]
     GameObject				Quad_Flash;
     bool					bShowGameStats;
     bool					bShowStatus;
