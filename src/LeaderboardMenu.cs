@@ -213,7 +213,7 @@ public class LeaderboardMenu : Menu
         }
         else
         {
-            PR_LevelScore.GetScores(ScoreType.Facebook, "all", string.Empty, -1, 1, 20, callbackGlobal);
+            PR_LevelScore.GetScores(ScoreType.Facebook, "all", PR_Profile.Friends, -1, 1, 20, callbackFriends);
         }
     }
 
