@@ -219,7 +219,7 @@ namespace Lordatec.MMText
 
 		public static string ZG2UNI (String s)
 		{
-			return Rabbit.uni2zg (s);
+			return Rabbit.zg2uni (s);
 		}
 		
 		/// <summary>
