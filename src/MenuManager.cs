@@ -67,7 +67,7 @@ public class MenuManager : MonoBehaviour
         OnScriptEnable();
     }
 
-    void onDisable(){
+    void OnDisable(){
         onScriptDisable();
     }
 
