@@ -72,8 +72,7 @@ public class MyThingItem : PoolObject
 	}
 
 	/// <summary>
-	/// Parents are told only on status 200; server errors show a message box, and transport errors
-	/// are ignored.
+	/// Parents are told only on status 200; server errors and transport errors show a message box.
 	/// </summary>
 	protected int callBackUpdateItem (WWW www)
 	{
@@ -89,6 +88,11 @@ public class MyThingItem : PoolObject
 			{
 				UI_MessageBox.instance.Show (null, "Error", www.text);
 			}
+		}
+		else
+		{
+			BusyIndicatorBox.instance.Hide ();
+			UI_MessageBox.instance.Show (null, "Error", www.error);
 		}
 
 		return 0;
