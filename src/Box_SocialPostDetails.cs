@@ -150,8 +150,8 @@ public class Box_SocialPostDetails : HUDBox {
 	
 	void onShare()
 	{
-		// A post can only be shared once. The check uses the state that was loaded, so it is not
-		// updated by a share made in this session.
+		// A post can only be shared once. The check uses the state that was loaded, and a share
+		// made in this session sets it.
 		if(isUserShared == true)
 		{
 			UI_MessageBox.instance.Show(gameObject, 
@@ -166,6 +166,7 @@ public class Box_SocialPostDetails : HUDBox {
 		BusyIndicatorBox.instance.Show();
 		// The label is updated before the reply arrives and is not reverted if the share fails.
 		btnShare.SetText("Shared", false);
+		isUserShared = true;
 
 		PR_SocialPost.SharePost(post.my_id, "Check it out!", callbackSocial);
 	}

@@ -121,8 +121,8 @@ public class PR_TimelineItem : EnhancedScrollerCellViewItem
 	}
 	
 	/// <summary>
-	/// A share can't be undone, so a second press only warns; the flag isn't set here, so it stays
-	/// false until the cell is filled again.
+	/// A share can't be undone, so a second press only warns; the flag is set here when the share
+	/// request is sent.
 	/// </summary>
 	void onShare ()
 	{
@@ -135,6 +135,7 @@ public class PR_TimelineItem : EnhancedScrollerCellViewItem
 			BusyIndicatorBox.instance.Show ();
 			btnShare.SetText("Shared", false, ELanguage.None, false);
 			btnShare.SetIconColor(Color.blue);
+			isUserShared = true;
 			PR_SocialPost.SharePost (post.my_id, "Check it out!", callbackSocial);
 		}
 	}
