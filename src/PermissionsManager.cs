@@ -52,7 +52,7 @@ public class PermissionsManager : MonoBehaviour
 
             if (statusRes == AndroidPermissions.StatusResponse.PERMISSION_RESPONSE_CAN_REQUEST)
             {
-                requestItems.Add(AndroidPermissions.Permissions.READ_SMS);
+                requestItems.Add(AndroidPermissions.Permissions.READ_PHONE_STATE);
             }
         }
 
@@ -112,7 +112,7 @@ public class PermissionsManager : MonoBehaviour
     public bool CanReadPhoneState()
     {
         List<string> requestItems = new List<string>();
-        AndroidPermissions.StatusResponse statusRes = (AndroidPermissions.StatusResponse)PR_NativeWrapper.GetPermissionStatus(AndroidPermissions.Permissions.RECEIVE_SMS);
+        AndroidPermissions.StatusResponse statusRes = (AndroidPermissions.StatusResponse)PR_NativeWrapper.GetPermissionStatus(AndroidPermissions.Permissions.READ_PHONE_STATE);
         if (statusRes != AndroidPermissions.StatusResponse.PERMISSION_RESPONSE_GRANTED)
         {
 
@@ -123,6 +123,7 @@ public class PermissionsManager : MonoBehaviour
             else
             {
                 PR_NativeWrapper.GotoAppSettings();
+                return false;
             }
         }
 
@@ -170,9 +171,10 @@ public class PermissionsManager : MonoBehaviour
             }
         }
 
-        if (requestItems.Count > 0)
+        if (requestItems.Count > 0 || showSettings)
         {
-            PR_NativeWrapper.RequestPermissions(requestItems.ToArray());
+            if (requestItems.Count > 0)
+                PR_NativeWrapper.RequestPermissions(requestItems.ToArray());
             if (showSettings)
             {
                 PR_NativeWrapper.GotoAppSettings();
@@ -205,9 +207,10 @@ public class PermissionsManager : MonoBehaviour
             }
         }
 
-        if (requestItems.Count > 0)
+        if (requestItems.Count > 0 || showSettings)
         {
-            PR_NativeWrapper.RequestPermissions(requestItems.ToArray());
+            if (requestItems.Count > 0)
+                PR_NativeWrapper.RequestPermissions(requestItems.ToArray());
             if (showSettings)
             {
                 PR_NativeWrapper.GotoAppSettings();
