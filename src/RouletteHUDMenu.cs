@@ -181,7 +181,7 @@ public class RouletteHUDMenu : Menu
 			
 			PR_PlayerBase.AddCredits (winning-(long)chargeAmt, "roulette_won", "roulette", callbackGems);
 			Box_RouletteWinner.instance.Show (winning);
-			player.credits += (winning-totalBet);
+			player.credits += (winning-(long)chargeAmt-totalBet);
 		}
 		else
 		{
