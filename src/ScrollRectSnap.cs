@@ -39,10 +39,11 @@ public class ScrollRectSnap : MonoBehaviour
             distReposition[i] = center.GetComponent<RectTransform>().position.x - transforms[i].GetComponent<RectTransform>().position.x;
             distance[i] = Mathf.Abs(distReposition[i]);
 
-            // With unlimited scrolling, an item more than 10 units left of center jumps right by
-            // the full strip length, e.g. 5 items × 300 = 1500. Items on the right jump left by
-            // the same amount.
-            if(bUnlimitedScrolling && distReposition[i] > 10f )
+            // With unlimited scrolling, an item more than half the strip length left of center jumps
+            // right by the full strip length, e.g. 5 items × 300 = 1500. Items on the right jump left
+            // by the same amount.
+            float halfStrip = btnLength * btnDistnace * transforms[i].parent.lossyScale.x / 2f;
+            if(bUnlimitedScrolling && distReposition[i] > halfStrip )
             {
                 float newX = transforms[i].GetComponent<RectTransform>().anchoredPosition.x + btnLength * btnDistnace;
                 float newY = transforms[i].GetComponent<RectTransform>().anchoredPosition.y;
@@ -51,7 +52,7 @@ public class ScrollRectSnap : MonoBehaviour
                 transforms[i].GetComponent<RectTransform>().anchoredPosition = newAnchoredPos;
             }
 
-            if (bUnlimitedScrolling && distReposition[i] < -10f)
+            if (bUnlimitedScrolling && distReposition[i] < -halfStrip)
             {
                 float newX = transforms[i].GetComponent<RectTransform>().anchoredPosition.x - btnLength * btnDistnace;
                 float newY = transforms[i].GetComponent<RectTransform>().anchoredPosition.y;

@@ -52,6 +52,7 @@ namespace UnityEngine
 		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; m_LocalEuler = value.ToEuler(); } }
 		public Vector3 localEulerAngles { get { return m_LocalEuler; } set { m_LocalEuler = value; m_LocalRotation = Quaternion.Euler(value.x, value.y, value.z); } }
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
+		public Vector3 lossyScale { get { Vector3 s = m_LocalScale; for (Transform t = m_Parent; t != null; t = t.m_Parent) s = new Vector3(s.x * t.m_LocalScale.x, s.y * t.m_LocalScale.y, s.z * t.m_LocalScale.z); return s; } }
 		// Positions only add up along the hierarchy (no rotation or scale applied).
 		public Vector3 position
 		{
