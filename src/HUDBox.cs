@@ -173,6 +173,7 @@ public class HUDBox : MonoBehaviour, IEnhancedScrollerDelegate
         // Cancels any running fade so an unfinished hide cannot finish after this show and
         // deactivate the box.
         LeanTween.cancel(gameObject);
+        CancelInvoke("DeactivatePopupBox");
 
         canvasGroup.alpha = 1f;
         foreach (ItemAnimator ia in itemAnimators)
@@ -208,6 +209,7 @@ public class HUDBox : MonoBehaviour, IEnhancedScrollerDelegate
         canvasGroup.blocksRaycasts = true;
 
         LeanTween.cancel(gameObject);
+        CancelInvoke("DeactivatePopupBox");
 
         // Fades from the current alpha, so interrupting a hide continues smoothly instead of
         // jumping to 0.
@@ -309,8 +311,7 @@ public class HUDBox : MonoBehaviour, IEnhancedScrollerDelegate
     protected virtual void onHided()
     {
         bActive = false;
-        // Children are deactivated 0.2s after the fade ends. A Show in that window does not cancel
-        // it.
+        // Children are deactivated 0.2s after the fade ends. A Show in that window cancels it.
         Invoke("DeactivatePopupBox", 0.2f);
     }
 

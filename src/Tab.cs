@@ -54,6 +54,7 @@ public class Tab : MonoBehaviour {
 
 	public virtual void Show()
 	{  
+        CancelInvoke("DeactivatePopupBox");
         foreach(Transform t in transform) t.gameObject.SetActive(true);
 
         GlobalVariables.bShowingPopupBox = true;
