@@ -55,6 +55,10 @@ public class Box_FacebookWrapper:HUDBox {
             BusyIndicatorBox.instance.Show();
             PR_PlayerBase.AddCredits(200, "facebook_share", "facebook_share", callbackUpdateCreditsFBShare);
         }
+        else
+        {
+            BusyIndicatorBox.instance.Hide();
+        }
     }
     protected int callbackUpdateCreditsFBShare(WWW www)
     {
@@ -105,6 +109,10 @@ public class Box_FacebookWrapper:HUDBox {
             BusyIndicatorBox.instance.Show();
             friendsInvited = result.To.Count();
             PR_PlayerBase.AddCredits(friendsInvited * 30, "facebook_invite", "facebook_invite", callbackUpdateCreditsFBInvite);
+        }
+        else
+        {
+            BusyIndicatorBox.instance.Hide();
         }
     }
 

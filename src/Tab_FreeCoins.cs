@@ -90,6 +90,7 @@ public class Tab_FreeCoins : Tab
 		if (result.Cancelled || !string.IsNullOrEmpty(result.Error)) 
 		{
 			//skip
+			BusyIndicatorBox.instance.Hide();
 		} 
 		else
 		{
@@ -99,7 +100,10 @@ public class Tab_FreeCoins : Tab
 			
 			PR_Profile.CreditsClaimed += 200;
 			if (PR_Profile.CreditsClaimed >= 800)
+			{
+				BusyIndicatorBox.instance.Hide();
 				UI_MessageBox.instance.Show(gameObject, "ID_Warning", "ID_CreditsClaimed", MessageBoxType.OK, 1, true);
+			}
 			else PR_User.AddCredits(200, "facebook_invite", callbackUpdateCreditsFBShare);
 		}
 	}
@@ -147,6 +151,7 @@ public class Tab_FreeCoins : Tab
 		if (result.Cancelled || !string.IsNullOrEmpty(result.Error)) 
 		{
 			//skip
+			BusyIndicatorBox.instance.Hide();
 		} 
 		else
 		{
@@ -156,7 +161,10 @@ public class Tab_FreeCoins : Tab
 			creditsToAdd = Mathf.Clamp(creditsToAdd, 0, 500);
 			PR_Profile.CreditsClaimed += creditsToAdd;
 			if (PR_Profile.CreditsClaimed >= 800)
+			{
+				BusyIndicatorBox.instance.Hide();
 				UI_MessageBox.instance.Show(gameObject, "ID_Warning", "ID_CreditsClaimed", MessageBoxType.OK, 1, true);
+			}
 			else PR_User.AddCredits(creditsToAdd, "facebook_invite", callbackUpdateCreditsFBInvite);
 		}
 	}
