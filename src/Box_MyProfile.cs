@@ -155,13 +155,14 @@ using Lordatec.MMText;
 		if(txtName != null)
 			txtName.SetText(playername,false,ELanguage.None,false);
 		txtTitle.SetText(playername,false,ELanguage.None,false);
-		txtStatus.SetText(GlobalVariables.User.updated_at.ToShortDateString(),false,ELanguage.None,false);
+		if(user != null)
+			txtStatus.SetText(GlobalVariables.User.updated_at.ToShortDateString(),false,ELanguage.None,false);
 		txtCoins.SetText(GlobalVariables.Player.credits.ToString(),false,ELanguage.None,false);
 		txtGems.SetText(GlobalVariables.Player.gems.ToString(),false,ELanguage.None,false);
 		// The default avatar is set first so something shows while the image loads or if loading
 		// fails.
 		imgIcon.AssignDefault(iconAvater);
-		string strIconUrl = PR_Utility.ParseString(GlobalVariables.User.images,"profile_con_url_100",false);
+		string strIconUrl = user == null ? string.Empty : PR_Utility.ParseString(GlobalVariables.User.images,"profile_con_url_100",false);
 		// With no "profile_con_url_100" entry, the Facebook id is passed instead, with the second
 		// argument set to true.
 		if(strIconUrl != string.Empty)

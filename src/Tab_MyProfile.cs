@@ -153,7 +153,8 @@ public class Tab_MyProfile : Tab
 				txtEmail.SetText("Hidden!", false, ELanguage.None, false);
 		}
 		
-		txtBirthday.SetText(user.birthday, false, ELanguage.None, false);
+		if (user != null)
+			txtBirthday.SetText(user.birthday, false, ELanguage.None, false);
 		
 		string		strName = GlobalVariables.Player.name;
 		if (PR_CodeConverter.DetectEncoding(strName) == PR_CodeConverter.MyanmarFontType.Zawgyi)
@@ -185,49 +186,54 @@ public class Tab_MyProfile : Tab
 			txtCountry.SetText("default", false, ELanguage.None, false);
 		else txtCountry.SetText(strCountryCode, false, ELanguage.None, false);
 		
-		txtLocation.SetText(user.location, false, ELanguage.None, false);		
+		if (user != null)
+			txtLocation.SetText(user.location, false, ELanguage.None, false);		
 		txtDeviceID.SetText(strDeviceID, false, ELanguage.None, false);		
 		
-		txtPhoneBelverex.Text = GlobalVariables.User.ph_belverex;
-		if (GlobalVariables.User.ph_belverex_verified)
+		if (user != null)
 		{
-			txtPhoneBelverexStatus.Text = "verified";
-			txtPhoneBelverexStatus.SetColor(Color.green);
-		}
-		else
-		{
-			txtPhoneBelverexStatus.Text = "not verified";
-			txtPhoneBelverexStatus.SetColor(Color.red);
-		}
-		
-		txtPhoneOoredoo.Text = GlobalVariables.User.ph_ooredoo;
-		if (GlobalVariables.User.ph_ooredoo_verified)
-		{
-			txtPhoneOoredooStatus.Text = "verified";
-			txtPhoneOoredooStatus.SetColor(Color.green);
-		}
-		else
-		{
-			txtPhoneOoredooStatus.Text = "not verified";
-			txtPhoneOoredooStatus.SetColor(Color.red);
-		}
-		
-		txtPhoneMPT.Text = GlobalVariables.User.ph_mpt;
-		if (GlobalVariables.User.ph_mpt_verified)
-		{
-			txtPhoneMPTStatus.Text = "verified";
-			txtPhoneMPTStatus.SetColor(Color.green);
-		}
-		else
-		{
-			txtPhoneMPTStatus.Text = "not verified";
-			txtPhoneMPTStatus.SetColor(Color.red);
+			txtPhoneBelverex.Text = GlobalVariables.User.ph_belverex;
+			if (GlobalVariables.User.ph_belverex_verified)
+			{
+				txtPhoneBelverexStatus.Text = "verified";
+				txtPhoneBelverexStatus.SetColor(Color.green);
+			}
+			else
+			{
+				txtPhoneBelverexStatus.Text = "not verified";
+				txtPhoneBelverexStatus.SetColor(Color.red);
+			}
+			
+			txtPhoneOoredoo.Text = GlobalVariables.User.ph_ooredoo;
+			if (GlobalVariables.User.ph_ooredoo_verified)
+			{
+				txtPhoneOoredooStatus.Text = "verified";
+				txtPhoneOoredooStatus.SetColor(Color.green);
+			}
+			else
+			{
+				txtPhoneOoredooStatus.Text = "not verified";
+				txtPhoneOoredooStatus.SetColor(Color.red);
+			}
+			
+			txtPhoneMPT.Text = GlobalVariables.User.ph_mpt;
+			if (GlobalVariables.User.ph_mpt_verified)
+			{
+				txtPhoneMPTStatus.Text = "verified";
+				txtPhoneMPTStatus.SetColor(Color.green);
+			}
+			else
+			{
+				txtPhoneMPTStatus.Text = "not verified";
+				txtPhoneMPTStatus.SetColor(Color.red);
+			}
 		}
 		
 		imgIcon.AssignDefault(iconAvater);
 		imgIcon.LoadImage(MyUtility.ProfileIconURL());
 		
-		imgCoverImage.LoadImage(PR_Utility.ParseString(user.cover, "source", false));
+		if (user != null)
+			imgCoverImage.LoadImage(PR_Utility.ParseString(user.cover, "source", false));
 	}
 	
 	public override void			onRefresh()
