@@ -82,8 +82,8 @@ public class UI_Image : MonoBehaviour {
 		WWW www = new WWW(url);
 
 		yield return www;
-		if (www.texture != null) {
-			Texture2D tex = www.texture;
+		Texture2D tex = new Texture2D (2, 2);
+		if (string.IsNullOrEmpty (www.error) && tex.LoadImage (www.bytes)) {
 
 			imgIcon.texture = tex;
 
