@@ -423,7 +423,7 @@ public class Box_PaymentDetails : HUDBox
             
         yield return www;
 
-        if (www.texture != null)
+        if (string.IsNullOrEmpty(www.error) && www.texture != null)
         {
             Texture2D texture = (Texture2D) www.texture;
             this.imgIcon.sprite = Sprite.Create(texture,  new Rect ( 0f, 0f, www.texture.width, www.texture.height ), new Vector2 (0.5f, 0.5f));

@@ -76,9 +76,9 @@ public class GameSessionItem : PoolObject
 	private IEnumerator DownloadPicture(string url, Image imgIcon)
 	{
 		WWW www = new WWW(url);
-		// Waits for the download; a result without a texture is skipped and nothing is cached.
+		// Waits for the download; a failed download is skipped and nothing is cached.
 		yield return www;
-		if (www.texture != null)
+		if (string.IsNullOrEmpty(www.error) && www.texture != null)
 		{
 			Texture2D texture = www.texture;
 			imgIcon.sprite = Sprite.Create(texture, new Rect(0f, 0f, (float)www.texture.width, (float)www.texture.height), new Vector2(0.5f, 0.5f));

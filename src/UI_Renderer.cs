@@ -52,7 +52,7 @@ public class UI_Renderer : MonoBehaviour {
     IEnumerator DownloadPicture(string url) {
         WWW www = new WWW(url);
         yield return www;
-        if (www.texture != null) {
+        if (string.IsNullOrEmpty (www.error) && www.texture != null) {
             Texture2D tex = www.texture;
 
             myRenderer.material.mainTexture = tex;
