@@ -171,6 +171,7 @@ public class UI_SliderBar : MenuUIItem
 		}
 
 		moreItemList.Add(moreItem);
+		items.Add(moreItem);
 	}
 
 	public void ClearItems()
@@ -179,6 +180,7 @@ public class UI_SliderBar : MenuUIItem
 		{ 
 			items[i].DeSpawn();
 		}
+		items.Clear();
 
 		moreItemList.Clear();
 	}
