@@ -27,6 +27,7 @@ public class btnGameSession : PoolObject {
 		
 		if( session.completed )
 		{
+			txtStatus.SetText( "Completed" );
 		}
 		else
 		{
