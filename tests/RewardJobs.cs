@@ -281,6 +281,15 @@ public class RewardJobs : GameTest
 		Tap(Box_ExchangePhoneBills.instance.btnMPT);
 		Until(() => Message() != null);
 		Assert.Equal("ID_NotEnoughBillPoints", Message());
+		CloseMessage();
+
+		// A reply that is no JSON object (a proxy's error page) is shown as it came.
+		Server.SetReply("/gift/request_manual", "<html>Bad Gateway</html>");
+		User(new JObject { ["ph_mpt_verified"] = true });
+		confirm.Show(new PR_Gift(Gift("MPT 1000", "ph_bill_mpt", 1000, 3000)), "09420000001");
+		Engine.RunFor(0.5f);
+		Tap(confirm.btnConfirm);
+		Until(() => Message() == "<html>Bad Gateway</html>");
 		Assert.Empty(Engine.Exceptions);
 	}
 
