@@ -360,10 +360,21 @@ public class SocialJobs : GameTest
 		Until(() => Sent("/social/post/like") != null && Sent("/social/post/share") != null);
 		Assert.Equal("false", Sent("/social/post/like").Fields["status"]);
 		Assert.Equal("s1", Sent("/social/post/share").Fields["social_post_id"]);
+		// A second share of the post just shared only warns; no second share goes out.
+		Tap(post.btnShare);
+		Until(() => Message() == "ID_AlreadyShared");
+		CloseMessage();
+		Assert.Equal(1, Server.Requests.Count(r => r.Path.EndsWith("/social/post/share")));
 		Tap(post.btnItem);
 		Box_SocialPostDetails details = Box_SocialPostDetails.instance;
 		Until(() => details.btnShare.txtTitle.Text == "Shared");
 		Assert.Equal("Liked", details.btnLike.txtTitle.Text);
+		// Like on the details of a post I like takes the like back.
+		int likes = Server.Requests.Count(r => r.Path.EndsWith("/social/post/like"));
+		Tap(details.btnLike);
+		Until(() => Server.Requests.Count(r => r.Path.EndsWith("/social/post/like")) == likes + 1);
+		Assert.Equal("false", Sent("/social/post/like").Fields["status"]);
+		Assert.Equal("Like", details.btnLike.txtTitle.Text);
 
 		Tap(post.btnComment);
 		Box_Comments comments = Box_Comments.instance;
