@@ -201,6 +201,26 @@ public class ClanJobs : GameTest
 		Assert.Equal("icon_clan_a", Sent("/player/clans").Fields["logo_type"]);
 	}
 
+	// Opened while the server cannot be reached, the panel only reports it: OK on the report sends no leave.
+	[Fact]
+	public void J19_MyClanOutOfReachLeavesNoClan()
+	{
+		SignIn();
+		PR_Profile.Player = Player("clan1").ToString();
+		GlobalVariables.Player = PR_Player.Player;
+		Server.SetReply("/player/clan/info", "Service Unavailable", 503);
+		Box_MoreProfile more = Build<Box_MoreProfile>(typeof(Box_CreateClan), typeof(Box_MyClan), typeof(UI_MessageBox),
+			typeof(BusyIndicatorBox), typeof(SpawnManager), typeof(IconManager), typeof(SoundManager));
+		Engine.RunFor(1f);
+		more.Show();
+		Tap(more.btnMyClan);
+		Until(() => Box_MyClan.instance.bActive && Message() == "ID_ConnectionError");
+		CloseMessage();
+		Engine.RunFor(1f);
+		Assert.Null(Sent("/player/clan/leave"));
+		Assert.Equal("clan1", GlobalVariables.Player.clan_id);
+	}
+
 	[Fact]
 	public void J19_DonateToAndLeaveMyClanAsAMember()
 	{

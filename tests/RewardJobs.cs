@@ -437,4 +437,31 @@ public class RewardJobs : GameTest
 		Assert.Single(Server.Requests.Where(r => r.Path == "/reward/claim"));
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	// Opened after the rewards list (which loads the rewards the chests share), a chest claims one of its rewards.
+	[Fact]
+	public void J31_OpenAChestAfterTheRewardsList()
+	{
+		SignIn(1000, 50);
+		Player(new JObject { ["keys"] = 5 });
+		Server.Store("/rewards", new JArray(Reward("r1", "coin001", "500 Coins"), Reward("r2", "gem001", "5 Gems")));
+		Box_ExploreChests box = BuildWith<Box_ExploreChests>(typeof(Box_ItemReceived), typeof(Box_Rewards), typeof(Box_ClaimRewardPhoneBill));
+		box.Show();
+		Until(() => box.bActive);
+		Tap(box.btnInfo);
+		Box_Rewards list = Box_Rewards.instance;
+		Until(() => list.bActive && list.parentItems.GetComponentsInChildren<RewardItem>().Length == 2);
+		Tap(list.btnBack);
+		Until(() => box.bActive && !list.bActive);
+
+		JObject player = JObject.Parse(PR_Profile.Player);
+		player["keys"] = 0;
+		Server.SetReply("/reward/claim", player);
+		Tap(box.btnBuy);
+		Until(() => Box_ItemReceived.instance.bActive);
+		Assert.Equal("5", Sent("/reward/claim").Fields["required_keys"]);
+		Assert.Contains(Sent("/reward/claim").Fields["reward_id"], new[] { "r1", "r2" });
+		Assert.Single(Server.Requests.Where(r => r.Path == "/rewards"));
+		Assert.Empty(Engine.Exceptions);
+	}
 }
