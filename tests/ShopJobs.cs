@@ -473,6 +473,18 @@ public class ShopJobs : GameTest
 			CloseMessage();
 		}
 		Assert.Equal(new[] { "3K", "1.15K", "100" }, new[] { bank.txtCoins.Text, bank.txtAccountCoins.Text, bank.txtAccountGems.Text });
+
+		// Exchanging without moving the slider sends the 0 on show, not one step or the last amount.
+		foreach (var (button, slider, exchange, steps, path, amount, message) in moves.Where(m => m.Item5.Contains("credits")))
+		{
+			Server.SetReply(path, player);
+			Tap(button);
+			Until(() => slider.GetComponentInParent<HUDBox>().bActive);
+			Tap(exchange);
+			Until(() => Message() != null);
+			Assert.Equal("0", Sent(path).Fields["amount"]);
+			CloseMessage();
+		}
 		Assert.Empty(Engine.Exceptions);
 	}
 
