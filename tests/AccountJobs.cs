@@ -77,6 +77,18 @@ public class AccountJobs : GameTest
 	}
 
 	[Fact]
+	public void ASessionCheckThatFailsCanBeCancelledToTheLoginMenu()
+	{
+		SignIn(name: "Retrier");
+		Server.SetReply("/user/authorize", "down", 503);
+		Build<Box_SSOLogin>(menus.Concat(new[] { typeof(PR_OfflineCacheManager) }).ToArray());
+		Until(() => Message() == "ID_NoInternetConnection");
+		Tap(UI_MessageBox.instance.btnBack);
+		Until(() => MainMenuManager.instance.activeObject is LoginMenu);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void J2_LogInWithFacebook()
 	{
 		Build<LoginMenu>(menus.Concat(new[] { typeof(AldaRex.AldaRex) }).ToArray());
