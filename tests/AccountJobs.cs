@@ -227,6 +227,14 @@ public class AccountJobs : GameTest
 		form.txtPassword.text = form.txtPasswordCofirm.text = "pass123";
 		Choose(form.dropDownState, "Mandalay");
 		Choose(form.dropDownDivision, "Chanayethazan");
+		// A day the month does not have is refused with the date warning.
+		Choose(form.dropDownDay, "31");
+		Choose(form.dropDownMonth, "6");
+		Choose(form.dropDownYear, "1990");
+		Tap(form.btnRegister);
+		Until(() => Message() == "ID_DOBValidation");
+		Assert.Null(Sent("/api/users/reg/aldarex"));
+		CloseMessage();
 		Choose(form.dropDownDay, "15");
 		Choose(form.dropDownMonth, "6");
 		Choose(form.dropDownYear, "1990");

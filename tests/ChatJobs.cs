@@ -91,6 +91,14 @@ public class ChatJobs : GameTest
 		Until(() => Items(box.adapterChat).Length == 3);
 		Assert.Equal("Friend", Items(box.adapterChat)[2].txtName.text);
 		Assert.Equal("See you", Items(box.adapterChat)[2].txtMessage.text);
+		// The device's back key goes to the chat list, as the back button does.
+		Until(() => box.bActive);
+		Engine.SetKey(KeyCode.Escape, true);
+		Engine.Step();
+		Engine.SetKey(KeyCode.Escape, false);
+		Engine.RunFor(1f);
+		Assert.True(Box_ChatList.instance.bActive);
+		Assert.False(box.bActive);
 		Assert.Empty(Engine.Exceptions);
 	}
 
