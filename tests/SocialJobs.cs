@@ -58,7 +58,10 @@ public class SocialJobs : GameTest
 		user["ph_mpt"] = "09420000001";
 		Server.SetReply("/user", new JObject { ["code"] = 200, ["user"] = user, ["player"] = Me(), ["token"] = new JObject { ["token"] = PR_Profile.AccessToken } }.ToString());
 		Tab_MyProfile tab = Scenes.Root<Tab_MyProfile>();
+		// Only a user refresh sets the session's user object: before one, the tab still shows the player.
+		GlobalVariables.User = null;
 		tab.Show();
+		Assert.Equal(GlobalVariables.Player.credits.ToString(), tab.txtCoins.Text);
 		tab.onRefresh();
 		Until(() => tab.txtPhoneMPT.Text == "09420000001");
 		Assert.Empty(Engine.Exceptions);
