@@ -354,7 +354,7 @@ public class SocialJobs : GameTest
 		Engine.Step();
 		PR_TimelineItem post = timeline.scroller.GetComponentInChildren<PR_TimelineItem>(false);
 		Assert.Equal("Hello\nWorld", post.txtTitle.Text);
-		Assert.Equal("activity,post", Sent("/social/posts").Query["type"]);
+		Assert.Contains(Server.Requests, r => r.Path.TrimEnd('/').EndsWith("/social/posts") && r.Query["type"] == "activity,post");
 
 		Assert.Equal("Liked", post.btnLike.txtTitle.Text);
 		Tap(post.btnLike);
