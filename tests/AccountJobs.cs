@@ -1,4 +1,4 @@
-// Jobs J1-J5 (issue 11): the account — resuming the session and signing out, Facebook log-in, log-in and
+// Jobs J1-J5: the account — resuming the session and signing out, Facebook log-in, log-in and
 // registration with a password, phone-number verification, the Melrivia survey account.
 using System.Collections.Generic;
 using System.Linq;

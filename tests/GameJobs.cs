@@ -1,4 +1,4 @@
-// Jobs J32-J37 (issue 17): the Six-Animals dice table, private rooms, roulette, TapTap, leaderboards, tournaments.
+// Jobs J32-J37: the Six-Animals dice table, private rooms, roulette, TapTap, leaderboards, tournaments.
 using System;
 using System.Linq;
 using AldaRex;

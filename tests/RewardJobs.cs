@@ -1,4 +1,4 @@
-// Jobs J26-J31 (issue 16): time-based bonuses, daily quests, real-world gifts, referrals, free coins and
+// Jobs J26-J31: time-based bonuses, daily quests, real-world gifts, referrals, free coins and
 // treasure chests, through the game's own screens.
 using System;
 using System.Linq;
