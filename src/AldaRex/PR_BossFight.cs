@@ -118,8 +118,8 @@ namespace AldaRex
 
         public static void LoadLeaderboard(string boss_fight_id, string country_code, int page_index = 0, int count_per_page = 10, Func<WWW, int> callbackFunction = null)
         {
-            PR_BossFight tactic = new PR_BossFight();
-            tactic.LoadLeaderboardInternal(boss_fight_id, country_code, page_index, count_per_page, callbackFunction);
+            PR_BossFight bossFight = new PR_BossFight();
+            bossFight.LoadLeaderboardInternal(boss_fight_id, country_code, page_index, count_per_page, callbackFunction);
         }
 
         //############################################################
@@ -129,8 +129,8 @@ namespace AldaRex
         {
             // The second argument is named country_code here, but GetPlayerRankInternal sends it
             // as boss_fight_id.
-            PR_BossFight tactic = new PR_BossFight();
-            tactic.GetPlayerRankInternal(country_code, callbackFunction);
+            PR_BossFight bossFight = new PR_BossFight();
+            bossFight.GetPlayerRankInternal(country_code, callbackFunction);
         }
 
         /// <summary>
