@@ -49,18 +49,18 @@ namespace AldaRex {
 
         #region PUBLIC FUNCTIONS
         public static void GetItems(string type, string order_by, int order, int page_index, int count_per_page, Func<WWW, int> callbackFunction = null) {
-            PR_MySellableItem akao = new PR_MySellableItem();
-            akao.GetItemsInternal(type, order_by, order, page_index, count_per_page, callbackFunction);
+            PR_MySellableItem item = new PR_MySellableItem();
+            item.GetItemsInternal(type, order_by, order, page_index, count_per_page, callbackFunction);
         }
 
         public static void UpdateItem(int index, string sellable_item_id, Func<WWW, int> callbackFunction = null) {
-            PR_MySellableItem akao = new PR_MySellableItem();
-            akao.UpdateItemInternal(index, sellable_item_id, callbackFunction);
+            PR_MySellableItem item = new PR_MySellableItem();
+            item.UpdateItemInternal(index, sellable_item_id, callbackFunction);
         }
 
         public static void DeleteItem(string sellable_item_id, Func<WWW, int> callbackFunction = null) {
-            PR_MySellableItem akao = new PR_MySellableItem();
-            akao.DeleteItemInternal(sellable_item_id, callbackFunction);
+            PR_MySellableItem item = new PR_MySellableItem();
+            item.DeleteItemInternal(sellable_item_id, callbackFunction);
         }
 
         public void GetItemsInternal(string type, string order_by, int order, int page_index, int count_per_page, Func<WWW, int> callbackFunction = null) {
