@@ -78,13 +78,13 @@ public class Box_ChatList : BottomTabBox
     
     foreach(JObject itemInfo in dataList)
     {
-      PR_PrivateMessageList drink = new PR_PrivateMessageList(itemInfo);
+      PR_PrivateMessageList messageInfo = new PR_PrivateMessageList(itemInfo);
       btnPrivateChat item = SpawnManager.instance.SpawnBtnPrivateChat();
       item.transform.SetParent(parentItems, false);
       item.transform.localPosition = Vector3.zero;
       item.transform.localScale = new Vector3(1f,1f,1f);
       
-      item.Initialise(gameObject, drink);
+      item.Initialise(gameObject, messageInfo);
       chatItems.Add(item);
     }
   }
