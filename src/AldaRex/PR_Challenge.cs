@@ -53,8 +53,8 @@ namespace AldaRex
 
 		public static void EnterChallenge(string challenge_id, Func<WWW, int> callbackFunction = null)
 		{
-			PR_Challenge tournament = new PR_Challenge ();
-			tournament.EnterInternal (challenge_id, callbackFunction);
+			PR_Challenge challenge = new PR_Challenge ();
+			challenge.EnterInternal (challenge_id, callbackFunction);
 		}
 
         ///////////////////////////////////////////////////////////////////
