@@ -54,9 +54,9 @@ namespace AldaRex
 		                             int count_per_page, 
 		                             Func<WWW,int> callbackFunction=null)
 		{
-			PR_Sticker sticker_group = new PR_Sticker();
+			PR_Sticker sticker = new PR_Sticker();
 			
-			sticker_group.GetItemsInternal(sticker_group_id,
+			sticker.GetItemsInternal(sticker_group_id,
 			                                          order_by,
 			                                          order,
 			                                          page_index, 
