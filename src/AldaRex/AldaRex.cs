@@ -279,7 +279,7 @@ namespace AldaRex
                 if (DateTime.TryParse(strBirthday, out dtBirth))
                 {
                     //No leap year this time
-                    iAge = (int)Mathf.FloorToInt((float)new TimeSpan(DateTime.UtcNow.Ticks - dtBirth.Ticks).TotalDays / 365);
+                    iAge = Mathf.FloorToInt((float)new TimeSpan(DateTime.UtcNow.Ticks - dtBirth.Ticks).TotalDays / 365);
                     Debug.Log("Age : " + iAge);
                 }
 
