@@ -95,7 +95,7 @@ namespace AldaRex
             px < rpixels.Length;
             px++)
                 rpixels [px] = source.GetPixelBilinear(incX * ((float)px % targetWidth),
-                                                      incY * ((float)Mathf.Floor(px / targetWidth)));
+                                                      incY * (Mathf.Floor(px / targetWidth)));
             result.SetPixels(rpixels, 0);
             result.Apply();
             return result;
