@@ -17,8 +17,8 @@ public class BossFight_FriendItem : PoolObject
 		this.photonplayer = photonplayer;
 		string name = photonplayer.NickName;
 		// Level and Facebook ID come from Photon custom properties.
-		string level = string.Format("Level {0}", (int)PhotonUtility.GetPlayerProperties<int>(photonplayer, PhotonEnums.Player.LevelIndex));
-		string fbID = (string)PhotonUtility.GetPlayerProperties<string>(photonplayer, PhotonEnums.Player.FacebookID);
+		string level = string.Format("Level {0}", PhotonUtility.GetPlayerProperties<int>(photonplayer, PhotonEnums.Player.LevelIndex));
+		string fbID = PhotonUtility.GetPlayerProperties<string>(photonplayer, PhotonEnums.Player.FacebookID);
 
 		txtName.SetText (name, true);
 		txtLevel.SetText (level, true);
