@@ -59,14 +59,14 @@ public class Box_CreditsTransfer : HUDBox
         tmpCoin = Mathf.Clamp(tmpCoin, 20, 20000);
         tmpGem = Mathf.Clamp(tmpGem, 20, 5000);
 
-        int creditsMaxVal = (int)(tmpCoin / 1000);
+        int creditsMaxVal = tmpCoin / 1000;
         sliderCredits.slider.minValue = 1;
         sliderCredits.slider.maxValue = Mathf.Clamp(creditsMaxVal, 1, 20);
         sliderCredits.slider.value = 1;
 
         // Worked example: with 1200 gems, 1200 / 250 gives 4 steps of 250. A balance of 5000 or
         // more stops at 20 steps.
-        int gemsMaxVal = (int)(tmpGem / 250);
+        int gemsMaxVal = tmpGem / 250;
         sliderGems.slider.minValue = 1;
         sliderGems.slider.maxValue = Mathf.Clamp(gemsMaxVal, 1, 20);
         sliderGems.slider.value = 1;
