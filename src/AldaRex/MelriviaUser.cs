@@ -149,8 +149,7 @@ namespace AldaRex
             {
                 if ( !string.IsNullOrEmpty(MelriviaUserProfile.User))
                 {
-                    MelriviaUser mUser = new MelriviaUser(PR_Extensions.toHashtable(MelriviaUserProfile.User));
-                    return mUser;
+                    return new MelriviaUser(PR_Extensions.toHashtable(MelriviaUserProfile.User));
                 }
 
                 return null;
