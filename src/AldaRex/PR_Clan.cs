@@ -77,8 +77,7 @@ namespace AldaRex
 			{
 				if (!string.IsNullOrEmpty(PR_Profile.Clan))
 				{
-					PR_Clan clan = new PR_Clan(PR_Profile.Clan.toJObject());
-					return clan;
+					return new PR_Clan(PR_Profile.Clan.toJObject());
 				}
 				
 				return null;
