@@ -152,8 +152,7 @@ namespace AldaRex{
 			string clientPath = GetApplicationPath() + "/" + url;
 			if(IsFileExist(clientPath))
 			{
-				var text = File.ReadAllText(clientPath, System.Text.Encoding.UTF8);
-				return text;
+				return File.ReadAllText(clientPath, System.Text.Encoding.UTF8);
 			}
 			else{
 				if(!PR_Config.bReleaseVersion)
