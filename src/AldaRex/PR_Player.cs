@@ -122,8 +122,7 @@ namespace AldaRex
             {
                 if (!string.IsNullOrEmpty(PR_Profile.Player))
                 {
-                    PR_Player player = new PR_Player(PR_Extensions.toJObject(PR_Profile.Player));
-                    return player;
+                    return new PR_Player(PR_Extensions.toJObject(PR_Profile.Player));
                 }
 
                 return null;
