@@ -81,8 +81,7 @@ namespace AldaRex
 		public static PR_User User {
 			get {
 				if (!string.IsNullOrEmpty (PR_Profile.User)) {
-					PR_User user = new PR_User (PR_Profile.User.toJObject ());
-					return user;
+					return new PR_User (PR_Profile.User.toJObject ());
 				}
 				return new PR_User ();
 			}
