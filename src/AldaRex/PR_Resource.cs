@@ -223,8 +223,7 @@ namespace AldaRex
 				// exception, falls through to an empty object.
 				if (h != null && h["message"] != null && h["code"] != null) {
 					statusCode = PR_Utility.ParseInt (h, "code");
-					JObject h2 = PR_Utility.ParseHashtable (h, "message");
-					return h2;
+					return PR_Utility.ParseHashtable (h, "message");
 				}
 			} catch (Exception e) {
 			}
@@ -321,8 +320,7 @@ namespace AldaRex
 					// Only a 200 code yields the message array; other codes return an empty list
 					// with statusCode still set.
 					if (statusCode == 200) {
-						ArrayList a = PR_Utility.ParseArrayList (h, "message");
-						return a;
+						return PR_Utility.ParseArrayList (h, "message");
 					}
 				}
 			} catch (Exception e) {
@@ -346,8 +344,7 @@ namespace AldaRex
 					// Only a 200 code yields the message array; other codes return an empty JArray
 					// with statusCode still set.
 					if (statusCode == 200) {
-						JArray a = PR_Utility.ParseArray (h, "message");
-						return a;
+						return PR_Utility.ParseArray (h, "message");
 					}
 				}
 			} catch (Exception e) {
