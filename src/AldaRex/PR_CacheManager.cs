@@ -54,8 +54,7 @@ namespace AldaRex
 
         public static void CacheInstallTracking()
         {
-            string strToCache = strCachedCollection;
-            PR_Profile.InstallCaches = strToCache;
+            PR_Profile.InstallCaches = strCachedCollection;
         }
 
         public static void SyncAllAnalytics()
