@@ -153,8 +153,7 @@ public class Box_Chat : BottomTabBox {
   {
     if(inputField.text != string.Empty)
     {
-      string str = inputField.text;
-      curChatMessage = str;
+      curChatMessage = inputField.text;
       onSubmit();
     }
   }
