@@ -188,8 +188,7 @@ public class Box_ClanChat : HUDBox
                 List<PR_ChatMessage> chats = new List<PR_ChatMessage>();
                 foreach (JObject chat in lData)
                 {
-                    var r = new PR_ChatMessage(chat);
-                    chats.Add(r);
+                    chats.Add(new PR_ChatMessage(chat));
                 }
 
                 //to sort the data
