@@ -99,8 +99,7 @@ namespace AldaRex {
         if (key != your_player_id) {
           // Direct cast: a non-object value under another player's key throws here instead of
           // being skipped.
-          JObject playerData = (JObject)pair.Value;
-          return new PR_GameRoundData(playerData);
+          return new PR_GameRoundData((JObject)pair.Value);
         }
       }
 
