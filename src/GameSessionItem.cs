@@ -61,7 +61,7 @@ public class GameSessionItem : PoolObject
 			if (PR_CacheManager.HasCachedImage(url))
 			{
 				Texture2D texture = PR_CacheManager.GetImageFromCache(url);
-				imgIcon.sprite = Sprite.Create(texture, new Rect(0f, 0f, (float)texture.width, (float)texture.height), new Vector2(0.5f, 0.5f));
+				imgIcon.sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 			}
 			else
 			{
@@ -81,7 +81,7 @@ public class GameSessionItem : PoolObject
 		if (string.IsNullOrEmpty(www.error) && www.texture != null)
 		{
 			Texture2D texture = www.texture;
-			imgIcon.sprite = Sprite.Create(texture, new Rect(0f, 0f, (float)www.texture.width, (float)www.texture.height), new Vector2(0.5f, 0.5f));
+			imgIcon.sprite = Sprite.Create(texture, new Rect(0f, 0f, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
 			PR_CacheManager.AddImageToCache(url, www.texture);
 		}
 		yield break;
