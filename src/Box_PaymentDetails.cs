@@ -425,7 +425,7 @@ public class Box_PaymentDetails : HUDBox
 
         if (string.IsNullOrEmpty(www.error) && www.texture != null)
         {
-            Texture2D texture = (Texture2D) www.texture;
+            Texture2D texture = www.texture;
             this.imgIcon.sprite = Sprite.Create(texture,  new Rect ( 0f, 0f, www.texture.width, www.texture.height ), new Vector2 (0.5f, 0.5f));
 
             PR_CacheManager.AddImageToCache(url, www.texture);
