@@ -41,14 +41,14 @@ public class Box_DonateToClan : HUDBox {
         sliderGems.slider.minValue = 0;
         // Integer division floors the cap to whole steps: 4700 gems gives a max of 9, so at most
         // 4500 can be donated.
-        sliderGems.slider.maxValue = (float)(maxGemValue / offsetValue);
+        sliderGems.slider.maxValue = maxGemValue / offsetValue;
         sliderGems.slider.value = 0;
 
         int maxCoinValue = (int)(long)PR_Player.Player.credits;
         if(maxCoinValue > 5000)
             maxCoinValue = 5000;
         sliderCoins.slider.minValue = 0;
-        sliderCoins.slider.maxValue = (float)(maxCoinValue / offsetValue);
+        sliderCoins.slider.maxValue = maxCoinValue / offsetValue;
         sliderCoins.slider.value = 0;
 
     }
