@@ -387,8 +387,7 @@ public class ConfigurationsManager : MonoBehaviour
         }
 
         // Always reads the "coins" array; the type argument is not used.
-        string stype = "coins";
-		return PR_Utility.ParseArray(this.configIAP, stype);
+		return PR_Utility.ParseArray(this.configIAP, "coins");
     }
 		
 	public Newtonsoft.Json.Linq.JArray GetTelcomPayments()
@@ -436,9 +435,7 @@ public class ConfigurationsManager : MonoBehaviour
 			return new List<string>();
 		}
 
-		Newtonsoft.Json.Linq.JArray arrStrings = PR_Utility.ParseArray(this.configGlobalSettigs, "telecom_numbers");
-
-		return arrStrings.toList ();
+		return PR_Utility.ParseArray(this.configGlobalSettigs, "telecom_numbers").toList ();
 	}
 
 	/// <summary>
