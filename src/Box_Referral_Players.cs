@@ -58,8 +58,8 @@ public class Box_Referral_Players : DashboardBox {
 
                 foreach (JObject jsonItem in array)
                 {
-                    PR_Player channel = new PR_Player(jsonItem);
-                    _data.Add(channel);
+                    PR_Player player = new PR_Player(jsonItem);
+                    _data.Add(player);
                 }
 
                 // Reload after filling _data, since the scroller reads its cell count from

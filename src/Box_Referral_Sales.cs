@@ -62,8 +62,8 @@ public class Box_Referral_Sales : DashboardBox {
 
                 foreach (JObject jsonItem in array)
                 {
-                    PR_Sale channel = new PR_Sale(jsonItem);
-                    _data.Add(channel);
+                    PR_Sale sale = new PR_Sale(jsonItem);
+                    _data.Add(sale);
                 }
 
                 scroller.ReloadData();

@@ -60,8 +60,8 @@ public class Box_Timeline : DashboardBox {
 
                 foreach (JObject jsonItem in array)
                 {
-                    PR_SocialPost channel = new PR_SocialPost(jsonItem);
-                    _data.Add(channel);
+                    PR_SocialPost post = new PR_SocialPost(jsonItem);
+                    _data.Add(post);
                 }
 
                 scroller.ReloadData();
