@@ -78,9 +78,9 @@ public class Box_Search : DashboardBox {
                 // Clears only _data; userList and itemsList are not touched here.
                 _data.Clear();
 
-                foreach (JObject jfollow in array)
+                foreach (JObject jUser in array)
                 {
-                    PR_User player = new PR_User(jfollow);
+                    PR_User player = new PR_User(jUser);
                     // Drops the current user from the results so the player cannot find
                     // themselves.
                     if(player.my_id != PR_User.User.my_id) _data.Add(player);

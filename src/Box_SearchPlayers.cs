@@ -92,9 +92,9 @@ public class Box_SearchPlayers : HUDBox {
                 // update.
                 lstData.Clear();
 
-                foreach (JObject jfollow in array)
+                foreach (JObject jUser in array)
                 {
-                    PR_User player = new PR_User(jfollow);
+                    PR_User player = new PR_User(jUser);
                     // The current user is filtered out, so a page can show fewer rows than
                     // requested.
                     if(player.my_id != PR_User.User.my_id) lstData.Add(player);
