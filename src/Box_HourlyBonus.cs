@@ -67,8 +67,8 @@ public class Box_HourlyBonus : HUDBox {
 			else {
 				// A non-200 reply is decoded again for its "message", shown as the remaining time
 				// with " left" appended.
-				Hashtable hashProfile  		= (Hashtable)MiniJSONL.jsonDecode( www.text );
-				txtTime.SetText(PR_Utility.ParseString(hashProfile,"message") +" left",false,ELanguage.None,false);
+				Hashtable hashReply  		= (Hashtable)MiniJSONL.jsonDecode( www.text );
+				txtTime.SetText(PR_Utility.ParseString(hashReply,"message") +" left",false,ELanguage.None,false);
 			}
 		}
 		return 0;
@@ -97,8 +97,8 @@ public class Box_HourlyBonus : HUDBox {
 			}
 			else {
 				BusyIndicatorBox.instance.Hide();
-				Hashtable hashProfile  		= (Hashtable)MiniJSONL.jsonDecode( www.text );
-				txtTime.SetText(PR_Utility.ParseString(hashProfile,"message") +" left",false,ELanguage.None,false);
+				Hashtable hashReply  		= (Hashtable)MiniJSONL.jsonDecode( www.text );
+				txtTime.SetText(PR_Utility.ParseString(hashReply,"message") +" left",false,ELanguage.None,false);
 			}
 		}
 		return 0;
