@@ -63,7 +63,7 @@ public class Box_Emojis : HUDBox
     {
         // The loop covers the 32 Emoji values before Max (Emoji.cs), so each spawned button needs a
         // matching sprite in emojis.
-        for (int i = 0; i < 32; i++)
+        for (int i = 0; i < (int)Emoji.Max; i++)
         {
             btnEmoji btn = SpawnManager.instance.SpawnBtnEmoji();
             btn.Initialise(this.gameObject, (Emoji)i, emojis[i]);
