@@ -63,7 +63,7 @@ public class TournamentMenu : Menu
 		
 		if (GlobalVariables.leaderboardsList.Count > 0)
 		{
-			LoadLeaderboard ((int)0);
+			LoadLeaderboard (0);
 		}
 	}
 	
@@ -255,7 +255,7 @@ public class TournamentMenu : Menu
 					bLeaderboardsLoaded = true;
 					if (GlobalVariables.leaderboardsList.Count > 0)
 					{
-						LoadLeaderboard ((int)0);
+						LoadLeaderboard (0);
 					}
 				}
 			}
