@@ -32,7 +32,7 @@ public class ScrollviewController : MonoBehaviour
 	public void CalculateHeight ( GameObject listener )
 	{
 		this.listener	=	listener;
-		contentHeight = ( (float)contents.sizeDelta.y * 0.5f ) - offsetPosY;
+		contentHeight = ( contents.sizeDelta.y * 0.5f ) - offsetPosY;
 	}
 
 	void OnEnable ()
@@ -63,7 +63,7 @@ public class ScrollviewController : MonoBehaviour
 
 			// The threshold is recomputed every frame as half the content height plus offsetPosY:
 			// content 2000 high gives 1000 + 800 = 1800.
-			contentHeight = ( (float)contents.sizeDelta.y * 0.5f ) + offsetPosY;
+			contentHeight = ( contents.sizeDelta.y * 0.5f ) + offsetPosY;
 		}
 
 		// Pulling past the positive threshold means next page, past the negative one means
