@@ -18,8 +18,7 @@ public static class PR_Extensions
 	public static JObject toJObject(this string json)
 	{
 		try {
-			JObject obj = JObject.Parse(json);
-			return obj;
+			return JObject.Parse(json);
 		} catch (Exception) {
 		}
 		return new JObject();
@@ -28,8 +27,7 @@ public static class PR_Extensions
 	public static JArray toJArrayList(this string json)
 	{
 		try {
-			JArray arr = JArray.Parse(json);
-			return arr;
+			return JArray.Parse(json);
 		} catch (Exception) {
 		}
 		return new JArray();
