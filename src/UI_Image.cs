@@ -143,7 +143,6 @@ public class UI_Image : MonoBehaviour {
 		// high bits in the OR.
 		var int2 = ((long)input2.GetHashCode()) & 0x00000000FFFFFFFFL;
 
-		var r = int1 | int2;
-		return r;
+		return int1 | int2;
 	}
 }

@@ -106,7 +106,6 @@ public class UI_Renderer : MonoBehaviour {
         var int1 = (long)input1.GetHashCode() << 32;
         var int2 = ((long)input2.GetHashCode()) & 0x00000000FFFFFFFFL;
 
-        var r = int1 | int2;
-        return r;
+        return int1 | int2;
     }
 }
