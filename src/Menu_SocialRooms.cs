@@ -67,8 +67,8 @@ public class Menu_SocialRooms : Menu {
 					JArray players = PR_Utility.ParseArray(jsonResultAuth, "players", 0);
 					
 					// Delete data
-					foreach (FriendRoomSelectionButton itemHistoryMatch in roomsList) {
-				   		itemHistoryMatch.DeSpawn();
+					foreach (FriendRoomSelectionButton item in roomsList) {
+				   		item.DeSpawn();
 				    }
 					roomsList.Clear();
 					
