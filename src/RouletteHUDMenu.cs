@@ -276,8 +276,8 @@ public class RouletteHUDMenu : Menu
 			return;
 		}
 		long commision = 0;
-		int curGems = (int)GlobalVariables.Player.credits;
-		if (curGems >= 0)
+		int curCredits = (int)GlobalVariables.Player.credits;
+		if (curCredits >= 0)
 		{
 			PR_PlayerBase.AddCredits (-commision, "roulette_bet", "roulette");
 			
