@@ -175,10 +175,10 @@ public class Tab_MyProfile : Tab
 		string		strSimSerial = PR_NativeWrapper.SimSerial;
 		string		strPhoneType = PR_NativeWrapper.PhoneType;
 		string		strCurAppVer = PR_NativeWrapper.GetCurAppVersion();
-		double		strCurAppBundleVer = PR_NativeWrapper.GetCurAppBundleVersion();
+		double		curAppBundleVer = PR_NativeWrapper.GetCurAppBundleVersion();
 		
 		txtVersion.SetText("Ver : " + strCurAppVer, false, ELanguage.None, false);
-		txtBundleCode.SetText("Bundle Code : " + strCurAppBundleVer.ToString(), false, ELanguage.None, false);
+		txtBundleCode.SetText("Bundle Code : " + curAppBundleVer.ToString(), false, ELanguage.None, false);
 		
 		txtReferralCode.text = GlobalVariables.Player.referral_code;
 		
