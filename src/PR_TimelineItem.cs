@@ -77,8 +77,8 @@ public class PR_TimelineItem : EnhancedScrollerCellViewItem
 			txtTitle.SetText(post.title + "\n" + post.description, false, ELanguage.None, false);
 		}
 		
-		string num = string.Format ("{0} likes {1} shares {2} comments", post.likes.Count, post.shares.Count, post.comments.Count);
-		txtStatus.SetText(num, false, ELanguage.None, false);
+		string status = string.Format ("{0} likes {1} shares {2} comments", post.likes.Count, post.shares.Count, post.comments.Count);
+		txtStatus.SetText(status, false, ELanguage.None, false);
 		
 		string fbid = post.user.fb_id;
 		imgIcon.AssignDefault (defaultAvater);
@@ -106,8 +106,8 @@ public class PR_TimelineItem : EnhancedScrollerCellViewItem
 			btnLike.SetText("Like", false, ELanguage.None, false);
 			btnLike.ResetIconColor();
 			isUserLiked = false;
-			string num = string.Format ("{0} likes {1} shares {2} comments", post.likes.Count - 1, post.shares.Count, post.comments.Count);
-			txtStatus.SetText(num, false, ELanguage.None, false);
+			string status = string.Format ("{0} likes {1} shares {2} comments", post.likes.Count - 1, post.shares.Count, post.comments.Count);
+			txtStatus.SetText(status, false, ELanguage.None, false);
 		}
 		else
 		{
@@ -115,8 +115,8 @@ public class PR_TimelineItem : EnhancedScrollerCellViewItem
 			btnLike.SetText("Liked", false, ELanguage.None, false);
 			btnLike.SetIconColor(Color.blue);
 			isUserLiked = true;
-			string num = string.Format ("{0} likes {1} shares {2} comments", post.likes.Count + 1, post.shares.Count, post.comments.Count);
-			txtStatus.SetText(num, false, ELanguage.None, false);
+			string status = string.Format ("{0} likes {1} shares {2} comments", post.likes.Count + 1, post.shares.Count, post.comments.Count);
+			txtStatus.SetText(status, false, ELanguage.None, false);
 		}
 	}
 	
