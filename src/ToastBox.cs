@@ -36,7 +36,7 @@ public class ToastBox : HUDBox
 
     public void Show(string strText, bool bLocalise = false)
     {
-       if( (bool) txtToast){
+       if( txtToast){
             // The text is always localised. The bLocalise argument is ignored.
             txtToast.SetText(strText, true);
         }
