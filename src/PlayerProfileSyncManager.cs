@@ -58,11 +58,11 @@ public class PlayerProfileSyncManager  {
 	protected static int callBackPlayerProfile (UnityEngine.WWW www)
 	{
 		if (string.IsNullOrEmpty (www.error)) {
-			int clan_error_code = -1;
-			JObject json = PR_Resource.LoadJData (www.text, out clan_error_code);
+			int code = -1;
+			JObject json = PR_Resource.LoadJData (www.text, out code);
 			
 			// Any code other than 200 leaves this handler with nothing done.
-			if (clan_error_code == 200) {
+			if (code == 200) {
 			}
 		}
 
