@@ -97,28 +97,28 @@ public class MyTransferItem : PoolObject
 	/// and unknown types do nothing on click.
 	/// </summary>
 	private void onMyItem() {
-		PR_Player playerf = new PR_Player (notification.player_from);
-		PR_Player playert = new PR_Player (notification.player);
+		PR_Player playerFrom = new PR_Player (notification.player_from);
+		PR_Player playerTo = new PR_Player (notification.player);
 		switch (notification.type) {
 			case "gift_credits_received" :
 				DestroyNotificationMenu ();
-				Box_OtherPlayerProfile.instance.Show (playerf);
+				Box_OtherPlayerProfile.instance.Show (playerFrom);
 				break;
 			case "gift_gems_received" :
 				DestroyNotificationMenu ();
-				Box_OtherPlayerProfile.instance.Show (playerf);
+				Box_OtherPlayerProfile.instance.Show (playerFrom);
 				break;
 			case "gift_credits_sent" :
 				DestroyNotificationMenu ();
-				Box_OtherPlayerProfile.instance.Show (playert);
+				Box_OtherPlayerProfile.instance.Show (playerTo);
 				break;
 			case "gift_gems_sent" :
 				DestroyNotificationMenu ();
-				Box_OtherPlayerProfile.instance.Show (playert);
+				Box_OtherPlayerProfile.instance.Show (playerTo);
 				break;
 			case "private_message" :
 				DestroyNotificationMenu ();
-				Box_PrivateChat.instance.Show (playerf);
+				Box_PrivateChat.instance.Show (playerFrom);
 				break;
 			}
 	}
