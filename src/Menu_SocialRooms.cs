@@ -59,12 +59,12 @@ public class Menu_SocialRooms : Menu {
 		BusyIndicatorBox.instance.Hide();
 		if (String.IsNullOrEmpty(www.error)) {
 			int errorCode = -1;
-			JObject jsonResultAuth;
-			jsonResultAuth = JObject.Parse(www.text);
-			if (jsonResultAuth != null && jsonResultAuth["code"] != null) {
-				errorCode = PR_Utility.ParseInt(jsonResultAuth, "code");
+			JObject jsonReply;
+			jsonReply = JObject.Parse(www.text);
+			if (jsonReply != null && jsonReply["code"] != null) {
+				errorCode = PR_Utility.ParseInt(jsonReply, "code");
 				if (errorCode == 200) {
-					JArray players = PR_Utility.ParseArray(jsonResultAuth, "players", 0);
+					JArray players = PR_Utility.ParseArray(jsonReply, "players", 0);
 					
 					// Delete data
 					foreach (FriendRoomSelectionButton item in roomsList) {
