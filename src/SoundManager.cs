@@ -35,12 +35,12 @@ public class SoundManager : MonoBehaviour
 
 	private bool bMusicShouldChange;
 	private bool bIntroShouldPlay;
-	private AudioClip bNextMusicTrack;
+	private AudioClip nextMusicTrack;
 	private AudioSource curBackgroundMusic;
 	
 	void Awake () {
 		// Initialize
-		bNextMusicTrack = null;
+		nextMusicTrack = null;
 		bMusicShouldChange = false;
 
 		curBackgroundMusic = GetComponent<AudioSource>();
@@ -119,7 +119,7 @@ public class SoundManager : MonoBehaviour
 		}
 		
 		bMusicShouldChange = true;
-		bNextMusicTrack = clip;
+		nextMusicTrack = clip;
 		curBackgroundMusic.loop = false;
 		bIntroShouldPlay = bIncludeIntro;
 	}
@@ -130,7 +130,7 @@ public class SoundManager : MonoBehaviour
 		}
 		
 		// Drops any track queued by ChangeBackgroundMusic and plays clip once.
-		bNextMusicTrack = null;
+		nextMusicTrack = null;
 		curBackgroundMusic.clip = clip;
 		curBackgroundMusic.loop = false;
 		curBackgroundMusic.Play();
