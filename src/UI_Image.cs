@@ -34,14 +34,14 @@ public class UI_Image : MonoBehaviour {
     {
         if(sprite.rect.width != sprite.texture.width)
         {
-            Texture2D newText = new Texture2D((int)sprite.rect.width,(int)sprite.rect.height);
+            Texture2D newTexture = new Texture2D((int)sprite.rect.width,(int)sprite.rect.height);
             Color[] newColors = sprite.texture.GetPixels((int)sprite.textureRect.x, 
                 (int)sprite.textureRect.y, 
                 (int)sprite.textureRect.width, 
                 (int)sprite.textureRect.height );
-            newText.SetPixels(newColors);
-            newText.Apply();
-            return newText;
+            newTexture.SetPixels(newColors);
+            newTexture.Apply();
+            return newTexture;
         }else
             return sprite.texture;
     }
