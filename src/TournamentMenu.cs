@@ -229,8 +229,8 @@ public class TournamentMenu : Menu
 			if (code == 200)
 			{
 				Newtonsoft.Json.Linq.JArray dataArray 	= PR_Utility.ParseArray (root, "tournaments");
-				Newtonsoft.Json.Linq.JArray dataArray2 	= PR_Utility.ParseArray (root, "clan_wars");
-				Newtonsoft.Json.Linq.JArray dataArray3 	= PR_Utility.ParseArray (root, "boss_fights");
+				Newtonsoft.Json.Linq.JArray clanWarsArray 	= PR_Utility.ParseArray (root, "clan_wars");
+				Newtonsoft.Json.Linq.JArray bossFightsArray 	= PR_Utility.ParseArray (root, "boss_fights");
 				
 				foreach (Newtonsoft.Json.Linq.JObject item in dataArray)
 				{
@@ -238,13 +238,13 @@ public class TournamentMenu : Menu
 					GlobalVariables.leaderboardsList.Add (leaderboard);
 				}
 				
-				foreach (Newtonsoft.Json.Linq.JObject item in dataArray2)
+				foreach (Newtonsoft.Json.Linq.JObject item in clanWarsArray)
 				{
 					PR_Leaderboard leaderboard		= new PR_Leaderboard (item);
 					GlobalVariables.leaderboardsList.Add (leaderboard);
 				}
 				
-				foreach (Newtonsoft.Json.Linq.JObject item in dataArray3)
+				foreach (Newtonsoft.Json.Linq.JObject item in bossFightsArray)
 				{
 					PR_Leaderboard leaderboard		= new PR_Leaderboard (item);
 					GlobalVariables.leaderboardsList.Add (leaderboard);
