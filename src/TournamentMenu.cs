@@ -318,12 +318,12 @@ public class TournamentMenu : Menu
 						goItem.Initialise		(index,score);
 						break;
 					case "clan_war":
-						PR_ClanWarScore score2	= new PR_ClanWarScore (item);
-						goItem.Initialise		(index,score2);
+						PR_ClanWarScore clanWarScore	= new PR_ClanWarScore (item);
+						goItem.Initialise		(index,clanWarScore);
 						break;
 					case "boss_fight":
-						PR_BossFightScore score3	= new PR_BossFightScore (item);
-						goItem.Initialise		(index,score3);
+						PR_BossFightScore bossFightScore	= new PR_BossFightScore (item);
+						goItem.Initialise		(index,bossFightScore);
 						break;
 					}
 					
