@@ -231,9 +231,9 @@ public class Menu_Auctions : Menu
 
                 sellableItemsList.Clear();
 
-                foreach (JObject jtemp in dataArray)
+                foreach (JObject jSellableItem in dataArray)
                 {
-                    PR_SellableItem sellableItem = new PR_SellableItem(jtemp);
+                    PR_SellableItem sellableItem = new PR_SellableItem(jSellableItem);
 
                     SellableItem sellableItemItem = SpawnManager.instance.SpawnSellableItem();
                     sellableItemItem.Initialise(sellableItem);
@@ -288,9 +288,9 @@ public class Menu_Auctions : Menu
 
         itemsList.Clear();
 
-        foreach (JObject jtemp in dataList)
+        foreach (JObject jAuction in dataList)
         {
-            PR_Auction auction = new PR_Auction(jtemp);
+            PR_Auction auction = new PR_Auction(jAuction);
 
             AuctionItem auctionItem = SpawnManager.instance.SpawnAuctionItem();
             auctionItem.Initialise(auction);
