@@ -1,91 +1,57 @@
 using UnityEngine;
+using System.Collections;
+using Newtonsoft.Json.Linq;
 
-namespace AldaRex
-{
-    public class btnGift : PoolObject 
-    {
-		public FontSelector txtTitle;
-		public FontSelector txtPrice;
+namespace AldaRex {
+  /// <summary>
+  /// Purchase item description with one product id per store. The prices are strings, which keeps
+  /// the server's formatting.
+  /// </summary>
+  public class PR_IAP {
+    public string name = string.Empty;
+    public string description = string.Empty;
+    public string type = string.Empty;
+    public string appstore_id = string.Empty;
+    public string playstore_id = string.Empty;
+    public string amazon_id = string.Empty;
+    public string norrovan_id = string.Empty;
+    /// <summary>
+    /// Defaults apply only to instances built without data. SetData overwrites them with whatever
+    /// the payload holds, missing keys included.
+    /// </summary>
+    public string price_en = "0.99";
+    public string price_my = "1000";
+    public int credits = 0;
+    public int request_code = 0;
+    public string belverex_product_code = string.Empty;
+    public string belverex_offer_name = string.Empty;
 
-		public UI_Button btnDetails;
+    /// <summary>
+    /// Constructor:
+    /// </summary>
+    public PR_IAP() : base() { }
 
-		PR_Gift gift;
-
-	    protected override void Started()
-	    {
-			btnDetails.AddEventListener( gameObject, "onDetails", "onSelectionChanged" );
-	    }
-
-		public void Initialise( PR_Gift gift )
-		{
-			this.gift = gift;
-		}
-
-		void onDetails()
-		{
-			Debug.Log("Gift Clicked");
-		}
-	}
-
-    public class btnIAP : PoolObject 
-    {
-		public FontSelector txtTitle;
-		public FontSelector txtDescription;
-		public FontSelector txtPrice;
-
-		public UI_Button btnBuy;
-
-		PR_IAP iap;
-
-	    protected override void Started()
-	    {
-			btnBuy.AddEventListener( gameObject, "onBuy", "onSelectionChanged" );
-	    }
-
-		public void Initialise( PR_IAP iap )
-		{
-			this.iap = iap;
-
-			txtTitle.SetText( iap.name );
-			txtDescription.SetText( iap.description );
-
-            string countryCode = PR_NativeWrapper.NetworkCountryISO;
-            
-            if( countryCode == "mm" )
-            {
-                txtPrice.SetText( iap.price_my + "MMKs" );
-            }
-            else
-            {
-				txtPrice.SetText( iap.price_en + "USD" );
-            }
-		}
-
-		void onBuy()
-		{
-			// check the iso code first
-			string countryCode = PR_NativeWrapper.NetworkCountryISO;
-		}
-	}
-
-    #region Leaderboard
-
-    public class btnLeaderboard : PoolObject
-    {
-        public FontSelector         txtRank;
-        public FontSelector         txtName;
-        public FontSelector         txtScore;
-
-        PR_LevelScore               score;
-
-        public void Initialise( int rankIndex, PR_LevelScore score )
-        {
-            this.score = score;
-
-            txtRank.SetText( ( rankIndex + 1 ).ToString() );
-            txtName.SetText( score.player_name );
-            txtScore.SetText( score.score.ToString() );
-        }
+    /// <summary>
+    /// Constructor: set json data info on this object
+    /// </summary>
+    public PR_IAP(Hashtable data) : base() {
+      SetData(data);
     }
-    #endregion Leaderboard
+
+    public void SetData(Hashtable data) {
+      name = PR_Utility.ParseString(data, "name");
+      description = PR_Utility.ParseString(data, "description");
+      type = PR_Utility.ParseString(data, "type");
+      appstore_id = PR_Utility.ParseString(data, "appstore_id");
+      playstore_id = PR_Utility.ParseString(data, "playstore_id");
+      amazon_id = PR_Utility.ParseString(data, "amazon_id");
+      norrovan_id = PR_Utility.ParseString(data, "norrovan_id");
+      price_en = PR_Utility.ParseString(data, "price_en");
+      price_my = PR_Utility.ParseString(data, "price_my");
+      credits = PR_Utility.ParseInt(data, "credits");
+      request_code = PR_Utility.ParseInt(data, "request_code");
+      belverex_product_code = PR_Utility.ParseString(data, "belverex_product_code");
+      belverex_offer_name = PR_Utility.ParseString(data, "belverex_offer_name");
+    }
+  }
 }
