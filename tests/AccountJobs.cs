@@ -76,11 +76,12 @@ public class AccountJobs : GameTest
 		Assert.Equal(PR_Profile.AccessToken, Sent("/user/authorize").Fields["access_token"]);
 	}
 
+	// A reply that is not a JSON object is offered as a retry too, and Cancel opens the login menu.
 	[Fact]
 	public void ASessionCheckThatFailsCanBeCancelledToTheLoginMenu()
 	{
 		SignIn(name: "Retrier");
-		Server.SetReply("/user/authorize", "down", 503);
+		Server.SetReply("/user/authorize", "<html>Bad Gateway</html>");
 		Build<Box_SSOLogin>(menus.Concat(new[] { typeof(PR_OfflineCacheManager) }).ToArray());
 		Until(() => Message() == "ID_NoInternetConnection");
 		Tap(UI_MessageBox.instance.btnBack);
