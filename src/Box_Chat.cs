@@ -451,7 +451,8 @@ public class Box_Chat : BottomTabBox {
 
         // inviting to join room
         case "join_room":
-          if(GlobalVariables.Player.my_id != msg.sender_player_id)
+          // Only the players whose avatars the room owner lists follow it into the room.
+          if(GlobalVariables.Player.my_id != msg.sender_player_id && msg.avaters_data.ContainsKey(GlobalVariables.Player.my_id))
           {
             if(!string.IsNullOrEmpty(msg.room_name))
             {

@@ -112,6 +112,12 @@ public class Box_ChatPack : HUDBox {
         dataList = MyConfigurationsManager.instance.GetChatMessagesFromPack(type, out gemsExtreme);
         break;
     }
+
+    // The items of an earlier Show go back to the pool first.
+    foreach (ChatPackItem oldItem in parent.GetComponentsInChildren<ChatPackItem>())
+    {
+      PathologicalGames.PoolManager.Pools["ObjectPool"].Despawn(oldItem.transform);
+    }
     
     foreach (JObject itemInfo in dataList)
     {

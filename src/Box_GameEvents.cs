@@ -83,7 +83,7 @@ public class Box_GameEvents : HUDBox
 
             // Cleared before the status check, so it is emptied even when the server reports an
             // error.
-            lstData.Clear();
+            gameEventsList.Clear();
             if (error_code == 200)
             {
                 List<PR_GameEvent> _list = new List<PR_GameEvent>();

@@ -140,6 +140,13 @@ public class Box_MoreUserInfo : HUDBox
 
     void onViewProfile()
     {
+        // A box shown for a user holds no player: the profile is asked for by the user's ids.
+        if (player == null)
+        {
+            player = new PR_Player();
+            player.my_id = user.player_id;
+            player.user_id = user.my_id;
+        }
         Box_OtherPlayerProfile.instance.Show(player);
         Hide();
     }

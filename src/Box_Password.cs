@@ -69,7 +69,7 @@ public class Box_Password : HUDBox
 
     void onSubmit()
     {
-        object pass = PhotonUtility.GetRoomProperties(roomInfo, PhotonEnums.Room.Password);
+        object pass = roomInfo != null ? PhotonUtility.GetRoomProperties(roomInfo, PhotonEnums.Room.Password) : PR_Utility.ParseString(playerRoomInfo.room_info, PhotonEnums.Room.Password, false);
         if ((string)pass != inputPassword.text)
         {
             UI_MessageBox.instance.Show(gameObject, "ID_Warning", "ID_PasswordWrong", MessageBoxType.OK, 0, true);

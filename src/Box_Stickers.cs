@@ -141,6 +141,9 @@ public class Box_Stickers : HUDBox {
 
 				horizontalScrollSnap.UpdateLayout ();
 			} else {
+				// The scroll snap lets go of the removed pages too.
+				horizontalScrollSnap.ChildObjects = new GameObject[0];
+				horizontalScrollSnap.UpdateLayout ();
 				UI_MessageBox.instance.Show (gameObject, "Error", www.text, MessageBoxType.OK, -1, false);
 			}
 		} else {

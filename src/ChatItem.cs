@@ -75,6 +75,8 @@ public class ChatItem : MonoBehaviour
 		else
 		{
 			this.objMessageLeft.SetActive(true);
+			this.txtName.text = player_name;
+			this.txtDate.text = prettyDate;
 			if (hasSticker)
 			{
 				this.imgSticker.gameObject.SetActive(true);
@@ -85,10 +87,6 @@ public class ChatItem : MonoBehaviour
 			{
 				this.txtMessage.gameObject.SetActive(true);
 				this.txtMessage.text = chatMessage.message;
-				// Name and date are filled only for text messages but shown whenever the sender
-				// changes, so a sticker after a sender change shows whatever the reused item held.
-				this.txtName.text = player_name;
-				this.txtDate.text = prettyDate;
 			}
 			// Only the first message in a run from one sender shows name, date, icon and badge.
 			if (!isSameSender)

@@ -75,6 +75,7 @@ public class CreateNewRoomMenu : Menu {
 		}
 
 		BusyIndicatorBox.instance.Show ();
+		RoomInfoManager.instance.CreatePrivateRoom(GlobalVariables.gameType, inputName.text, !GlobalVariables.bIsCoins, (int)sliderEntryFees.Value, inputPassword.text);
 	}
 
 	void onNextTrack() {

@@ -84,6 +84,9 @@ public class GameTapTap : MonoBehaviour {
 
     void OnTap( TouchInfo touchInfo )
     {
+        if( GlobalVariables.bGamePaused ||
+           !bGameStarted )      return;
+
         numTap ++;
 
         txtScore.text = "Score : " + numTap;

@@ -81,7 +81,7 @@ public class LoadingBox : HUDBox {
         // The two-second wait gives the tip time to be read before loading begins.
         yield return new WaitForSeconds(2);
 
-        string strLevelName = string.Empty;
+        string strLevelName = "Game";
 
         async = Application.LoadLevelAsync(strLevelName);
         yield return async;

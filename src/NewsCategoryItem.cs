@@ -64,16 +64,16 @@ public class NewsCategoryItem : PoolObject
 	{
 		if (CheckStatus ())
 		{
-						iconAdd.gameObject.SetActive(false);
-			iconRemove.gameObject.SetActive(true);
+			iconAdd.gameObject.SetActive(true);
+			iconRemove.gameObject.SetActive(false);
 			objChecked.SetActive(false);
 			
 			AldaRex.PR_User.UnSubscribeNewsChannel (newsCategory.my_id);
 		}
 		else
 		{
-						iconAdd.gameObject.SetActive(true);
-			iconRemove.gameObject.SetActive(false);
+			iconAdd.gameObject.SetActive(false);
+			iconRemove.gameObject.SetActive(true);
 			objChecked.SetActive(true);
 			
 			AldaRex.PR_User.SubscribeNewsChannel (newsCategory.my_id);

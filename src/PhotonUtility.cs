@@ -51,7 +51,7 @@ public static class PhotonUtility
 	}
 
 	/// <summary>
-	/// The raw value, null when missing or when there is no room (Box_Password shown for a friend's room).
+	/// The raw value, null when missing or when there is no room.
 	/// </summary>
 	public static object GetRoomProperties(RoomInfo roomInfo, string key)
 	{

@@ -23,7 +23,7 @@ public class PlayerUtility  {
 		if (GlobalVariables.bIsCoins) {
 			AldaRex.PR_PlayerBase.AddCreditsForPlayer(player_id, betMoney, notification_type, iapID, gameType, callbackFunction);
 		} else {
-			AldaRex.PR_PlayerBase.AddGems(betMoney, iapID, gameType, callbackFunction);
+			AldaRex.PR_PlayerBase.AddGemsForPlayer(player_id, betMoney, notification_type, iapID, gameType, callbackFunction);
 		}
 	}
 

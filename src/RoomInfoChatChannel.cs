@@ -22,13 +22,13 @@ public class RoomInfoChatChannel : ChatChannel {
 		}
 	}
 
-	public static SocialChatChannel Create(string channelName, GameObject gameObject)
+	public static RoomInfoChatChannel Create(string channelName, GameObject gameObject)
 	{
 		// Returns null when a public channel of that name already exists, so no second component
 		// is added.
 		if (!ChatManager.Instance.ExistsPublicChannel(channelName))
 		{
-            SocialChatChannel channel = gameObject.AddComponent<SocialChatChannel>();
+            RoomInfoChatChannel channel = gameObject.AddComponent<RoomInfoChatChannel>();
 			channel._channelName = channelName;
 			return channel;
 		}

@@ -79,6 +79,7 @@ public class SpawnManager : PR_SpawnManager {
 	public Transform IngameGiftItem;
 	public Transform MyIngameGiftItem;
 	public Transform MyTransferItem;
+	public Transform MoreItem;
 
 	void Awake ()
 	{
@@ -277,5 +278,11 @@ public class SpawnManager : PR_SpawnManager {
 	{
 		var tran = PathologicalGames.PoolManager.Pools["ObjectPool"].Spawn (MyTransferItem, Vector3.zero, Quaternion.identity);
 		return tran.GetComponent<MyTransferItem> ();
+	}
+
+	public MoreItem SpawnMoreItem ()
+	{
+		var tran = PathologicalGames.PoolManager.Pools["ObjectPool"].Spawn (MoreItem, Vector3.zero, Quaternion.identity);
+		return tran.GetComponent<MoreItem> ();
 	}
 }

@@ -81,6 +81,7 @@ public class TournamentMenu : Menu
 			item.DeSpawn();
 		}
 		itemsList.Clear ();
+		LoadLeaderboard (curLeaderboardPageIndex);
 	}
 	
 	void onPrevious()

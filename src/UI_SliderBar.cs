@@ -157,7 +157,7 @@ public class UI_SliderBar : MenuUIItem
 
 	private void AddItem(int index, MoreItemInfo data)
 	{
-		MoreItem moreItem = null;
+		MoreItem moreItem = SpawnManager.instance.SpawnMoreItem();
 
 		moreItem.itemInfo = data;
 		moreItem.Initialise(listener, index, data);

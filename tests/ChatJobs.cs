@@ -109,18 +109,28 @@ public class ChatJobs : GameTest
 		string image = Server.Url + "/img/cat.png";
 		Server.Store("/player/sticker_groups", new JArray(new JObject { ["_id"] = new JObject { ["$oid"] = "g1" }, ["title"] = "Cats" }));
 		Server.Store("/stickers", new JArray(new JObject { ["_id"] = new JObject { ["$oid"] = "s1" }, ["images"] = new JObject { ["icon_url_300"] = image } }));
-		Box_Chat box = OpenLobbyChat(0);
+		// Another player's sticker after a friend's text shows its own sender.
+		JObject sticker = Said("p-cat", "u-cat", "Cat", "");
+		sticker["sticker_url"] = image;
+		Box_Chat box = OpenLobbyChat(2, Said("p-friend", "u-friend", "Friend", "Hi there"), sticker);
+		Assert.Equal("Cat", Items(box.adapterChat)[1].txtName.text);
 
 		Tap(box.btnSticker);
 		Until(() => Box_Stickers.instance.bActive && Box_Stickers.instance.parentItems.GetComponentsInChildren<StickerItem>().Length == 1);
 		Assert.Equal("g1", Sent("/stickers").Query["sticker_group_id"]);
 		Tap(Box_Stickers.instance.parentItems.GetComponentInChildren<StickerItem>(false).btnSticker);
 
-		Until(() => Items(box.adapterChat).Length == 1 && !Box_Stickers.instance.bActive);
-		Assert.True(Items(box.adapterChat)[0].imgMySticker.gameObject.activeSelf);
+		Until(() => Items(box.adapterChat).Length == 3 && !Box_Stickers.instance.bActive);
+		Assert.True(Items(box.adapterChat)[2].imgMySticker.gameObject.activeSelf);
 		Assert.Equal(image, ((Dictionary<string, string>)ChatServer.messages.Last(m => m.channel == PublicChannel).message)["sticker_url"]);
 		Assert.Equal("s1", Sent("/chat/messages").Fields["sticker_id"]);
 		Assert.Equal(image, Sent("/chat/messages").Fields["sticker_url"]);
+
+		// A refused reload leaves the scroll snap no page of the earlier load.
+		Server.SetReply("/player/sticker_groups", (object)"Try later", 500);
+		Tap(box.btnSticker);
+		Until(() => UI_MessageBox.instance.bActive);
+		Assert.Empty(Box_Stickers.instance.horizontalScrollSnap.ChildObjects);
 	}
 
 	[Fact]
@@ -322,6 +332,11 @@ public class ChatJobs : GameTest
 		box.Show();
 		Assert.Equal("50", box.btnBuyPro.txtTitle.Text);
 		Assert.Equal("Well played", box.parentPro.GetComponentInChildren<ChatPackItem>(false).txtMessage.Text);
+		// Shown again, the box lists each phrase once.
+		box.Hide();
+		Engine.RunFor(1f);
+		box.Show();
+		Assert.Single(box.parentPro.GetComponentsInChildren<ChatPackItem>());
 
 		Tap(box.btnBuyExtreme);
 		Assert.Equal("ID_GemsNeeded", Message());
@@ -375,6 +390,12 @@ public class ChatJobs : GameTest
 		PhotonServer.CreateRoom("FriendsRoom", new RoomOptions { MaxPlayers = 6, CustomRoomProperties = new Hashtable { { PhotonEnums.Room.GameStarted, true } } }, "Friend", "u-friend");
 		Dictionary<string, string> follow = FromFriend("join_room", "Friend joined a room");
 		follow["room_name"] = "FriendsRoom";
+		// A room whose owner lists other players' avatars only is not followed.
+		follow["avaters_data"] = new JObject { ["p-friend"] = "{}", ["p-other"] = "{}" }.ToString();
+		ChatServer.Publish(PublicChannel, "u-friend", follow);
+		Engine.RunFor(1f);
+		Assert.Null(PhotonNetwork.room);
+		follow["avaters_data"] = new JObject { ["p-friend"] = "{}", [PR_Player.ID] = "{}" }.ToString();
 		ChatServer.Publish(PublicChannel, "u-friend", follow);
 		Until(() => PhotonNetwork.room != null && Sent("/social/room_info") != null);
 		Assert.Equal("FriendsRoom", PhotonNetwork.room.Name);

@@ -57,7 +57,9 @@ public class ContentJobs : GameTest
 		Toggle(news.toggleCustomise);
 		Until(() => Scenes.Root<Box_CustomiseNews>().GetComponentsInChildren<NewsCategoryItem>().Length == 1);
 		Assert.Equal("Sport", Scenes.Root<Box_CustomiseNews>().GetComponentInChildren<NewsCategoryItem>(false).txtName.text);
-		Tap(Scenes.Root<Box_CustomiseNews>().GetComponentInChildren<NewsCategoryItem>(false).btnCheck);
+		NewsCategoryItem category = Scenes.Root<Box_CustomiseNews>().GetComponentInChildren<NewsCategoryItem>(false);
+		Tap(category.btnCheck);
+		Assert.Equal(new[] { false, true, true }, new[] { category.iconAdd.activeSelf, category.iconRemove.activeSelf, category.objChecked.activeSelf });
 		Until(() => Sent("/user/key_value_data") != null);
 		Assert.Equal("subscribed_news_channels", Sent("/user/key_value_data").Fields["key_value_data_field"]);
 

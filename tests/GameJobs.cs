@@ -169,6 +169,19 @@ public class GameJobs : GameTest
 		Assert.Equal(100, (int)GlobalVariables.MinBetAmount);
 	}
 
+	[Fact]
+	public void J33_JoinAFriendsPasswordRoom()
+	{
+		MenuScene(10000);
+		PhotonServer.CreateRoom("Friends", new RoomOptions { MaxPlayers = 6, CustomRoomProperties = new ExitGames.Client.Photon.Hashtable { { "password", "1234" } } }, "Friend", "friend");
+		// The room as the friend's /social/room_info record gives it.
+		Box_Password.instance.Show(new PR_PlayerRoomInfo(JObject.Parse("{\"room_info\":{\"name\":\"Friends\",\"password\":\"1234\"}}")));
+		Box_Password.instance.inputPassword.text = "1234";
+		Tap(Box_Password.instance.btnSubmit);
+		Until(() => PhotonNetwork.room != null);
+		Assert.Equal("Friends", PhotonNetwork.room.Name);
+	}
+
 	// A betting spot of the roulette table.
 	static RouletteBetButton BetSpot(string id)
 	{
@@ -240,6 +253,12 @@ public class GameJobs : GameTest
 		Console.SetOut(output);
 		Assert.DoesNotContain("couldn't be called", log.ToString());
 		Assert.Equal("Time Left : 0", GameTapTap.instance.txtTimer.text);
+		// Once time is up, a tap scores nothing.
+		Engine.Touches = new[] { new Touch { phase = TouchPhase.Began } };
+		Engine.Step();
+		Engine.Touches = null;
+		Engine.Step();
+		Assert.Equal("Score : 3", GameTapTap.instance.txtScore.text);
 		// Vote starts the next game.
 		GameTapTap first = GameTapTap.instance;
 		Tap(SummaryMenu.instance.btnVote);
@@ -313,6 +332,10 @@ public class GameJobs : GameTest
 		Assert.Equal("Thingyan Cup", menu.txtTitle.Text);
 		Assert.Equal("Page 1/3", menu.txtPageInfo.Text);
 		Assert.Equal(new[] { "1", "Aye", "300" }, new[] { row.txtRank.text, row.txtName.text, row.txtScore.text });
+		// Refresh loads the board again.
+		Tap(menu.btnRefresh);
+		Until(() => Server.Requests.Count(r => r.Path.EndsWith("/tournament/scores")) == 2 && menu.parentItems.GetComponentInChildren<LeaderboardItem>(false) != null);
+		Assert.Equal("Aye", row.txtName.text);
 		Tap(menu.btnNextPage);
 		Until(() => row.txtRank.text == "11");
 

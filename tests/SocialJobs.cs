@@ -210,7 +210,7 @@ public class SocialJobs : GameTest
 		Facebook.Unity.FB.StandInUser = new Facebook.Unity.FBStandInUser { Id = "10001", Friends = new JArray(new JObject { ["id"] = "10002", ["name"] = "Faye" }) };
 		Facebook.Unity.FB.LogInWithReadPermissions();
 		Box_Social box = Build<Box_Social>(typeof(Box_Friends), typeof(Box_FriendRequests), typeof(Box_FacebookFriends), typeof(Box_SearchPlayers), typeof(Box_MoreUserInfo), typeof(MyConfigurationsManager),
-			typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager), typeof(Localisation));
+			typeof(Box_OtherPlayerProfile), typeof(IconManager), typeof(BusyIndicatorBox), typeof(UI_MessageBox), typeof(SoundManager), typeof(Localisation));
 		Engine.RunFor(1f);
 
 		box.Show();
@@ -243,6 +243,10 @@ public class SocialJobs : GameTest
 		Until(() => search.scroller.GetComponentInChildren<FriendItem>(false)?.txtName.text == "Carol");
 		Assert.Equal("Carol", Sent("/user/find").Query["name"]);
 		Box_MoreUserInfo info = Box_MoreUserInfo.instance;
+		info.Show(new PR_User(Record("u-carol", new { name = "Carol", player_id = "p-carol" })), Vector3.zero);
+		Tap(info.btnViewProfile);
+		Until(() => Box_OtherPlayerProfile.instance.bActive && Sent("/player/info") != null);
+		Assert.Equal("p-carol", Sent("/player/info").Query["player_id"]);
 		info.Show(new PR_User(Record("u-carol", new { name = "Carol" })), Vector3.zero);
 		Tap(info.btnRemoveFromFriend);
 		Until(() => Shown() == "Friend request sent!");

@@ -125,12 +125,10 @@ namespace AldaRex
         //############################################################
         //GetPlayerRank
 
-        public static void GetPlayerRank(string country_code, Func<WWW, int> callbackFunction = null)
+        public static void GetPlayerRank(string boss_fight_id, Func<WWW, int> callbackFunction = null)
         {
-            // The second argument is named country_code here, but GetPlayerRankInternal sends it
-            // as boss_fight_id.
             PR_BossFight bossFight = new PR_BossFight();
-            bossFight.GetPlayerRankInternal(country_code, callbackFunction);
+            bossFight.GetPlayerRankInternal(boss_fight_id, callbackFunction);
         }
 
         /// <summary>
@@ -303,9 +301,6 @@ namespace AldaRex
             }
         }
 
-        /// <summary>
-        /// The value received is sent under the key boss_fight_id, whatever the caller meant by it.
-        /// </summary>
         public virtual void GetPlayerRankInternal(string boss_fight_id, Func<WWW, int> callbackFunction = null)
         {
             Hashtable ht = new Hashtable();

@@ -90,14 +90,10 @@ namespace AldaRex
 			ct.LoadLeaderboardInternal(clan_war_id, country_code, page_index, count_per_page, callbackFunction);
 		}
 
-		/// <summary>
-		/// The argument is named country_code, but GetPlayerRankInternal sends it as clan_war_id.
-		/// Callers must pass the value the rankings request expects under that key.
-		/// </summary>
-		public static void GetPlayerRank(string country_code, System.Func<WWW, int> callbackFunction = null)
+		public static void GetPlayerRank(string clan_war_id, System.Func<WWW, int> callbackFunction = null)
 		{
 			PR_ClanWar ct = new PR_ClanWar();
-			ct.GetPlayerRankInternal(country_code, callbackFunction);
+			ct.GetPlayerRankInternal(clan_war_id, callbackFunction);
 		}
 
 		/// <summary>

@@ -150,6 +150,8 @@ namespace AldaRex
 				ht["country_code"] = "all";
 				ht.Add("fb_ids", strFBIDs);
 			}
+			ht.Add("page_index", pageNo);
+			ht.Add("count_per_page", numPerPage);
 			if (callbackFunction == null) {
 				Get("/leaderboard/datas", ht, callBackDefault);
 			} else {

@@ -108,6 +108,8 @@ namespace AldaRex
 				d ["country_code"] = "all";
 				d.Add ("fb_ids",strFBIDs);
 			}
+			d.Add ("page_index", pageNo);
+			d.Add ("count_per_page", numPerPage);
 
 			if(callbackFunction==null)
 				Get ("/leaderboard/datas", d, callBackDefault);

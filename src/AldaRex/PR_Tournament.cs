@@ -106,16 +106,12 @@ namespace AldaRex
 			Tournament.LoadLeaderboardInternal(tournament_id,country_code,page_index,count_per_page,callbackFunction);
 		}
 
-		/// <summary>
-		/// The country_code argument is passed on and sent as tournament_id by
-		/// GetPlayerRankInternal.
-		/// </summary>
-		public static void GetPlayerRank (string   country_code,
+		public static void GetPlayerRank (string   tournament_id,
 		                           Func<WWW,int> callbackFunction = null)
 		{
 			PR_Tournament Tournament = new PR_Tournament();
 			
-			Tournament.GetPlayerRankInternal(country_code,callbackFunction);
+			Tournament.GetPlayerRankInternal(tournament_id,callbackFunction);
 		}
 
         #endregion
@@ -322,10 +318,6 @@ namespace AldaRex
 			}
 		}
 
-		/// <summary>
-		/// The parameter is named tournament_id, while the static GetPlayerRank passes a country
-		/// code into it.
-		/// </summary>
 		public virtual void GetPlayerRankInternal (string tournament_id,
 		                                   Func<WWW,int> callbackFunction = null)
 		{
